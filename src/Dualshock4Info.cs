@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public static class Dualshock4Info {
+	public static Color defaultLightColor;
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+using HutongGames.PlayMaker;
+
+[ActionCategory( "Six Sides of The World [Gameplay]" )]
+[Tooltip( "Inicia el movimiento inicial de la cámara orbital" )]
+public class PlayInitialCameraMovement : FsmStateAction
+{
+
+	[RequiredField]
+	[UIHint( UIHint.Variable )]
+	[Tooltip( "Cámara orbital" )]
+	public FsmGameObject cameraObject;
+
+	public FsmEvent finishedEvent;
+
+	private OrbitMouse orbit;
+
+	public override void OnEnter()
+	{
+		orbit = cameraObject.Value.GetComponent<OrbitMouse>( );
+
+		if ( orbit != null )
+		{
+			// The orbit component is enabled only for the duration of the sweep.
+			orbit.enabled = true;
+			orbit.PerformInitialMovement( );
+		}
+	}
+
+	/// <summary>
+	/// Polled each frame; once the sweep stops finding a face, the orbit component is switched off
+	/// again and finishedEvent is sent.
+	/// </summary>
+	public override void OnUpdate()
+	{
+		if ( !orbit.IsFindingFace )
+		{
+			orbit.enabled = false;
+			Fsm.Event( finishedEvent );
+		}
+	}
+
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[AddComponentMenu("Six Sides of the World/Subtitles/Subtitle Group")]
+public class SubtitleGroup : MonoBehaviour {
+	public Transform[] Lines;
+}

@@ -1,0 +1,42 @@
+using UnityEngine;
+
+[AddComponentMenu("Six Sides of the World/Logic/Toggle objects on Trigger")]
+public class ToggleOnTrigger:MonoBehaviour{
+	
+	public bool ActivableByPlayer;
+	public bool ActivableByItem;
+	public bool SelfDeactivateOnTrigger;
+	
+	public Transform[] activateObjects;
+
+	/// <summary>
+	/// Each matching enter flips every target, so two entries bring them back to where they were.
+	/// </summary>
+	public void OnTriggerEnter (Collider other){
+		
+		if(other.tag=="Player" && ActivableByPlayer || other.tag=="Item" && ActivableByItem) {
+			ToggleObjects();
+		}
+		
+		if(SelfDeactivateOnTrigger){
+			gameObject.SetActive(false);
+		}
+	}
+	
+	public void Start()
+	{
+	}
+	
+	private void	ToggleObjects(){
+		
+		if(activateObjects!=null){
+			for(int i = 0; i < activateObjects.Length; i++){
+				// The flip reads activeInHierarchy, so a target hidden only through an inactive
+				// parent is set active.
+				activateObjects[i].gameObject.SetActive(!activateObjects[i].gameObject.activeInHierarchy);
+			}
+		}
+		
+	}
+	
+}
