@@ -1,5 +1,4 @@
 using UnityEngine;
-using _Puzzle;
 
 /// <summary>
 /// Esta clase permite que dentro de un GUIText, tengamos varios text para la selección de la velocidad del juego de forma fácil,

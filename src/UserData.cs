@@ -170,8 +170,8 @@ public class UserData
 		isSaving = true;
 		StringWriter strWriter = new StringWriter ();
 		XmlTextWriter xmlWriter = new XmlTextWriter (strWriter);
-		// The string is UTF-8 encoded on write, so the declaration and the bytes agree.
-		xmlWriter.Settings.Encoding = Encoding.UTF8;
+		// The declaration names the StringWriter's UTF-16 but the file is written as UTF-8; the load
+		// reads it back as a string, which ignores the declared encoding.
 		xmlWriter.Formatting = Formatting.Indented;
 
 		xmlWriter.WriteStartDocument ();

@@ -1,0 +1,54 @@
+// Stand-in for UnityEngine's LayerMask (not the real engine): the built-in layer names, and new names
+// numbered from 8 in the order they are first asked for (the project's layer list is not available).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public struct LayerMask
+	{
+		static readonly string[] names = CreateNames();
+
+		static string[] CreateNames()
+		{
+			string[] n = new string[32];
+			n[0] = "Default";
+			n[1] = "TransparentFX";
+			n[2] = "Ignore Raycast";
+			n[4] = "Water";
+			n[5] = "UI";
+			return n;
+		}
+
+		int mask;
+
+		public int value { get { return mask; } set { mask = value; } }
+
+		public static implicit operator int(LayerMask m) { return m.mask; }
+
+		public static implicit operator LayerMask(int i) { LayerMask m = new LayerMask(); m.mask = i; return m; }
+
+		public static int NameToLayer(string layerName)
+		{
+			if (string.IsNullOrEmpty(layerName))
+				return -1;
+			lock (names) {
+				for (int i = 0; i < 32; i++)
+					if (names[i] == layerName)
+						return i;
+				for (int i = 8; i < 32; i++)
+					if (names[i] == null) {
+						names[i] = layerName;
+						return i;
+					}
+			}
+			return -1;
+		}
+
+		public static string LayerToName(int layer)
+		{
+			if (layer < 0 || layer > 31)
+				return "";
+			return names[layer] ?? "";
+		}
+	}
+}

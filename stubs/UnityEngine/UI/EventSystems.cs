@@ -1,0 +1,26 @@
+// Stand-in for uGUI's UnityEngine.EventSystems and UnityEngine.Events types (not the real product): only the
+// types that src names; no events are dispatched.
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+}
+
+namespace UnityEngine.EventSystems
+{
+	public abstract class UIBehaviour : MonoBehaviour
+	{
+	}
+
+	public class BaseEventData
+	{
+	}
+
+	public interface IEventSystemHandler
+	{
+	}
+
+	public interface ICancelHandler : IEventSystemHandler
+	{
+		void OnCancel(BaseEventData eventData);
+	}
+}

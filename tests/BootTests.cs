@@ -1,0 +1,28 @@
+using UnityEngine;
+using Xunit;
+
+// The first scene: GameSetup with LoadUserData and GameAchievementManager, as the start builds it.
+public class BootTests : GameTest
+{
+	[Fact]
+	public void GameSetupSetsCursorAndSoundThenLoadsTheNextSceneOnce()
+	{
+		GameObject boot = Make("GameSetup", typeof(GameSetup), typeof(LoadUserData), typeof(GameAchievementManager));
+		GameSetup setup = boot.GetComponent<GameSetup>();
+		setup.NextScene = LevelManager.MAINMENULEVEL;
+		setup.showMouse = true;
+		boot.GetComponent<GameSetup>().gameObject.SetActive(true);
+		Screen.showCursor = false;
+		AudioSettings.outputSampleRate = 0;
+
+		Frames(1);
+		boot = new GameObject("kept");
+		Frames(3);
+
+		Assert.True(Screen.showCursor);
+		Assert.Equal(AudioSettings.driverCaps, AudioSettings.speakerMode);
+		Assert.Equal(44100, AudioSettings.outputSampleRate);
+		Assert.Equal(new[] { LevelManager.MAINMENULEVEL }, Application.loadHistory);
+		Assert.True(System.IO.File.Exists(System.IO.Path.Combine(dataFolder, "savedata_x.dat")));
+	}
+}
