@@ -35,6 +35,7 @@ public class LevelTests : GameTest
 		orbit.SubCameras = new Subcamera[0];
 		orbit.InGameActiveEffects = new MonoBehaviour[] { cam.GetComponents<Effect>()[0] };
 		orbit.PauseActiveEffects = new MonoBehaviour[] { cam.GetComponents<Effect>()[1] };
+		GameObject go = Make("Level", typeof(Level), typeof(PlayMakerFSM));
 		ui = new GameObject("Interface");
 		new GameObject("Find player").transform.parent = ui.transform;
 		pauseMenu = new GameObject("Pause menu");
@@ -45,7 +46,6 @@ public class LevelTests : GameTest
 		music = Make("Music", typeof(AudioSource), typeof(crossFadeMusic));
 		crossFadeMusic fade = music.GetComponent<crossFadeMusic>();
 		fade.Racks = new[] { new SELSAVIAAudioVolumeRack { source = music.audio, audioChannel = "Music" } };
-		GameObject go = Make("Level", typeof(Level), typeof(PlayMakerFSM));
 		level = go.GetComponent<Level>();
 		fsm = go.GetComponent<PlayMakerFSM>();
 		level.WorldNumber = 2;
@@ -130,7 +130,7 @@ public class LevelTests : GameTest
 	}
 
 	// An in-game GUI button whose click reaches the receiver T.
-	static T Button<T>(Transform parent) where T : MonoBehaviour
+	internal static T Button<T>(Transform parent) where T : MonoBehaviour
 	{
 		GameObject b = Make(typeof(T).Name, typeof(SELSAVIAGuiInGameButton), typeof(T));
 		b.transform.parent = parent;
@@ -143,7 +143,7 @@ public class LevelTests : GameTest
 		return b.GetComponent<T>();
 	}
 
-	static void Click(Component button)
+	internal static void Click(Component button)
 	{
 		Rect r = button.guiTexture.GetScreenRect();
 		Input.SetMousePosition(new Vector3(r.x + r.width / 2, r.y + r.height / 2, 0));
@@ -153,7 +153,24 @@ public class LevelTests : GameTest
 		Frames(1);
 	}
 
-	static bool Near(Vector3 a, Vector3 b) { return Vector3.Distance(a, b) < 1e-3f; }
+	static void Press(KeyCode key)
+	{
+		Input.SetKey(key, true);
+		Frames(1);
+		Input.SetKey(key, false);
+		Frames(1);
+	}
+
+	static void PressPadPause()
+	{
+		GameInput.Reset();
+		Rewired.ReInput.players.GetPlayer(0).SetButton("Pause", true);
+		Frames(1);
+		Rewired.ReInput.players.GetPlayer(0).SetButton("Pause", false);
+		Frames(1);
+	}
+
+	internal static bool Near(Vector3 a, Vector3 b) { return Vector3.Distance(a, b) < 1e-3f; }
 
 	void AssertPaused(bool paused)
 	{
@@ -226,6 +243,48 @@ public class LevelTests : GameTest
 		fsm.Fsm.AddTransition("Play", "RESUME", "Resume");
 		fsm.SendEvent("RESUME");
 		AssertPaused(false);
+	}
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void EscapeOrPadPausesOnceTheLoopRunsAndEscapeInMenusGoesBackThenResumes(bool pad)
+	{
+		Scene(0);
+		pauseMenu.AddComponent<GuiMenuEscape>();
+		GameObject options = new GameObject("Options");
+		options.SetActive(false);
+		options.AddComponent<GuiMenuEscape>().PreviousMenu = pauseMenu;
+		Frames(1);
+		System.Action pause = pad ? (System.Action)PressPadPause : () => Press(KeyCode.Escape);
+
+		pause();
+		AssertPaused(false);
+		level.EnableUpdateLoop();
+		pause();
+		AssertPaused(true);
+		pauseMenu.SetActive(false);
+		options.SetActive(true);
+		Frames(1);
+		Press(KeyCode.Escape);
+		Assert.True(pauseMenu.activeSelf && !options.activeSelf && level.IsPaused);
+		Press(KeyCode.Escape);
+		AssertPaused(false);
+	}
+
+	[Fact]
+	public void PauseIsRefusedWhileDisabled()
+	{
+		Scene(0);
+		Frames(1);
+		level.EnableUpdateLoop();
+
+		level.DisablePause();
+		Press(KeyCode.Escape);
+		Assert.False(level.IsPaused);
+		level.EnablePause();
+		Press(KeyCode.Escape);
+		Assert.True(level.IsPaused);
 	}
 
 	[Fact]

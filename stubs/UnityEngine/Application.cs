@@ -56,7 +56,8 @@ namespace UnityEngine
 		}
 	}
 
-	// Completes over a few frames, then runs its work.
+	// Completes over a few frames, then runs its work when next asked whether it is done. Its progress climbs to 1 over
+	// those frames; as documented, it halts at 0.9 while allowSceneActivation is false.
 	public class AsyncOperation : YieldInstruction
 	{
 		readonly int frames;
@@ -75,8 +76,7 @@ namespace UnityEngine
 
 		public float progress {
 			get {
-				Check();
-				return done ? 1f : Mathf.Min(0.9f, (Time.frameCount - startFrame) / (float)frames);
+				return done ? 1f : Mathf.Min(allowSceneActivation ? 1f : 0.9f, (Time.frameCount - startFrame) / (float)frames);
 			}
 		}
 
