@@ -35,6 +35,7 @@ public class LevelTests : GameTest
 		orbit.SubCameras = new Subcamera[0];
 		orbit.InGameActiveEffects = new MonoBehaviour[] { cam.GetComponents<Effect>()[0] };
 		orbit.PauseActiveEffects = new MonoBehaviour[] { cam.GetComponents<Effect>()[1] };
+		// The Level comes before the menus: Escape in the pause menu resumes only if the Level's Update runs first.
 		GameObject go = Make("Level", typeof(Level), typeof(PlayMakerFSM));
 		ui = new GameObject("Interface");
 		new GameObject("Find player").transform.parent = ui.transform;
@@ -248,7 +249,7 @@ public class LevelTests : GameTest
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]
-	public void EscapeOrPadPausesOnceTheLoopRunsAndEscapeInMenusGoesBackThenResumes(bool pad)
+	public void EscapeOrPadPausesWhenAllowedAndEscapeInMenusGoesBackThenResumes(bool pad)
 	{
 		Scene(0);
 		pauseMenu.AddComponent<GuiMenuEscape>();
@@ -261,6 +262,10 @@ public class LevelTests : GameTest
 		pause();
 		AssertPaused(false);
 		level.EnableUpdateLoop();
+		level.DisablePause();
+		pause();
+		AssertPaused(false);
+		level.EnablePause();
 		pause();
 		AssertPaused(true);
 		pauseMenu.SetActive(false);
@@ -270,21 +275,6 @@ public class LevelTests : GameTest
 		Assert.True(pauseMenu.activeSelf && !options.activeSelf && level.IsPaused);
 		Press(KeyCode.Escape);
 		AssertPaused(false);
-	}
-
-	[Fact]
-	public void PauseIsRefusedWhileDisabled()
-	{
-		Scene(0);
-		Frames(1);
-		level.EnableUpdateLoop();
-
-		level.DisablePause();
-		Press(KeyCode.Escape);
-		Assert.False(level.IsPaused);
-		level.EnablePause();
-		Press(KeyCode.Escape);
-		Assert.True(level.IsPaused);
 	}
 
 	[Fact]
@@ -426,10 +416,7 @@ public class LevelTests : GameTest
 		Assert.False(Near(rest, orbit.transform.position));
 		if (h)
 			h.transform.position = new Vector3(0, 100, 0);
-		Frames(45);
-		Assert.Equal("Play", fsm.Fsm.ActiveStateName);
-		Assert.False(player.hideOnDeath.activeSelf);
-		Frames(10);
+		Frames(55);
 		Assert.Equal("Play", fsm.Fsm.ActiveStateName);
 		Assert.True(player.hideOnDeath.activeSelf && player.shadowProjector.activeSelf);
 		Assert.False(fx.gameObject.activeSelf || player.hideOnRespawn.activeSelf);

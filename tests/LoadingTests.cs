@@ -59,8 +59,10 @@ public class LoadingTests : GameTest
 		Assert.Equal(LevelManager.LOADINGLEVEL, fadedIn);
 	}
 
-	[Fact]
-	public void AfterALevelWithTextItShowsTheTextAndWaitsForSelect()
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void AfterALevelWithTextItShowsTheTextAndWaitsForSelectByMouseOrPad(bool pad)
 	{
 		SELSAVIA_Localization.Instance.SetGameLanguage(SystemLanguage.English);
 		LevelLoad load = Screen("1-1", "1-2");
@@ -70,7 +72,16 @@ public class LoadingTests : GameTest
 		Assert.False(load.loadingText.gameObject.activeSelf || load.wormhole.activeSelf || load.LoadCamera.gameObject.activeSelf);
 		Assert.True(load.canvas.gameObject.activeSelf && load.TextCamera.gameObject.activeSelf);
 		Assert.Equal("Text", fsm.Fsm.ActiveStateName);
-		Input.SetButton("Select Destination / Rotate Camera", true);
+		if (pad) {
+			GameInput.Reset();
+			Rewired.Player player = Rewired.ReInput.players.GetPlayer(0);
+			Rewired.Joystick joystick = new Rewired.Joystick(System.Guid.Empty);
+			player.controllers.AddJoystick(joystick);
+			player.controllers.SetLastActiveController(joystick);
+			player.SetButton("GUI OK", true);
+		} else {
+			Input.SetButton("Select Destination / Rotate Camera", true);
+		}
 		Frames(1);
 		Assert.Equal("Fade out", fsm.Fsm.ActiveStateName);
 		Frames(10);
