@@ -49,9 +49,8 @@ public class SELSAVIAAudio : ScriptableObject
 	}
 	
 	void LoadUserValues(){
-		// The master volume always restarts at its default: the value under "SELSAVIAAudio_Master"
-		// is written by SaveUserValues but never read back.
-		MasterChannelVolume = defaultMasterChannelVolume;
+		// The master volume is read back from "SELSAVIAAudio_Master", as SaveUserValues writes it.
+		MasterChannelVolume = PlayerPrefs.GetFloat("SELSAVIAAudio_Master", defaultMasterChannelVolume);
 		// Stored as an enum name and parsed back, so renaming an AudioQuality member makes
 		// Enum.Parse throw on saves holding the old name.
 		SoundQuality = (AudioQuality)(int)Enum.Parse(typeof(AudioQuality), PlayerPrefs.GetString("SELSAVIAAudio_Quality", Enum.GetName(typeof(AudioQuality), defaultSoundQuality)));

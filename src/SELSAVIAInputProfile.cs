@@ -15,8 +15,8 @@ public class SELSAVIAInputProfile
 	public SELSAVIAInputValue[] inputs =  new SELSAVIAInputValue[0];
 	
 	/// <summary>
-	/// Adds template inputs this profile lacks at the template's index, then drops inputs not in
-	/// the template, so index i matches InputNames[i].
+	/// Adds template inputs this profile lacks, drops inputs not in the template and sorts the rest
+	/// into the template's order, so index i matches InputNames[i].
 	/// </summary>
 	public void BuildFromTemplate(SELSAVIAInputTemplate template)
 	{
@@ -48,6 +48,8 @@ public class SELSAVIAInputProfile
 		        i++;
 		    }
 		}
+	    // The inserts above can leave inputs out of the template's order, so they are sorted into it.
+	    this.inputs = this.inputs.OrderBy(t => Array.IndexOf(template.InputNames,t.InputID)).ToArray();
 	}
 	
 	private void AddInput(string name,int position)

@@ -53,6 +53,8 @@ namespace UnityEngine
 			loadedLevelName = "";
 			isLoadingLevel = false;
 			loadHistory.Clear();
+			platform = RuntimePlatform.WindowsPlayer;
+			systemLanguage = SystemLanguage.English;
 		}
 	}
 

@@ -142,6 +142,8 @@ namespace UnityEngine
 
 		public Component AddComponent(Type type)
 		{
+			if (type == typeof(RectTransform) && !(transformValue is RectTransform))
+				return ReplaceTransform();
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
 				foreach (Type needed in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
 					if (needed != null && GetComponent(needed) == null)
@@ -153,6 +155,28 @@ namespace UnityEngine
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+
+		// As in the engine, adding a RectTransform (a UI object) replaces the Transform, keeping its pose,
+		// parent and children.
+		Component ReplaceTransform()
+		{
+			Transform old = transformValue;
+			RectTransform rt = (RectTransform)AddComponentQuietly(typeof(RectTransform));
+			rt.localPosition = old.localPosition;
+			rt.localRotation = old.localRotation;
+			rt.localScale = old.localScale;
+			if (old.parent != null)
+				rt.AttachQuietly(old.parent);
+			old.DetachQuietly();
+			foreach (Transform child in old.Children) {
+				child.DetachQuietly();
+				child.AttachQuietly(rt);
+			}
+			components.Remove(rt);
+			components[components.IndexOf(old)] = rt;
+			transformValue = rt;
+			return rt;
+		}
 
 		public Component AddComponent(string className)
 		{
