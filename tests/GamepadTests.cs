@@ -133,6 +133,7 @@ public class GamepadTests : GameTest
 			level.Pause();
 		Frames(2);
 
+		SELSAVIAGameProperties.Instance.gamepadRumble = SELSAVIAGameProperties.Instance.gamepadDualshockLights = true;
 		Assert.Equal(left, pad.vibrationLeftMotor);
 		Assert.Equal(lights ? Color.red : default(Color), pad.GetExtension<DualShock4Extension>().lightColor);
 	}

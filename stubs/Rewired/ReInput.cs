@@ -25,7 +25,8 @@ namespace Rewired
 
 			internal IEnumerable<Player> All { get { return players.Values; } }
 
-			internal void Clear() { players.Clear(); }
+			// The players live as long as the program (the game keeps them), so a reset empties their state instead.
+			internal void Clear() { foreach (Player p in players.Values) p.Clear(); }
 		}
 
 		static readonly PlayerHelper helper = new PlayerHelper();
@@ -42,7 +43,7 @@ namespace Rewired
 			foreach (Player p in helper.All) p.EndFrame();
 		}
 
-		/// <summary>Forgets every player, with its state and joysticks.</summary>
+		/// <summary>Empties every player's state and joysticks.</summary>
 		internal static void ResetState() {
 			helper.Clear();
 		}
@@ -75,6 +76,8 @@ namespace Rewired
 
 			/// <summary>Stand-in-only: marks the controller the player used last (null for none).</summary>
 			public void SetLastActiveController(Controller controller) { lastActive = controller; }
+
+			internal void Clear() { joysticks.Clear(); lastActive = null; }
 		}
 
 		readonly ControllerHelper controllerHelper = new ControllerHelper();
@@ -117,6 +120,15 @@ namespace Rewired
 		static float Read(Dictionary<string, float> d, string name) {
 			float v;
 			return name != null && d.TryGetValue(name, out v) ? v : 0f;
+		}
+
+		internal void Clear() {
+			controllerHelper.Clear();
+			held.Clear();
+			pendingDown.Clear();
+			down.Clear();
+			axes.Clear();
+			prevAxes.Clear();
 		}
 
 		internal void BeginFrame() {
