@@ -85,6 +85,7 @@ public class SELSAVIAGuiControlComponent : MonoBehaviour {
 		//
 		// Establecer los estados iniciales
 		//
+		started=true;
 		SetState(initialState);
 		CalculateSize();
 		//
@@ -95,7 +96,6 @@ public class SELSAVIAGuiControlComponent : MonoBehaviour {
 			// enables it again.
 			gameObject.SetActiveRecursively(false);
 		}
-		started=true;
 	}
 	
 	/// <summary>

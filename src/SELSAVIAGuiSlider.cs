@@ -88,11 +88,11 @@ public class SELSAVIAGuiSlider : MonoBehaviour {
 			float mouseY=Input.mousePosition.y-screen.y;
 			if(orientation==Orientation.Horizontal){
 				// The value is the distance from the left edge of the control mapped onto the
-				// range width. minValue is not added, so values start at 0. A width of 200 with
-				// range 0..1 gives 0.25 at pixel 50.
-				currentValue=mouseX*(maxValue-minValue)/screen.width;
+				// range width, starting at minValue. A width of 200 with range 0..1 gives 0.25 at
+				// pixel 50.
+				currentValue=minValue+mouseX*(maxValue-minValue)/screen.width;
 			}else{
-				currentValue=mouseY*(maxValue-minValue)/screen.height;
+				currentValue=minValue+mouseY*(maxValue-minValue)/screen.height;
 			}
 		}
 		///
@@ -130,12 +130,12 @@ public class SELSAVIAGuiSlider : MonoBehaviour {
 		if(orientation==Orientation.Horizontal){
 			// Maps the value back to pixels and centres the thumb on it: value 0.5 on a 200 px bar
 			// with range 1 gives 100 minus half the thumb width, plus the bar's inset x.
-			thumbScreen.x=(currentValue/((maxValue-minValue)/originalScreen.width))-thumbScreen.width/2+controlTexture.pixelInset.x;
+			thumbScreen.x=((currentValue-minValue)/((maxValue-minValue)/originalScreen.width))-thumbScreen.width/2+controlTexture.pixelInset.x;
 			// The cross-axis offset is in design pixels, scaled like the rest of the GUI.
 			thumbScreen.y=Screen.height/control.BaseScreenHeight*ThumbOffset+controlTexture.pixelInset.y;
 		}else{
 			thumbScreen.x=Screen.height/control.BaseScreenHeight*ThumbOffset+controlTexture.pixelInset.x;
-			thumbScreen.y=(currentValue/((maxValue-minValue)/originalScreen.height))-thumbScreen.height/2+controlTexture.pixelInset.y;
+			thumbScreen.y=((currentValue-minValue)/((maxValue-minValue)/originalScreen.height))-thumbScreen.height/2+controlTexture.pixelInset.y;
 		}
 		
 		thumbControl.guiTexture.pixelInset=thumbScreen;
