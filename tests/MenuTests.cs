@@ -200,6 +200,11 @@ public class MenuTests : GameTest
 		text.transform.parent = menu.transform;
 		box.GetComponent<SELSAVIAGuiLabelContainer>().controlText = text.guiText;
 		box.GetComponent<SELSAVIAGuiLabelContainer>().textPosition = new Vector2(10, 5);
+		GameObject button = Control(menu.transform, 100, 400, typeof(SELSAVIAGuiButton));
+		GameObject caption = Make("caption", typeof(SELSAVIAGuiLabel));
+		caption.transform.parent = menu.transform;
+		caption.GetComponent<SELSAVIAGuiLabel>().DesktopFontSize = 20;
+		button.GetComponent<SELSAVIAGuiButton>().controlText = caption.guiText;
 		GameObject half = Control(menu.transform, 0, 300);
 		half.GetComponent<SELSAVIAGuiControlComponent>().PixelInsetPercentajeOverride = new Rect(0.5f, 0, 0, 0);
 		menu.SetActiveRecursively(true);
@@ -213,6 +218,8 @@ public class MenuTests : GameTest
 		Assert.Equal(new Rect(200, 200, 400, 100), box.guiTexture.pixelInset);
 		Assert.Equal(new Vector2(220, 210), text.guiText.pixelOffset);
 		Assert.Equal(new Rect(1024, 600, 400, 100), half.guiTexture.pixelInset);
+		Assert.Equal(new Vector2(200, 800), caption.guiText.pixelOffset);
+		Assert.Equal(40, caption.guiText.fontSize);
 	}
 
 	[Fact]
@@ -319,22 +326,28 @@ public class MenuTests : GameTest
 		Assert.False(check.isChecked);
 	}
 
-	// A slider 200 pixels wide from 1 to 3 in steps of 0.5, whose change shows the panel.
-	internal static SELSAVIAGuiSlider Slider(GameObject panel, params Type[] types)
+	// A slider bar at (x, y), 200 pixels wide, with its thumb (left inactive, for the fields to be set).
+	internal static SELSAVIAGuiSlider Bar(float x, float y, params Type[] types)
 	{
-		GameObject bar = Control(null, 100, 100, new[] { typeof(SELSAVIAGuiSlider), typeof(SELSAVIAGuiEnableDisableObjectOnClick) }.Concat(types).ToArray());
-		SELSAVIAGuiSlider slider = bar.GetComponent<SELSAVIAGuiSlider>();
+		SELSAVIAGuiSlider slider = Control(null, x, y, new[] { typeof(SELSAVIAGuiSlider) }.Concat(types).ToArray()).GetComponent<SELSAVIAGuiSlider>();
+		slider.thumbControl = Control(null, 0, 0).GetComponent<SELSAVIAGuiControlComponent>();
+		slider.thumbControl.guiTexture.pixelInset = new Rect(0, 0, 20, 20);
+		slider.thumbControl.gameObject.SetActive(true);
+		slider.orientation = SELSAVIAGuiSlider.Orientation.Horizontal;
+		return slider;
+	}
+
+	// A slider from 1 to 3 in steps of 0.5, whose change shows the panel.
+	static SELSAVIAGuiSlider Slider(GameObject panel, params Type[] types)
+	{
+		SELSAVIAGuiSlider slider = Bar(100, 100, new[] { typeof(SELSAVIAGuiEnableDisableObjectOnClick) }.Concat(types).ToArray());
 		slider.minValue = 1;
 		slider.maxValue = 3;
 		slider.currentValue = 1;
 		slider.valueStep = 0.5f;
-		slider.orientation = SELSAVIAGuiSlider.Orientation.Horizontal;
-		slider.thumbControl = Control(null, 0, 0).GetComponent<SELSAVIAGuiControlComponent>();
-		slider.thumbControl.guiTexture.pixelInset = new Rect(0, 0, 20, 20);
-		bar.GetComponent<SELSAVIAGuiEnableDisableObjectOnClick>().activateObjects = new[] { panel };
-		Receivers(bar, bar.GetComponent<SELSAVIAGuiEnableDisableObjectOnClick>());
-		slider.thumbControl.gameObject.SetActive(true);
-		bar.SetActive(true);
+		slider.GetComponent<SELSAVIAGuiEnableDisableObjectOnClick>().activateObjects = new[] { panel };
+		Receivers(slider.gameObject, slider.GetComponent<SELSAVIAGuiEnableDisableObjectOnClick>());
+		slider.gameObject.SetActive(true);
 		return slider;
 	}
 
