@@ -38,7 +38,6 @@ public class GuiHookTests : GameTest
 
 	static void PadButton(string action)
 	{
-		GameInput.Reset();
 		Rewired.ReInput.players.GetPlayer(0).SetButton(action, true);
 		Frames(1);
 		Rewired.ReInput.players.GetPlayer(0).SetButton(action, false);

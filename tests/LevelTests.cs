@@ -164,7 +164,6 @@ public class LevelTests : GameTest
 
 	static void PressPadPause()
 	{
-		GameInput.Reset();
 		Rewired.ReInput.players.GetPlayer(0).SetButton("Pause", true);
 		Frames(1);
 		Rewired.ReInput.players.GetPlayer(0).SetButton("Pause", false);

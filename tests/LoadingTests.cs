@@ -73,7 +73,6 @@ public class LoadingTests : GameTest
 		Assert.True(load.canvas.gameObject.activeSelf && load.TextCamera.gameObject.activeSelf);
 		Assert.Equal("Text", fsm.Fsm.ActiveStateName);
 		if (pad) {
-			GameInput.Reset();
 			Rewired.Player player = Rewired.ReInput.players.GetPlayer(0);
 			Rewired.Joystick joystick = new Rewired.Joystick(System.Guid.Empty);
 			player.controllers.AddJoystick(joystick);
