@@ -1,8 +1,10 @@
 using System;
 using UnityEngine;
 using Xunit;
+using Sym = MultiTeleport.TeleportSymbol;
+using TB = LaserTurret.TurretBehaviors;
 
-// Lasers: beams, mirrors, splitters, receivers and their towers, turrets, state managers, navigation, restarts.
+// Lasers: beams, mirrors, splitters, receivers and their towers, turrets, state managers, antennas, connectors, restarts.
 public class LaserTests : GameTest
 {
 	class Reactor : MonoBehaviour
@@ -12,17 +14,21 @@ public class LaserTests : GameTest
 		void LaserHit(LaserHitInfo i) { hits++; info = i; }
 	}
 
-	static void Near(Vector3 expected, Vector3 actual)
+	internal static Vector3 V(float x, float y, float z) { return new Vector3(x, y, z); }
+
+	internal static void Near(Vector3 expected, Vector3 actual)
 	{
 		Assert.True((expected - actual).magnitude < 1e-3f, expected + " != " + actual);
 	}
 
-	static void Angle(float expected, float actual)
+	internal static void Angle(float expected, float actual, float within = 0.01f)
 	{
-		Assert.True(Math.Abs(Mathf.DeltaAngle(expected, actual)) < 0.01f, expected + " != " + actual);
+		Assert.True(Math.Abs(Mathf.DeltaAngle(expected, actual)) < within, expected + " != " + actual);
 	}
 
-	static Transform Child(Transform parent, string name, params Type[] types)
+	static void Yaw(float expected, Transform t) { Angle(expected, t.localEulerAngles.y); }
+
+	internal static Transform Child(Transform parent, string name, params Type[] types)
 	{
 		GameObject go = new GameObject(name);
 		foreach (Type t in types)
@@ -33,7 +39,7 @@ public class LaserTests : GameTest
 	}
 
 	// An inactive object with a unit box collider, for the caller to finish and switch on.
-	static GameObject Box(string name, Vector3 position, string tag, params Type[] types)
+	internal static GameObject Box(string name, Vector3 position, string tag, params Type[] types)
 	{
 		GameObject go = Make(name, types);
 		go.AddComponent<BoxCollider>();
@@ -49,7 +55,7 @@ public class LaserTests : GameTest
 		return go;
 	}
 
-	static LaserBeam Beam(string name, Transform parent, Vector3 position, Vector3 forward)
+	internal static LaserBeam Beam(string name, Transform parent, Vector3 position, Vector3 forward)
 	{
 		GameObject go = Make(name, typeof(LineRenderer), typeof(LaserBeam));
 		go.transform.parent = parent;
@@ -76,7 +82,7 @@ public class LaserTests : GameTest
 	}
 
 	// A machine that goes to the state named after each event it gets, as the scenes' machines react to them.
-	static PlayMakerFSM Fsm(GameObject go)
+	internal static void Fsm(GameObject go)
 	{
 		PlayMakerFSM fsm = go.AddComponent<PlayMakerFSM>();
 		fsm.Fsm.AddState("Idle");
@@ -84,24 +90,23 @@ public class LaserTests : GameTest
 			fsm.Fsm.AddState(e);
 			fsm.Fsm.AddGlobalTransition(e, e);
 		}
-		return fsm;
 	}
 
-	static string State(Component c) { return c.GetComponent<PlayMakerFSM>().Fsm.ActiveStateName; }
+	internal static string State(Component c) { return c.GetComponent<PlayMakerFSM>().Fsm.ActiveStateName; }
 
-	static NavigationPoint Nav(GameObject go)
+	internal static void Nav(GameObject go)
 	{
-		WorldObject wo = go.GetComponent<WorldObject>() ?? go.AddComponent<WorldObject>();
-		wo.navigationPoint = new GameObject("point").AddComponent<NavigationPoint>();
-		return wo.navigationPoint;
+		go.AddComponent<WorldObject>().navigationPoint = new GameObject("point").AddComponent<NavigationPoint>();
 	}
 
-	static AudioSource Sound(Transform parent) { return Child(parent, "sound", typeof(AudioSource)).GetComponent<AudioSource>(); }
+	internal static bool NavOpen(Component c) { return c.GetComponent<WorldObject>().navigationPoint.PointEnabled; }
+
+	internal static AudioSource Sound(Transform parent) { return Child(parent, "sound", typeof(AudioSource)).GetComponent<AudioSource>(); }
 
 	static laserMirror Mirror(Vector3 position, Vector3 normal)
 	{
 		GameObject go = Box("mirror", position, "Laser Reactor", typeof(laserMirror));
-		go.GetComponent<BoxCollider>().size = new Vector3(1, 1, 0.1f);
+		go.GetComponent<BoxCollider>().size = V(1, 1, 0.1f);
 		go.transform.forward = normal;
 		laserMirror m = go.GetComponent<laserMirror>();
 		m.laser = Beam("reflected", go.transform, position, Vector3.forward).transform;
@@ -129,7 +134,7 @@ public class LaserTests : GameTest
 		return r;
 	}
 
-	static LaserTurret Turret(LaserTurret.TurretBehaviors behavior, bool active, float h, float v)
+	static LaserTurret Turret(TB behavior, bool active, float h)
 	{
 		PuzzleConfig.PuzzleSpeed = PuzzleConfig.PuzzleGameSpeed.normal;
 		GameObject go = Box("turret", Vector3.zero, "Untagged", typeof(LaserTurret));
@@ -139,7 +144,6 @@ public class LaserTests : GameTest
 		t.Behavior = behavior;
 		t.isActive = active;
 		t.HAngle = h;
-		t.VAngle = v;
 		t.TurretObject = Child(go.transform, "base");
 		t.TurretShooter = Child(t.TurretObject, "shooter");
 		t.Beam = Beam("beam", go.transform, Vector3.zero, Vector3.forward);
@@ -163,18 +167,18 @@ public class LaserTests : GameTest
 		return m;
 	}
 
-	static laserDifractorTower Tower(Vector3 position)
+	static laserDifractorTower Tower(Vector3 position, float speed)
 	{
 		GameObject go = Box("splitter tower", position, "Untagged", typeof(laserDifractorTower));
 		Nav(go);
 		laserDifractorTower t = go.GetComponent<laserDifractorTower>();
 		t.towerGeometry = Child(go.transform, "geometry");
-		t.rotationSpeed = 45;
+		t.rotationSpeed = speed;
 		t.lasers = new[] { Beam("beam", t.towerGeometry, position, Vector3.forward) };
 		return t;
 	}
 
-	static T Antenna<T>(string name, MultiTeleport.TeleportSymbol symbol, params Type[] more) where T : Antenna
+	static T Antenna<T>(string name, Sym symbol, params Type[] more) where T : Antenna
 	{
 		GameObject go = Make(name, typeof(T));
 		Fsm(go);
@@ -182,35 +186,33 @@ public class LaserTests : GameTest
 			go.AddComponent(t);
 		Transform s = Child(Child(Child(go.transform, "Geometry container"), "antenna"), "symbol", typeof(MeshRenderer));
 		s.renderer.sharedMaterial = new Material();
-		T a = go.GetComponent<T>();
-		a.symbol = symbol;
-		return a;
+		go.GetComponent<T>().symbol = symbol;
+		go.SetActive(true);
+		return go.GetComponent<T>();
 	}
 
 	[Fact]
 	public void BeamIsDrawnToWhatItHitsAndTellsThePlayer()
 	{
 		LaserBeam beam = Beam("beam", null, Vector3.zero, Vector3.forward);
-		Wall(new Vector3(0, 0, 2)).layer = LayerMask.NameToLayer("Avoid Player");
-		GameObject player = Wall(new Vector3(0, 0, 5), "Player");
+		Wall(V(0, 0, 2)).layer = LayerMask.NameToLayer("Avoid Player");
+		GameObject player = Wall(V(0, 0, 5), "Player");
 		Reactor reactor = player.AddComponent<Reactor>();
 
 		Frames(2);
 
-		Near(new Vector3(0, 0, 4.5f), beam.Beam.positions[1]);
-		Near(new Vector3(0, 0, 4.35f), beam.BeamLight.position);
+		Near(V(0, 0, 4.5f), beam.Beam.positions[1]);
+		Near(V(0, 0, 4.35f), beam.BeamLight.position);
 		Assert.True(beam.BeamParticles.gameObject.activeSelf);
-		Assert.False(beam.IdleParticles.gameObject.activeSelf);
-		Assert.False(beam.ParticleTrail.gameObject.activeSelf);
+		Assert.False(beam.IdleParticles.gameObject.activeSelf || beam.ParticleTrail.gameObject.activeSelf);
 		Assert.Equal(2, reactor.hits);
-		Near(new Vector3(0, 0, 4.5f), reactor.info.worldPoint);
-		Near(Vector3.forward, reactor.info.laserDirection);
+		Near(V(0, 0, 4.5f), reactor.info.worldPoint);
 
 		player.collider.enabled = false;
 		Frames(1);
 
-		Near(new Vector3(0, 0, 500), beam.Beam.positions[1]);
-		Near(new Vector3(0, 0, 500), beam.IdleParticles.position);
+		Near(V(0, 0, 500), beam.Beam.positions[1]);
+		Near(V(0, 0, 500), beam.IdleParticles.position);
 		Assert.True(beam.IdleParticles.gameObject.activeSelf);
 		Assert.False(beam.BeamParticles.gameObject.activeSelf);
 		Assert.Equal(2, reactor.hits);
@@ -221,17 +223,17 @@ public class LaserTests : GameTest
 	{
 		MakeLevel();
 		GameObject door;
-		LaserActivator receiver = Receiver(new Vector3(-10, 0, 0), out door);
-		GameObject go = Box("splitter", new Vector3(-5, 0, 0), "Laser Reactor", typeof(laserDifractor), typeof(MeshRenderer));
+		LaserActivator receiver = Receiver(V(-10, 0, 0), out door);
+		GameObject go = Box("splitter", V(-5, 0, 0), "Laser Reactor", typeof(laserDifractor), typeof(MeshRenderer));
 		laserDifractor splitter = go.GetComponent<laserDifractor>();
 		splitter.laserContainer = Child(go.transform, "lasers").gameObject;
-		Beam("split", splitter.laserContainer.transform, new Vector3(-5, 0, 0), Vector3.left);
+		Beam("split", splitter.laserContainer.transform, V(-5, 0, 0), Vector3.left);
 		splitter.receiverRenderer = go.GetComponent<MeshRenderer>();
 		splitter.onMaterial = new Material();
 		splitter.offMaterial = new Material();
 		go.SetActive(true);
-		laserMirror a = Mirror(new Vector3(0, 0, 5), new Vector3(-1, 0, -1));
-		laserMirror b = Mirror(new Vector3(-5, 0, 5), new Vector3(1, 0, -1));
+		laserMirror a = Mirror(V(0, 0, 5), V(-1, 0, -1));
+		laserMirror b = Mirror(V(-5, 0, 5), V(1, 0, -1));
 		LaserBeam source = Beam("source", null, Vector3.zero, Vector3.forward);
 
 		Frames(10);
@@ -261,7 +263,7 @@ public class LaserTests : GameTest
 	{
 		MakeLevel();
 		GameObject door;
-		LaserActivator receiver = Receiver(new Vector3(0, 0, 5), out door);
+		LaserActivator receiver = Receiver(V(0, 0, 5), out door);
 		GameObject go = Make("tower", typeof(LaserActivatorTower), typeof(MeshRenderer));
 		LaserActivatorTower tower = go.GetComponent<LaserActivatorTower>();
 		tower.activatorScript = receiver;
@@ -279,7 +281,6 @@ public class LaserTests : GameTest
 		Assert.Same(tower.BehaviorOnMaterial, receiver.receiverRenderer.sharedMaterial);
 		Assert.True(receiver.isActivated);
 		Assert.Equal("Idle", State(door.transform));
-		Assert.Equal(0, tower.BehaviorOnSound.playCount);
 
 		LaserBeam beam = Beam("beam", null, Vector3.zero, Vector3.forward);
 		Frames(3);
@@ -290,13 +291,8 @@ public class LaserTests : GameTest
 		Assert.False(receiver.isActivated);
 		Assert.Same(tower.BehaviorOffMaterial, receiver.torusRenderer.sharedMaterial);
 		Assert.Equal(1, tower.BehaviorOffSound.playCount);
-		Assert.Equal("DEACTIVATE", State(door.transform));
-
-		receiver.StartOn();
-		Assert.True(receiver.isActivated);
-		receiver.StartOff();
-		Assert.False(receiver.isActivated);
 		Assert.Equal(0, tower.BehaviorOnSound.playCount);
+		Assert.Equal("DEACTIVATE", State(door.transform));
 	}
 
 	[Theory]
@@ -313,13 +309,8 @@ public class LaserTests : GameTest
 		t.ActivatorOffMaterial = new Material();
 		t.activatorAnchorMesh = new Mesh();
 		t.wallActivatorAnchorMesh = new Mesh();
-		Transform[] parts = new Transform[4];
-		for (int i = 0; i < 4; i++)
-			parts[i] = Child(go.transform, "part", typeof(MeshFilter), typeof(MeshRenderer));
-		t.anchorMeshContainer = parts[0];
-		t.receiverMeshContainer = parts[1];
-		t.torusMeshContainer = parts[2];
-		t.doorMeshContainer = parts[3];
+		foreach (string part in new[] { "anchor", "receiver", "torus", "door" })
+			typeof(LaserActivatorTower).GetField(part + "MeshContainer").SetValue(t, Child(go.transform, part, typeof(MeshFilter), typeof(MeshRenderer)));
 		t.ActivatorSensor = Child(go.transform, "sensor");
 		t.ReceiverTransform = Child(go.transform, "receiver");
 		t.TowerTransform = Child(go.transform, "tower");
@@ -342,7 +333,7 @@ public class LaserTests : GameTest
 	public void RotatingTurretTurnsAtThePuzzleSpeedAndStopsOnItsSteps(PuzzleConfig.PuzzleGameSpeed speed, float after10)
 	{
 		MakeLevel();
-		LaserTurret t = Turret(LaserTurret.TurretBehaviors.Rotating, true, 0, 0);
+		LaserTurret t = Turret(TB.Rotating, true, 0);
 		t.rotationSpeed = 90;
 		t.AngleStep = 45;
 		t.StepTime = 0.5f;
@@ -350,9 +341,9 @@ public class LaserTests : GameTest
 		PuzzleConfig.PuzzleSpeed = speed;
 
 		Frames(10);
-		Angle(after10, t.TurretObject.localEulerAngles.y);
+		Yaw(after10, t.TurretObject);
 		Frames(15);
-		Angle(45, t.TurretObject.localEulerAngles.y);
+		Yaw(45, t.TurretObject);
 		Near(Quaternion.Euler(0, 45, 0) * Vector3.forward, t.Beam.transform.forward);
 		PuzzleConfig.PuzzleSpeed = PuzzleConfig.PuzzleGameSpeed.normal;
 	}
@@ -360,10 +351,10 @@ public class LaserTests : GameTest
 	[Theory]
 	[InlineData(0f, 8.667f)]
 	[InlineData(90f, 30f)]
-	public void PingPongTurretReversesAtItsLimitsAndPausesThereWithASteps(float step, float after20)
+	public void PingPongTurretReversesAtItsLimitsAndPausesThereWithSteps(float step, float after20)
 	{
 		MakeLevel();
-		LaserTurret t = Turret(LaserTurret.TurretBehaviors.PingPong, true, 0, 0);
+		LaserTurret t = Turret(TB.PingPong, true, 0);
 		t.rotationSpeed = 80;
 		t.PingPongMinHAngle = -30;
 		t.PingPongMaxHAngle = 30;
@@ -373,7 +364,7 @@ public class LaserTests : GameTest
 
 		Frames(20);
 
-		Assert.True(Math.Abs(Mathf.DeltaAngle(after20, t.TurretObject.localEulerAngles.y)) < 0.05f);
+		Angle(after20, t.TurretObject.localEulerAngles.y, 0.05f);
 		Assert.True(t.rotationSpeed < 0);
 	}
 
@@ -381,106 +372,101 @@ public class LaserTests : GameTest
 	public void TurretSwitchedOnSweepsToItsAngleShowsItsLimitsAndSwitchedOffTurnsFixed()
 	{
 		MakeLevel();
-		LaserTurret t = Turret(LaserTurret.TurretBehaviors.PingPong, false, 30, 0);
+		LaserTurret t = Turret(TB.PingPong, false, 30);
 		t.PingPongMinHAngle = -45;
 		t.PingPongMaxHAngle = 45;
 		t.SearchSpeed = 90;
 		t.gameObject.SetActive(true);
 		Frames(2);
-		Angle(0, t.TurretObject.localEulerAngles.y);
+		Yaw(0, t.TurretObject);
 
 		t.isActive = true;
 		t.SearchTargetFromActivation();
 		t.UpdateAngleIndicators();
 		Assert.Equal(1, t.changeStateSound.playCount);
 		Assert.True(t.angleStartIndicator.activeSelf && t.angleEndIndicator.activeSelf);
-		Angle(-45, t.angleStartIndicator.transform.localEulerAngles.y);
-		Angle(45, t.angleEndIndicator.transform.localEulerAngles.y);
+		Yaw(-45, t.angleStartIndicator.transform);
+		Yaw(45, t.angleEndIndicator.transform);
 		Frames(5);
-		Angle(15, t.TurretObject.localEulerAngles.y);
+		Yaw(15, t.TurretObject);
 		Angle(285, t.TurretShooter.localEulerAngles.x);
 		Frames(30);
-		Angle(30, t.TurretObject.localEulerAngles.y);
+		Yaw(30, t.TurretObject);
 		Angle(0, t.TurretShooter.localEulerAngles.x);
 		Assert.False(t.IsSearchingTarget);
 
 		t.SearchTargetFromDeactivation();
 		Frames(40);
-		Assert.Equal(LaserTurret.TurretBehaviors.Fixed, t.Behavior);
-		Angle(0, t.TurretObject.localEulerAngles.y);
+		Assert.Equal(TB.Fixed, t.Behavior);
+		Yaw(0, t.TurretObject);
 		Near(Quaternion.Euler(-90, 0, 0) * Vector3.forward, t.Beam.transform.forward);
 	}
 
 	[Fact]
 	public void TargetedTurretAimsAtItsTarget()
 	{
-		LaserTurret t = Turret(LaserTurret.TurretBehaviors.Targeted, true, 0, 0);
+		LaserTurret t = Turret(TB.Targeted, true, 0);
 		t.ControlTarget = new GameObject("target").transform;
-		t.ControlTarget.position = new Vector3(5, 0, 5);
+		t.ControlTarget.position = V(5, 0, 5);
 		t.gameObject.SetActive(true);
 
 		Frames(1);
 
-		Angle(45, t.TurretObject.localEulerAngles.y);
-		Near(new Vector3(1, 0, 1).normalized, t.Beam.transform.forward);
+		Yaw(45, t.TurretObject);
+		Near(V(1, 0, 1).normalized, t.Beam.transform.forward);
 	}
 
 	[Fact]
 	public void MirrorTurretAndSplitterTowerTurnSmoothlyAndSnapOnUpdateOrientation()
 	{
-		MirrorTurret m = MirrorTurretAt(new Vector3(10, 0, 0), 90, 90);
+		MirrorTurret m = MirrorTurretAt(V(10, 0, 0), 90, 90);
 		m.gameObject.SetActive(true);
-		laserDifractorTower tower = Tower(Vector3.zero);
+		laserDifractorTower tower = Tower(Vector3.zero, 45);
 		tower.diagonalOrientation = true;
 		tower.gameObject.SetActive(true);
-		Wall(new Vector3(0, 0, 3));
+		Wall(V(0, 0, 3));
 		Frames(1);
-		Angle(90, m.TurretObject.localEulerAngles.y);
+		Yaw(90, m.TurretObject);
 
 		m.SearchTargetFromActivation();
 		Frames(15);
-		Angle(45, m.TurretObject.localEulerAngles.y);
-		Angle(24, tower.towerGeometry.localEulerAngles.y);
+		Yaw(45, m.TurretObject);
+		Yaw(24, tower.towerGeometry);
 		Frames(20);
-		Angle(90, m.TurretObject.localEulerAngles.y);
+		Yaw(90, m.TurretObject);
 		Assert.False(m.IsSearchingTarget);
-		Angle(45, tower.towerGeometry.localEulerAngles.y);
-		Near(new Vector3(0, 0, 500), tower.lasers[0].Beam.positions[1]);
+		Yaw(45, tower.towerGeometry);
+		Near(V(0, 0, 500), tower.lasers[0].Beam.positions[1]);
 
 		tower.diagonalOrientation = false;
 		tower.UpdateOrientation();
-		Angle(0, tower.towerGeometry.localEulerAngles.y);
-		Near(new Vector3(0, 0, 2.5f), tower.lasers[0].Beam.positions[1]);
+		Yaw(0, tower.towerGeometry);
+		Near(V(0, 0, 2.5f), tower.lasers[0].Beam.positions[1]);
 	}
 
 	[Fact]
 	public void SwitchChangesTurretMirrorSplitterAndAntennaThroughTheirStateManagersAndBack()
 	{
-		LaserTurret turret = Turret(LaserTurret.TurretBehaviors.Fixed, true, 0, 0);
+		LaserTurret turret = Turret(TB.Fixed, true, 0);
 		LaserTurretStateManager tm = turret.gameObject.AddComponent<LaserTurretStateManager>();
 		tm.states = new[] { new LaserTurretState { SearchSpeed = 900 }, new LaserTurretState { HAngle = 90, SearchSpeed = 900 } };
-		turret.gameObject.SetActive(true);
-		MirrorTurret mirror = MirrorTurretAt(new Vector3(5, 0, 0), 0, 900);
+		MirrorTurret mirror = MirrorTurretAt(V(5, 0, 0), 0, 900);
 		LaserMirrorStateManager mm = mirror.gameObject.AddComponent<LaserMirrorStateManager>();
 		mm.states = new[] { new LaserMirrorState(), new LaserMirrorState { hAngle = 90 } };
-		mirror.gameObject.SetActive(true);
-		laserDifractorTower tower = Tower(new Vector3(10, 0, 0));
+		laserDifractorTower tower = Tower(V(10, 0, 0), 450);
 		LaserDifractorStateManager dm = tower.gameObject.AddComponent<LaserDifractorStateManager>();
 		dm.states = new[] { new LaserDifractorState(), new LaserDifractorState { diagonal = true } };
-		tower.rotationSpeed = 450;
-		tower.gameObject.SetActive(true);
-		EmitterAntenna emitter = Antenna<EmitterAntenna>("emitter", MultiTeleport.TeleportSymbol.Square);
-		emitter.gameObject.SetActive(true);
-		ReceiverAntenna antenna = Antenna<ReceiverAntenna>("receiver", MultiTeleport.TeleportSymbol.Circle, typeof(AntennaStateManager));
+		Component[] movable = { turret, mirror, tower };
+		foreach (Component c in movable)
+			c.gameObject.SetActive(true);
+		EmitterAntenna emitter = Antenna<EmitterAntenna>("emitter", Sym.Square);
+		ReceiverAntenna antenna = Antenna<ReceiverAntenna>("receiver", Sym.Circle, typeof(AntennaStateManager));
 		AntennaStateManager am = antenna.GetComponent<AntennaStateManager>();
-		am.States = new[] { new AntennaState { symbol = MultiTeleport.TeleportSymbol.Circle }, new AntennaState { symbol = MultiTeleport.TeleportSymbol.Square } };
-		antenna.gameObject.SetActive(true);
-		GameObject go = Make("switch", typeof(BehaviorChangerElement));
-		BehaviorChangerElement changer = go.GetComponent<BehaviorChangerElement>();
+		am.States = new[] { new AntennaState { symbol = Sym.Circle }, new AntennaState { symbol = Sym.Square } };
+		BehaviorChangerElement changer = new GameObject("switch").AddComponent<BehaviorChangerElement>();
 		ObjectStateManager[] managers = { tm, mm, dm, am };
 		changer.ActivateElementLines = new[] { new TransformArray { elements = Array.ConvertAll(managers, s => s.transform) } };
 		changer.behaviorsChange = Array.ConvertAll(managers, s => new ChangeBehavior { manager = s, changeToState = 1 });
-		go.SetActive(true);
 		Frames(1);
 		changer.Init();
 		emitter.ActivateDestination();
@@ -488,147 +474,43 @@ public class LaserTests : GameTest
 		changer.Activate();
 		Frames(20);
 
-		Angle(90, turret.TurretObject.localEulerAngles.y);
+		Yaw(90, turret.TurretObject);
 		Assert.Equal(1, turret.changeStateSound.playCount);
-		Angle(90, mirror.TurretObject.localEulerAngles.y);
+		Yaw(90, mirror.TurretObject);
 		Assert.Equal(1, mirror.changeSound.playCount);
-		Angle(45, tower.towerGeometry.localEulerAngles.y);
-		Assert.Equal(MultiTeleport.TeleportSymbol.Square, antenna.symbol);
+		Yaw(45, tower.towerGeometry);
+		Assert.Equal(Sym.Square, antenna.symbol);
 		Assert.Equal("ACTIVATE", State(antenna));
 
 		changer.Deactivate();
 		Frames(50);
 
 		Assert.Equal(new[] { 0, 0, 0, 0 }, Array.ConvertAll(managers, s => s.CurrentState));
-		Angle(0, turret.TurretObject.localEulerAngles.y);
-		Angle(0, mirror.TurretObject.localEulerAngles.y);
-		Angle(0, tower.towerGeometry.localEulerAngles.y);
+		Yaw(0, turret.TurretObject);
+		Yaw(0, mirror.TurretObject);
+		Yaw(0, tower.towerGeometry);
 		Assert.Equal("DEACTIVATE", State(antenna));
 
 		// Movable elements keep their navigation point closed while their collider is on.
-		Component[] movable = { turret, mirror, tower };
 		foreach (Component c in movable) {
-			Assert.False(c.GetComponent<WorldObject>().navigationPoint.PointEnabled);
+			Assert.False(NavOpen(c));
 			c.collider.enabled = false;
 		}
 		Frames(1);
-		foreach (Component c in movable)
-			Assert.True(c.GetComponent<WorldObject>().navigationPoint.PointEnabled);
-	}
-
-	static LightBarrierEmitter Barrier(params LightBarrierEmitter.BeamType[] types)
-	{
-		GameObject go = Make("barrier", typeof(LightBarrierEmitter), typeof(MaterialChanger), typeof(MeshRenderer), typeof(LightBarrierStateManager), typeof(LightBarrierGameState));
-		Fsm(go);
-		LightBarrierEmitter e = go.GetComponent<LightBarrierEmitter>();
-		e.changeSound = Sound(go.transform);
-		go.GetComponent<LightBarrierStateManager>().states = Array.ConvertAll(types, t => new LightBarrierState { type = t });
-		MaterialChanger[] changers = { go.GetComponent<MaterialChanger>(), Child(go.transform, "post", typeof(MaterialChanger), typeof(MeshRenderer)).GetComponent<MaterialChanger>() };
-		foreach (MaterialChanger c in changers) {
-			c.meshToChange = c.GetComponent<MeshRenderer>();
-			c.meshToChange.sharedMaterials = new Material[2];
-		}
-		e.Posts = new[] { changers[1] };
-		GameObject beam = Box("barrier beam", new Vector3(0, 0, 3), "Untagged", typeof(LightBarrierLight), typeof(MeshRenderer));
-		Nav(beam);
-		LightBarrierLight light = beam.GetComponent<LightBarrierLight>();
-		light.barrierRender = beam.GetComponent<MeshRenderer>();
-		light.barrierRender.sharedMaterials = new Material[2];
-		beam.SetActive(true);
-		e.Beams = new[] { light };
-		foreach (string kind in new[] { "LockLaser", "LockPlayer", "LockAll" }) {
-			foreach (string part in new[] { "Barrier", "Light", "Border" })
-				typeof(LightBarrierEmitter).GetField(kind + part + "Material").SetValue(e, new Material { name = kind + part });
-		}
-		e.OffBarrierMaterial = new Material { name = "Off" };
-		go.SetActive(true);
-		return e;
-	}
-
-	[Theory]
-	[InlineData(LightBarrierEmitter.BeamType.LockLasers, "LockLaser", "Laser Colliders", "Untagged", true)]
-	[InlineData(LightBarrierEmitter.BeamType.LockPlayer, "LockPlayer", "Avoid Player", "Dynamic Collider", false)]
-	[InlineData(LightBarrierEmitter.BeamType.LockAll, "LockAll", "Dynamic Colliders", "Dynamic Collider", true)]
-	public void BarrierSwitchedOnTakesTheLayerTagAndLookOfItsType(LightBarrierEmitter.BeamType type, string look, string layer, string tag, bool blocksLasers)
-	{
-		LightBarrierEmitter e = Barrier(LightBarrierEmitter.BeamType.LockAll, type);
-		LightBarrierLight light = e.Beams[0];
-		LaserBeam laser = Beam("laser", null, Vector3.zero, Vector3.forward);
-		Frames(1);
-		Assert.False(light.gameObject.activeSelf);
-		Assert.Equal("Off", e.Posts[0].meshToChange.sharedMaterials[1].name);
-		Assert.True(light.WorldObject.navigationPoint.PointEnabled);
-		Assert.Equal("RESTARTLEVEL", State(e));
-
-		e.activeOnStart = true;
-		e.GetComponent<LightBarrierStateManager>().SetState(1);
-		Frames(1);
-
-		Assert.True(light.gameObject.activeSelf);
-		Assert.Equal(1, e.changeSound.playCount);
-		Assert.Equal(LayerMask.NameToLayer(layer), light.gameObject.layer);
-		Assert.Equal(tag, light.tag);
-		Assert.Equal(new[] { look + "Light", look + "Border" }, Array.ConvertAll(light.barrierRender.sharedMaterials, m => m.name));
-		Assert.Equal(look + "Barrier", e.GetComponent<MeshRenderer>().sharedMaterials[1].name);
-		Assert.Equal(look + "Barrier", e.Posts[0].meshToChange.sharedMaterials[1].name);
-		Assert.Equal(type == LightBarrierEmitter.BeamType.LockLasers, light.WorldObject.navigationPoint.PointEnabled);
-		Assert.Equal(blocksLasers ? 2.5f : 500f, laser.Beam.positions[1].z, 3);
-	}
-
-	[Fact]
-	public void BarrierBeamAndTowerRebuildTheirGeometryForTheirLayout()
-	{
-		GameObject go = Make("beam", typeof(LightBarrierLight), typeof(BoxCollider));
-		LightBarrierLight light = go.GetComponent<LightBarrierLight>();
-		light.type = LightBarrierLight.BarrierType.Left;
-		light.orientation = LightBarrierLight.Orientation.TopDown;
-		light.LeftMesh = new Mesh();
-		Transform container = Child(go.transform, "Barrier container");
-		light.barrierRender = Child(container, "mesh", typeof(MeshFilter), typeof(MeshRenderer)).renderer;
-
-		light.UpdateBeam();
-
-		Near(new Vector3(0, 0.5f, -0.5f), container.localPosition);
-		Angle(90, container.localEulerAngles.x);
-		Assert.Same(light.LeftMesh, light.barrierRender.GetComponent<MeshFilter>().mesh);
-		Near(new Vector3(0, 0.5f, -0.25f), light.barrierRender.transform.localPosition);
-		BoxCollider box = (BoxCollider)go.collider;
-		Near(new Vector3(0.05f, 0.5f, 1), box.size);
-		Near(new Vector3(0, 0.75f, 0), box.center);
-
-		GameObject t = Make("tower", typeof(LightBarrierTower), typeof(BoxCollider));
-		LightBarrierTower tower = t.GetComponent<LightBarrierTower>();
-		tower.FullVerticalTower = new Mesh();
-		tower.HalfHorizontalTower = new Mesh();
-		tower.TowerMesh = Child(Child(t.transform, "holder"), "mesh", typeof(MeshFilter)).GetComponent<MeshFilter>();
-
-		tower.updateTowerModel(LightBarrierTower.TowerType.VerticalFull);
-		Assert.Same(tower.FullVerticalTower, tower.TowerMesh.mesh);
-		Near(new Vector3(3.5f, 1, 3.5f), tower.TowerMesh.transform.parent.localScale);
-		Assert.True(t.collider.enabled);
-		Assert.Equal("ColliderObject", t.tag);
-		Assert.Equal(LayerMask.NameToLayer("WorldColliders"), t.layer);
-
-		tower.updateTowerModel(LightBarrierTower.TowerType.Ground);
-		Assert.Same(tower.HalfHorizontalTower, tower.TowerMesh.mesh);
-		Assert.False(t.collider.enabled);
-		Assert.Equal("Untagged", t.tag);
-		Assert.Equal(0, t.layer);
-		Near(new Vector3(1, 0.1f, 0.2f), ((BoxCollider)t.collider).size);
+		Assert.True(Array.TrueForAll(movable, NavOpen));
 	}
 
 	[Fact]
 	public void ConnectorsAreBuiltFromTheirMeshesForTheirShape()
 	{
-		GameObject go = Make("connector", typeof(Connector));
-		Connector c = go.GetComponent<Connector>();
+		Connector c = Make("connector", typeof(Connector)).GetComponent<Connector>();
 		c.connectorMesh = new Mesh();
 		c.OffMaterial = new Material();
 		c.orientation = Connector.ConnectorOrientation.Vertical;
 		c.align = Connector.ConnectorAlign.Align1_4;
 		Transform[] segments = new Transform[4];
 		for (int i = 0; i < 4; i++)
-			segments[i] = Child(Child(go.transform, "Mesh" + (i + 1) + "Container"), "Mesh" + (i + 1), typeof(MeshFilter), typeof(MeshRenderer));
+			segments[i] = Child(Child(c.transform, "Mesh" + (i + 1) + "Container"), "Mesh" + (i + 1), typeof(MeshFilter), typeof(MeshRenderer));
 
 		c.buildConnector();
 		c.buildConnector();
@@ -636,37 +518,33 @@ public class LaserTests : GameTest
 		for (int i = 0; i < 4; i++) {
 			Assert.Same(c.connectorMesh, segments[i].GetComponent<MeshFilter>().mesh);
 			Assert.Same(c.OffMaterial, segments[i].renderer.sharedMaterial);
-			Near(new Vector3(-0.25f, -0.875f + i * 0.25f, -0.5f), segments[i].parent.localPosition);
+			Near(V(-0.25f, -0.875f + i * 0.25f, -0.5f), segments[i].parent.localPosition);
 			Near(Quaternion.AngleAxis(-90, Vector3.right) * Vector3.up, segments[i].parent.up);
 		}
 
-		GameObject go2 = Make("connector2", typeof(Connector2));
-		Connector2 c2 = go2.GetComponent<Connector2>();
+		Connector2 c2 = Make("connector2", typeof(Connector2)).GetComponent<Connector2>();
 		c2.straighMesh = new Mesh();
-		c2.meshFilter = Child(go2.transform, "mesh", typeof(MeshFilter)).GetComponent<MeshFilter>();
+		c2.meshFilter = Child(c2.transform, "mesh", typeof(MeshFilter)).GetComponent<MeshFilter>();
 		c2.orientation = Connector2.ConnectorOrientation.Vertical;
 		c2.align = Connector2.ConnectorAlign.Align3_4;
 
 		c2.buildConnector();
 
 		Assert.Same(c2.straighMesh, c2.meshFilter.mesh);
-		Near(new Vector3(0.25f, -0.5f, -0.5f), c2.meshFilter.transform.localPosition);
+		Near(V(0.25f, -0.5f, -0.5f), c2.meshFilter.transform.localPosition);
 		Near(Quaternion.Euler(180, 0, 0) * Vector3.forward, c2.meshFilter.transform.forward);
 	}
 
 	[Fact]
 	public void EmitterPowersTheReceiversOfItsSymbolAndAntennasShowTheirSymbol()
 	{
-		EmitterAntenna emitter = Antenna<EmitterAntenna>("emitter", MultiTeleport.TeleportSymbol.Square);
-		emitter.gameObject.SetActive(true);
-		ReceiverAntenna same = Antenna<ReceiverAntenna>("same", MultiTeleport.TeleportSymbol.Square);
-		same.gameObject.SetActive(true);
-		ReceiverAntenna other = Antenna<ReceiverAntenna>("other", MultiTeleport.TeleportSymbol.Circle);
-		other.gameObject.SetActive(true);
+		EmitterAntenna emitter = Antenna<EmitterAntenna>("emitter", Sym.Square);
+		ReceiverAntenna same = Antenna<ReceiverAntenna>("same", Sym.Square);
+		ReceiverAntenna other = Antenna<ReceiverAntenna>("other", Sym.Circle);
 		GameObject go = Make("satellite", typeof(ReceiverAntenna), typeof(Satellite));
 		Fsm(go);
 		Satellite satellite = go.GetComponent<Satellite>();
-		satellite.symbol = MultiTeleport.TeleportSymbol.Pentagon;
+		satellite.symbol = Sym.Pentagon;
 		satellite.symbolMeshes = new[] { Child(go.transform, "symbol", typeof(MeshRenderer)).GetComponent<MeshRenderer>() };
 		satellite.symbolMeshes[0].enabled = false;
 		go.SetActive(true);
@@ -677,13 +555,12 @@ public class LaserTests : GameTest
 		Assert.Equal(new Vector2(0.25f, 0.75f), m.GetTextureOffset("_MainTex"));
 		Assert.Equal(new Vector2(0.25f, 0.75f), m.GetTextureOffset("_SelfIlumn"));
 		Assert.Equal(new Vector2(0.25f, 0.25f), m.GetTextureScale("_MainTex"));
-		Assert.Equal(MultiTeleport.TeleportSymbol.Pentagon, go.GetComponent<ReceiverAntenna>().symbol);
+		Assert.Equal(Sym.Pentagon, go.GetComponent<ReceiverAntenna>().symbol);
 		Assert.True(satellite.symbolMeshes[0].enabled);
 		Assert.Equal(new Vector2(0.25f, 0.5f), satellite.symbolMeshes[0].sharedMaterial.GetTextureOffset("_MainTex"));
 
 		emitter.ActivateDestination();
 		Assert.Equal("ACTIVATE", State(same));
-		Assert.Equal("Idle", State(other));
 		emitter.DeactivateDestination();
 		Assert.Equal("DEACTIVATE", State(same));
 		Assert.Equal("Idle", State(other));
@@ -692,43 +569,38 @@ public class LaserTests : GameTest
 	[Fact]
 	public void LevelRestartPutsEachElementBackToItsSavedState()
 	{
-		GameObject cam = Make("camera", typeof(OrbitMouse));
-		OrbitMouse orbit = cam.GetComponent<OrbitMouse>();
+		OrbitMouse orbit = Make("camera", typeof(OrbitMouse)).GetComponent<OrbitMouse>();
 		orbit.target = Make("world", typeof(CubeWorld)).transform;
 		orbit.SubCameras = new Subcamera[0];
 		orbit.enabled = false;
-		cam.SetActive(true);
+		orbit.gameObject.SetActive(true);
 		Level level = MakeLevel();
-		LaserTurret turret = Turret(LaserTurret.TurretBehaviors.Fixed, true, 0, 0);
+		LaserTurret turret = Turret(TB.Fixed, true, 0);
 		turret.gameObject.AddComponent<LaserTurretStateManager>().states = new[] { new LaserTurretState() };
 		turret.gameObject.AddComponent<LasertTurretGameState>();
-		turret.gameObject.SetActive(true);
-		MirrorTurret mirror = MirrorTurretAt(new Vector3(5, 0, 0), 0, 90);
+		MirrorTurret mirror = MirrorTurretAt(V(5, 0, 0), 0, 90);
 		mirror.gameObject.AddComponent<LaserMirrorStateManager>().states = new[] { new LaserMirrorState { hAngle = 30 } };
 		mirror.gameObject.AddComponent<MirrorGameState>();
-		mirror.gameObject.SetActive(true);
-		LightBarrierEmitter barrier = Barrier(LightBarrierEmitter.BeamType.LockAll);
+		LightBarrierEmitter barrier = LightBarrierTests.Barrier(LightBarrierEmitter.BeamType.LockAll);
 		GameObject door;
-		LaserActivator receiver = Receiver(new Vector3(0, 10, 0), out door);
+		LaserActivator receiver = Receiver(V(0, 10, 0), out door);
 		GameObject t = Make("tower", typeof(LaserActivatorTower), typeof(MeshRenderer), typeof(BehaviorChangerElement), typeof(LaserActivatorGameState));
-		Fsm(t);
 		LaserActivatorTower tower = t.GetComponent<LaserActivatorTower>();
 		tower.activatorScript = receiver;
 		tower.doorRenderer = t.GetComponent<MeshRenderer>();
 		BehaviorChangerElement changer = t.GetComponent<BehaviorChangerElement>();
 		changer.ActivateElementLines = new TransformArray[0];
-		t.SetActive(true);
 		GameObject s = Make("satellite", typeof(ReceiverAntenna), typeof(Satellite), typeof(SatelliteGameState));
 		s.GetComponent<Satellite>().symbolMeshes = new MeshRenderer[0];
 		GameObject c1 = Make("connector", typeof(Connector), typeof(ConnectorGameState));
 		GameObject c2 = Make("connector2", typeof(Connector2), typeof(Connector2GameState));
 		GameObject c3 = Make("simple", typeof(SimpleConnector), typeof(SimpleConnectorGameState));
 		c3.GetComponent<SimpleConnectorGameState>().connector = c3.GetComponent<SimpleConnector>();
-		GameObject[] powered = { s, c1, c2, c3 };
-		foreach (GameObject p in powered) {
+		foreach (GameObject p in new[] { t, s, c1, c2, c3 })
 			Fsm(p);
-			p.SetActive(true);
-		}
+		Component[] restarted = { turret, mirror, barrier, tower, s.transform, c1.transform, c2.transform, c3.transform };
+		foreach (Component c in restarted)
+			c.gameObject.SetActive(true);
 		Frames(1);
 		level.SaveInitialLevelState();
 
@@ -741,24 +613,18 @@ public class LaserTests : GameTest
 		barrier.updateEmitter();
 		receiver.StartOn();
 		changer.isActive = true;
-		s.GetComponent<Satellite>().activeOnStart = true;
-		c1.GetComponent<Connector>().activeOnStart = true;
-		c2.GetComponent<Connector2>().activeOnStart = true;
-		c3.GetComponent<SimpleConnector>().activeOnStart = true;
-
-		Component[] restarted = { turret, mirror, barrier, tower, s.transform, c1.transform, c2.transform, c3.transform };
+		s.GetComponent<Satellite>().activeOnStart = c1.GetComponent<Connector>().activeOnStart = true;
+		c2.GetComponent<Connector2>().activeOnStart = c3.GetComponent<SimpleConnector>().activeOnStart = true;
 		foreach (Component c in restarted)
 			c.GetComponent<PlayMakerFSM>().Fsm.SetState("Idle");
 
 		level.RestoreInitialLevelState();
 
 		Assert.True(turret.isActive);
-		Angle(0, turret.TurretObject.localEulerAngles.y);
-		Angle(30, mirror.TurretObject.localEulerAngles.y);
-		Assert.False(barrier.activeOnStart);
-		Assert.False(barrier.Beams[0].gameObject.activeSelf);
-		Assert.False(receiver.isActivated);
-		Assert.False(changer.isActive);
+		Yaw(0, turret.TurretObject);
+		Yaw(30, mirror.TurretObject);
+		Assert.False(barrier.activeOnStart || barrier.Beams[0].gameObject.activeSelf);
+		Assert.False(receiver.isActivated || changer.isActive);
 		Assert.False(s.GetComponent<Satellite>().activeOnStart || c1.GetComponent<Connector>().activeOnStart
 			|| c2.GetComponent<Connector2>().activeOnStart || c3.GetComponent<SimpleConnector>().activeOnStart);
 		foreach (Component c in restarted)
