@@ -55,8 +55,8 @@ public class GameAchievementManager : MonoBehaviour {
 		achievementList.Add("World_2", Achievement.World_2);
 		achievementList.Add("World_3_start", Achievement.World_3_start);
 		achievementList.Add("World_3", Achievement.World_3);
-		achievementList.Add("World_5_start", Achievement.World_5);
-		achievementList.Add("World_5", Achievement.World_5_start);
+		achievementList.Add("World_5_start", Achievement.World_5_start);
+		achievementList.Add("World_5", Achievement.World_5);
 		achievementList.Add("World_7_start", Achievement.World_7_start);
 		achievementList.Add("World_7", Achievement.World_7);
 		achievementList.Add("World_9_start", Achievement.World_9_start);
@@ -325,30 +325,45 @@ public class GameAchievementManager : MonoBehaviour {
 	
 	static Dictionary<string, Achievement> achievementList = null;
 	
+	/// <summary>
+	/// The game keeps each unlocked achievement in PlayerPrefs under "Achievement " and its enum
+	/// name, outside the save slots. Ids missing from the table (or before Start built it) are
+	/// ignored and read as locked.
+	/// </summary>
 	public static bool IsAchievementUnlocked(string achievementID)
 	{
-
-
-		return false;
+		Achievement achievement;
+		return achievementList != null && achievementList.TryGetValue(achievementID, out achievement) &&
+			PlayerPrefs.GetInt("Achievement " + achievement, 0) == 1;
 	}
 	
 	public static void UnlockAchievement(string achievementID)
 	{
-
+		Achievement achievement;
+		if (achievementList != null && achievementList.TryGetValue(achievementID, out achievement))
+			UnlockAchievement(achievement);
 	}
 	
 	private static void UnlockAchievement(Achievement achievement)
 	{
-
+		if (PlayerPrefs.GetInt("Achievement " + achievement, 0) == 1)
+			return;
+		PlayerPrefs.SetInt("Achievement " + achievement, 1);
+		PlayerPrefs.Save();
 	}	
 
 	public static void ClearAchievements()
 	{
-
+		foreach (Achievement achievement in System.Enum.GetValues(typeof(Achievement)))
+			PlayerPrefs.DeleteKey("Achievement " + achievement);
+		PlayerPrefs.Save();
 	}
 	
 	public static void ClearAchievement(string ID)
 	{
-
+		Achievement achievement;
+		if (achievementList != null && achievementList.TryGetValue(ID, out achievement))
+			PlayerPrefs.DeleteKey("Achievement " + achievement);
+		PlayerPrefs.Save();
 	}
 }

@@ -178,12 +178,12 @@ public class UserData
 		xmlWriter.WriteStartElement ("SaveData");
 		
 		xmlWriter.WriteStartAttribute ("currentWorld");
-		xmlWriter.WriteValue (PlayerPrefs.GetInt ("Data[" + SELSAVIAGameProperties.UserSlot + "]CurrentWorld"));
+		xmlWriter.WriteValue (PlayerPrefs.GetInt ("Data[" + SELSAVIAGameProperties.UserSlot + "]CurrentWorld", 1));
 		xmlWriter.WriteEndAttribute ();
 
 
 		xmlWriter.WriteStartAttribute ("currentLevel");
-		xmlWriter.WriteValue (PlayerPrefs.GetInt ("Data[" + SELSAVIAGameProperties.UserSlot + "]CurrentLevel"));
+		xmlWriter.WriteValue (PlayerPrefs.GetInt ("Data[" + SELSAVIAGameProperties.UserSlot + "]CurrentLevel", 1));
 		xmlWriter.WriteEndAttribute ();
 
 		xmlWriter.WriteStartElement ("Holograms");
