@@ -68,4 +68,23 @@ public class HologramTests : GameTest
 		player.controllers.SetLastActiveController(new Keyboard());
 		Assert.False(GameInput.UsingAController);
 	}
+
+	[Fact]
+	public void HologramTextShowsTheStoryOnceUnlockedElseNotFound()
+	{
+		UserData.UnlockHologram(1, true);
+		GameObject screen = Make("Hologram text", typeof(Text), typeof(SetHolographicText));
+		SetHolographicText hologram = screen.GetComponent<SetHolographicText>();
+		hologram.scrollbar = new GameObject("Scrollbar").AddComponent<Scrollbar>();
+		screen.SetActive(true);
+		Frames(1);
+		Assert.Equal("Hologram 1\nPress Escape\tto go back", screen.GetComponent<Text>().text);
+
+		hologram.SetText(2);
+		hologram.scrollbar.value = 0;
+		Frames(2);
+
+		Assert.Equal("Hologram not found yet", screen.GetComponent<Text>().text);
+		Assert.Equal(1, hologram.scrollbar.value);
+	}
 }
