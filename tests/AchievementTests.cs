@@ -55,6 +55,7 @@ public class AchievementTests : GameTest
 		Assert.False(puzzles.activeSelf);
 	}
 
+	// Started worlds, completed worlds (a level with no objectives is never completed), two exits, hard levels.
 	[Theory]
 	[InlineData("5-1:0/0", "World_5_start")]
 	[InlineData("5-1:1/1", "World_5_start World_5")]

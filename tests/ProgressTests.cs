@@ -126,20 +126,6 @@ public class ProgressTests : GameTest
 		Assert.Equal(4, world.Value);
 	}
 
-	[Theory]
-	[InlineData(0, 0, false)]
-	[InlineData(2, 1, false)]
-	[InlineData(2, 2, true)]
-	public void LevelIsCompletedWhenEveryObjectiveIsAndItHasSome(int objectives, int done, bool completed)
-	{
-		Complete(1, 2, objectives, done);
-		FsmBool answer = new FsmBool("completed") { Value = !completed };
-
-		RunState(Machine(), new CheckLevelCompleted { WorldNumber = 1, LevelNumber = 2, storeBool = answer });
-
-		Assert.Equal(completed, answer.Value);
-	}
-
 	[Fact]
 	public void DeleteUserDataActionWipesTheSlotThenLoadUserDataReadsTheFileBack()
 	{
