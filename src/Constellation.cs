@@ -60,12 +60,11 @@ public class Constellation : MonoBehaviour
         {
             for (int j = 0; j < lines[i].points.Length; j++)
             {
-                // The offset is measured from referenceWorld, yet the star is placed at this
-                // offset as a world position.
+                // The offset is measured from referenceWorld, and the star is placed back around it.
                 Vector3 referenceCenter = lines[i].points[j].transform.position - referenceWorld.position;
                 // Each star moves along its direction from the reference by a random distance; for
                 // example 10 units out with an offset of 2 gives 12.
-                Vector3 newPoint = referenceCenter + (referenceCenter.normalized*Random.Range(minStarOffset, maxStarOffset));
+                Vector3 newPoint = referenceWorld.position + referenceCenter + (referenceCenter.normalized*Random.Range(minStarOffset, maxStarOffset));
                 Transform star = (Transform)Instantiate(StarPrefab, newPoint, Quaternion.identity);
                 star.parent = parent;
             }

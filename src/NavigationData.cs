@@ -344,16 +344,17 @@ public class NavigationData
 		// The shared counter is reset so the logged count covers only this search.
 		NavigationPoint.NavigationCycles = 0;
 		NavigationRoute best = null;
+		float bestOriginDistance = 0;
 		for (int i = 0; i < origins.Count; i++) {
 			float originDistance = Vector3.Distance(origins[i].pointTransform.position,originPoint);
 			NavigationRoute route = origins[i].findRoute(destinations,destinationPoint);
 
 			if(route!=null){
-				// Routes are compared by Length plus the leg from the start, but the stored best
-				// keeps only its own Length, so later candidates are weighed against a smaller
-				// figure.
-				if(best==null ||(best!=null && route.Length + originDistance<best.Length)){
+				// Routes are compared by Length plus the leg from the start to their first point,
+				// the stored best with its own leg.
+				if(best==null ||(best!=null && route.Length + originDistance<best.Length + bestOriginDistance)){
 					best = route;
+					bestOriginDistance = originDistance;
 				}
 
 			}

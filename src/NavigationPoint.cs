@@ -160,7 +160,8 @@ public class NavigationPoint : MonoBehaviour {
 			// while fullyExplored stays shared.
 			List<NavigationPoint> auxVisited = new List<NavigationPoint>();
 			auxVisited.AddRange (alreadyVisited);
-			response = allowedLinks[i].Target.findRoute(destinations, destinationPosition, ref auxVisited, ref fullyExplored, travelledDistance, bestDistance);
+			// The bound handed on is measured from the search's start, like walkedDistance.
+			response = allowedLinks[i].Target.findRoute(destinations, destinationPosition, ref auxVisited, ref fullyExplored, travelledDistance, bestDistance == -1 ? -1 : walkedDistance + bestDistance);
 			if (response != null) {
 				if (auxResponse == null || (auxResponse != null && allowedLinks[i].Length + response.Length < bestDistance) || bestDistance == -1) {
 					auxResponse = response;
