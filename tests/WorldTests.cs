@@ -89,9 +89,9 @@ public abstract class WorldScene : GameTest
 		return a;
 	}
 
-	// The player on block "v-h" with its sounds, eye, lights and cursor, the orbit camera looking down on TopSide,
+	// The player on block "v-h" with its sounds, eye, lights and cursor, the orbit camera looking at the world (from above by default),
 	// the navigation layer and the world interaction; then the first frame.
-	protected void StartPlay(string at)
+	protected void StartPlay(string at, float pitch = 90)
 	{
 		GameObject p = Make("Player", typeof(SphereCollider), typeof(NavigationNavigator), typeof(PlayerControl));
 		p.tag = "Player";
@@ -115,7 +115,7 @@ public abstract class WorldScene : GameTest
 		cam.tag = "MainCamera";
 		orbit = cam.GetComponent<OrbitMouse>();
 		orbit.target = world.transform;
-		orbit.InitialVerticalRotation = 90;
+		orbit.InitialVerticalRotation = pitch;
 		orbit.SubCameras = new Subcamera[0];
 		new GameObject("Navigation", typeof(NavigationLayer), typeof(WoldInteraction));
 		// GameInput keeps the Rewired player of an earlier scene: let it find this one.
