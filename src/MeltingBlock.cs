@@ -126,12 +126,12 @@ public class MeltingBlock : MonoBehaviour {
 			
 			
 			if(CounterMesh != null) {
-				// Marks with index currentHits-1 up to previousHits-2 fade out. For 3 down to 1
-				// that is index 0 and 1, which leaves mark 2 lit, and the extra call below clears
-				// mark 0 when the count reaches 0.
+				// Marks with index currentHits up to previousHits-1, those of the lost beams, fade
+				// out. For 3 down to 1 that is index 1 and 2; the extra call below fades mark 0 once
+				// more when the count reaches 0.
 				if(previousHits > currentHits) {
 					for(int i = currentHits; i < previousHits; i++) {
-						StartCoroutine(LightMark(false, i-1));
+						StartCoroutine(LightMark(false, i));
 					}
 					if(currentHits == 0) {
 						StartCoroutine(LightMark(false, 0));
