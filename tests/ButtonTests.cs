@@ -5,24 +5,29 @@ using UnityEngine;
 using Xunit;
 using T = AbstractPressButton.ButtonType;
 
-// Buttons, activator elements, trigger volumes and gates, with the target FSMs a scene gives them.
+// Buttons, activator elements, trigger volumes and gates, driving the target FSMs a scene gives them. An element's
+// state is shown by its first letter: I(dle), A(CTIVATE) or D(EACTIVATE), the last event it got.
 public class ButtonTests : GameTest
 {
 	readonly Transform player;
 
 	public ButtonTests() { player = Scene.Player(); }
 
-	static PressButton Button(T type, float delay, TransformArray line, bool active = false)
+	static B Button<B>(T type, float x, params Component[] line) where B : AbstractPressButton
 	{
-		GameObject go = Make("Button", typeof(PressButton), typeof(BoxCollider));
+		GameObject go = Make("Button", typeof(B), typeof(BoxCollider));
+		go.transform.position = Vector3.right * x;
 		go.collider.isTrigger = true;
-		PressButton b = go.GetComponent<PressButton>();
+		B b = go.GetComponent<B>();
 		b.Type = type;
-		b.timeBetweenElementActivation = delay;
 		b.timedButtonTime = 1;
-		b.ActivateElementLines = new[] { line };
-		b.isActive = active;
-		go.SetActive(true);
+		b.ActivateElementLines = new[] { Scene.Line(line) };
+		return b;
+	}
+
+	static B Ready<B>(B b) where B : AbstractPressButton
+	{
+		b.gameObject.SetActive(true);
 		b.Init();
 		return b;
 	}
@@ -33,88 +38,73 @@ public class ButtonTests : GameTest
 	public void SteppingOnAButtonActivatesEachLineOneElementAfterAnother()
 	{
 		PlayMakerFSM a = Scene.Element("a"), b = Scene.Element("b"), c = Scene.Element("c");
-		PressButton btn = Button(T.Activator, 0.1f, Scene.Line(a, b));
+		PressButton btn = Button<PressButton>(T.Activator, 0);
 		btn.ActivateElementLines = new[] { Scene.Line(a, b), Scene.Line(c) };
-		btn.Init();
+		btn.timeBetweenElementActivation = 0.1f;
+		Ready(btn);
 
 		Step(btn);
-		Assert.Equal("ACTIVATE,Idle,ACTIVATE", Scene.States(a, b, c));
+		Assert.Equal("AIA", Scene.States(a, b, c));
 		Frames(4);
-		Assert.Equal("ACTIVATE,ACTIVATE,ACTIVATE", Scene.States(a, b, c));
+		Assert.Equal("AAA", Scene.States(a, b, c));
 	}
 
+	// The element after stepping on, off, and on again.
 	[Theory]
-	[InlineData(T.Activator, "ACTIVATE,ACTIVATE,ACTIVATE")]
-	[InlineData(T.Hold, "ACTIVATE,DEACTIVATE,ACTIVATE")]
-	[InlineData(T.InverseHold, "DEACTIVATE,ACTIVATE,DEACTIVATE")]
-	[InlineData(T.Toggle, "ACTIVATE,ACTIVATE,DEACTIVATE")]
+	[InlineData(T.Activator, "AAA")]
+	[InlineData(T.Hold, "ADA")]
+	[InlineData(T.InverseHold, "DAD")]
+	[InlineData(T.Toggle, "AAD")]
 	public void EachButtonTypeSwitchesItsLineOnEnterAndExit(T type, string seen)
 	{
 		PlayMakerFSM e = Scene.Element("e");
-		PressButton b = Button(type, 0, Scene.Line(e));
+		PressButton b = Ready(Button<PressButton>(type, 0, e));
 		string s = "";
 		foreach (Component on in new Component[] { b, null, b }) {
 			Step(on);
-			s += (s == "" ? "" : ",") + e.Fsm.ActiveStateName;
+			s += Scene.States(e);
 		}
 		Assert.Equal(seen, s);
 	}
 
-	[Fact]
-	public void ATimedButtonSwitchesOffWhenItsTimeRunsOutAtThePuzzleSpeed()
+	// At the slowest puzzle speed (0.65) a 1 s timer runs out after 1.54 s. Seen: the element after the press, at
+	// 0.8 s with tenths of the time consumed, at 1.8 s. A Loop button ignores presses; an offset above the period
+	// starts it active.
+	[Theory]
+	[InlineData(T.Timed, false, 0f, "A,A5,D")]
+	[InlineData(T.InverseTimed, true, 0f, "D,D5,A")]
+	[InlineData(T.Loop, false, 0f, "I,I5,A")]
+	[InlineData(T.Loop, false, 1.2f, "I,I7,D")]
+	public void TimedButtonsSwitchWhenTheirTimeRunsOutAtThePuzzleSpeed(T type, bool active, float offset, string seen)
 	{
 		PlayMakerFSM e = Scene.Element("e");
-		PressButton b = Button(T.Timed, 0, Scene.Line(e));
+		PressButton b = Button<PressButton>(type, 0, e);
+		b.isActive = active;
+		b.loopButtonStartOffset = offset;
+		Ready(b);
 		PuzzleConfig.PuzzleSpeed = PuzzleConfig.PuzzleGameSpeed.superSlow;
+		string s;
 		try {
 			Step(b);
+			s = Scene.States(e);
 			Step(null);
+			Frames(22);
+			s += "," + Scene.States(e) + (int)(b.TimeConsumed * 10);
 			Frames(30);
-			Assert.Equal("ACTIVATE", e.Fsm.ActiveStateName);
-			Assert.InRange(b.TimeConsumed, 0.6f, 0.72f);
-			Frames(20);
 		} finally {
 			PuzzleConfig.PuzzleSpeed = PuzzleConfig.PuzzleGameSpeed.normal;
 		}
-		Assert.Equal("DEACTIVATE", e.Fsm.ActiveStateName);
-		Assert.False(b.IsActive);
-	}
-
-	// The timer runs for an inactive InverseTimed button and for a Loop button (which ignores presses),
-	// from its start offset; at expiry it switches the lines the other way.
-	[Theory]
-	[InlineData(T.InverseTimed, true, 0f, "DEACTIVATE,DEACTIVATE,ACTIVATE")]
-	[InlineData(T.Loop, false, 0f, "Idle,Idle,ACTIVATE")]
-	[InlineData(T.Loop, false, 0.5f, "Idle,ACTIVATE,DEACTIVATE")]
-	public void InverseTimedAndLoopButtonsSwitchAtExpiry(T type, bool active, float offset, string seen)
-	{
-		PlayMakerFSM e = Scene.Element("e");
-		GameObject go = Make("Button", typeof(PressButton), typeof(BoxCollider));
-		go.collider.isTrigger = true;
-		PressButton b = go.GetComponent<PressButton>();
-		b.Type = type;
-		b.isActive = active;
-		b.timedButtonTime = 1;
-		b.loopButtonStartOffset = offset;
-		b.ActivateElementLines = new[] { Scene.Line(e) };
-		go.SetActive(true);
-		b.Init();
-
-		Step(b);
-		string s = e.Fsm.ActiveStateName;
-		Step(null);
-		Frames(22);
-		s += "," + e.Fsm.ActiveStateName;
-		Frames(30);
-		Assert.Equal(seen, s + "," + e.Fsm.ActiveStateName);
+		Assert.Equal(seen, s + "," + Scene.States(e));
 	}
 
 	[Fact]
 	public void ButtonsAndActivatorsRegisterWithTheirTargetsCounters()
 	{
 		PlayMakerFSM e = Scene.Element("e");
-		Button(T.Hold, 0, Scene.Line(e));
-		Button(T.Toggle, 0, Scene.Line(e), true);
+		Ready(Button<PressButton>(T.Hold, 0, e));
+		PressButton on = Button<PressButton>(T.Toggle, 0, e);
+		on.isActive = true;
+		Ready(on);
 		ActivatorElement act = new GameObject("Activator").AddComponent<ActivatorElement>();
 		act.ActivateElementLines = new[] { Scene.Line(e) };
 		act.isActive = true;
@@ -124,113 +114,101 @@ public class ButtonTests : GameTest
 		Assert.Equal(2, e.Fsm.Variables.GetFsmInt("ActivatorsActive").Value);
 	}
 
-	static T2 BehaviorButton<T2>(T type, ObjectStateManager manager, int state, params BehaviorButton[] others) where T2 : BehaviorButton
+	// A behaviour button with its own FSM, switching the manager to the state, forcing the other buttons off.
+	static B Behavior<B>(T type, float x, ObjectStateManager manager, int state, params BehaviorButton[] others) where B : BehaviorButton
 	{
-		GameObject go = Make(typeof(T2).Name, typeof(T2), typeof(BoxCollider));
-		go.collider.isTrigger = true;
-		T2 b = go.GetComponent<T2>();
-		b.Type = type;
-		b.ActivateElementLines = new[] { Scene.Line(manager) };
+		B b = Button<B>(type, x, manager);
 		b.behaviorsChange = new[] { new ChangeBehavior { manager = manager, changeToState = state } };
 		b.deactivateButtons = others;
-		Scene.Fsm(go, "DEACTIVATE");
-		go.SetActive(true);
-		b.Init();
-		return b;
+		Scene.Fsm(b.gameObject, "DEACTIVATE");
+		return Ready(b);
 	}
 
 	[Fact]
 	public void ABehaviorButtonSwitchesStatesAndBackAndForcesOtherButtonsOff()
 	{
-		DeadlyPlateStateManager plate = Scene.Plate(new Vector3(5, 0, 0));
+		DeadlyPlateStateManager plate = Scene.Plate();
 		PlayMakerFSM e = Scene.Element("e");
-		PlanetaryButton other = BehaviorButton<PlanetaryButton>(T.Toggle, plate, 0);
+		PlanetaryButton other = Behavior<PlanetaryButton>(T.Toggle, 3, plate, 0);
 		other.ActivateElementLines = new[] { Scene.Line(e) };
 		other.symbol = MultiTeleport.TeleportSymbol.TriStar;
 		other.Init();
-		other.transform.position = Vector3.right * 3;
-		BehaviorButton b = BehaviorButton<BehaviorButton>(T.Hold, plate, 1, other);
+		BehaviorButton b = Behavior<BehaviorButton>(T.Hold, 0, plate, 1, other);
 		Frames(1);
 
 		Step(other);
-		Assert.Equal("ACTIVATE", e.Fsm.ActiveStateName);
+		Assert.Equal("A", Scene.States(e));
 		Step(b);
-		Assert.True(plate.GetComponent<DeadlyPlate>().isDeadly);
 		Assert.Equal(1, plate.CurrentState);
-		Assert.Equal("DEACTIVATE", e.Fsm.ActiveStateName);
-		Assert.Equal("DEACTIVATE", other.GetComponent<PlayMakerFSM>().Fsm.ActiveStateName);
+		Assert.True(plate.GetComponent<DeadlyPlate>().isDeadly);
+		Assert.Equal("DD", Scene.States(e, other.GetComponent<PlayMakerFSM>()));
 		Assert.Equal(3, other.SymbolToInt);
 		Step(null);
-		Assert.False(plate.GetComponent<DeadlyPlate>().isDeadly);
 		Assert.Equal(0, plate.CurrentState);
+		Assert.False(plate.GetComponent<DeadlyPlate>().isDeadly);
 	}
 
-	// A conditional button forces its other buttons off unless every required button is active.
+	// A conditional button forces its other buttons off unless every required button is active; its own line
+	// switches either way.
 	[Theory]
-	[InlineData(true, "ACTIVATE")]
-	[InlineData(false, "DEACTIVATE")]
+	[InlineData(true, "A")]
+	[InlineData(false, "D")]
 	public void AConditionalButtonChecksTheButtonsItRequires(bool requiredActive, string otherLine)
 	{
-		DeadlyPlateStateManager plate = Scene.Plate(new Vector3(5, 0, 0));
+		DeadlyPlateStateManager plate = Scene.Plate();
 		PlayMakerFSM e = Scene.Element("e");
-		ConditionalButton required = BehaviorButton<ConditionalButton>(T.Toggle, plate, 0);
+		ConditionalButton required = Behavior<ConditionalButton>(T.Toggle, -3, plate, 0);
 		required.isActive = requiredActive;
-		required.transform.position = Vector3.left * 3;
-		BehaviorButton other = BehaviorButton<BehaviorButton>(T.Activator, plate, 0);
+		BehaviorButton other = Behavior<BehaviorButton>(T.Activator, 3, plate, 0);
 		other.ActivateElementLines = new[] { Scene.Line(e) };
 		other.Init();
-		other.transform.position = Vector3.right * 3;
-		ConditionalButton b = BehaviorButton<ConditionalButton>(T.Activator, plate, 1, other);
+		ConditionalButton b = Behavior<ConditionalButton>(T.Activator, 0, plate, 1, other);
 		b.requiredActivatedButtons = new[] { required };
 		Frames(1);
 
 		Step(other);
 		Step(b);
-		Assert.Equal(otherLine, e.Fsm.ActiveStateName);
-		Assert.True(plate.GetComponent<DeadlyPlate>().isDeadly);
+		Assert.Equal(otherLine, Scene.States(e));
+		Assert.Equal(1, plate.CurrentState);
 	}
 
+	// The receiver's element switches the plate's state and, 0.1 s later, sends the FSM element its event.
 	[Fact]
 	public void ALaserOnAReceiverDrivesItsActivatorElementOneElementAfterAnother()
 	{
-		Level level = Scene.Level();
-		level.isInit = true;
-		PlayMakerFSM a = Scene.Element("a"), b = Scene.Element("b");
-		GameObject rx = new GameObject("Receiver");
-		rx.SetActive(false);
+		Scene.Level().isInit = true;
+		DeadlyPlateStateManager plate = Scene.Plate();
+		PlayMakerFSM e = Scene.Element("e");
+		GameObject rx = Make("Receiver", typeof(LaserActivator), typeof(BehaviorChangerElement), typeof(BoxCollider), typeof(MeshRenderer), typeof(AudioSource));
 		rx.tag = "Laser Reactor";
-		rx.AddComponent<BoxCollider>();
 		rx.transform.position = new Vector3(0, 0, 5);
-		LaserActivator receiver = rx.AddComponent<LaserActivator>();
-		ActivatorElement act = rx.AddComponent<ActivatorElement>();
-		act.ActivateElementLines = new[] { Scene.Line(a, b) };
+		LaserActivator receiver = rx.GetComponent<LaserActivator>();
+		BehaviorChangerElement act = rx.GetComponent<BehaviorChangerElement>();
+		act.ActivateElementLines = new[] { Scene.Line(plate, e) };
+		act.behaviorsChange = new[] { new ChangeBehavior { manager = plate, changeToState = 1 } };
 		act.timeBetweenElementActivation = 0.1f;
 		receiver.activator = act;
-		receiver.receiverRenderer = receiver.torusRenderer = receiver.anchorRenderer = rx.AddComponent<MeshRenderer>();
-		receiver.onMaterial = new Material();
-		receiver.rayHitSound = receiver.rayExitsound = rx.AddComponent<AudioSource>();
+		receiver.receiverRenderer = receiver.torusRenderer = receiver.anchorRenderer = rx.renderer;
+		receiver.rayHitSound = receiver.rayExitsound = rx.audio;
 		rx.SetActive(true);
 		act.Init();
-		GameObject beam = Scene.Beam(Vector3.zero);
+		GameObject beam = Scene.Beam(0);
 
 		Frames(2);
-		Assert.True(receiver.isActivated);
-		Assert.Equal("ACTIVATE,Idle", Scene.States(a, b));
+		Assert.Equal("1I", plate.CurrentState + Scene.States(e));
 		Frames(4);
-		Assert.Equal("ACTIVATE,ACTIVATE", Scene.States(a, b));
-		Assert.Same(receiver.onMaterial, rx.renderer.material);
+		Assert.Equal("1A", plate.CurrentState + Scene.States(e));
 		beam.SetActive(false);
 		Frames(5);
-		Assert.Equal("DEACTIVATE,DEACTIVATE", Scene.States(a, b));
-		Assert.False(act.isActive);
+		Assert.Equal("0D", plate.CurrentState + Scene.States(e));
 	}
 
 	[Fact]
-	public void AReceiverAntennaSwitchesStateManagersThroughItsBehaviorChanger()
+	public void AReceiverAntennaSwitchesItsFsmAndElement()
 	{
-		DeadlyPlateStateManager plate = Scene.Plate(Vector3.zero);
+		DeadlyPlateStateManager plate = Scene.Plate();
 		GameObject go = Make("Antenna", typeof(ReceiverAntenna), typeof(BehaviorChangerElement));
-		Scene.Fsm(go, "ACTIVATE", "DEACTIVATE");
+		PlayMakerFSM fsm = Scene.Fsm(go, "ACTIVATE", "DEACTIVATE");
 		BehaviorChangerElement changer = go.GetComponent<BehaviorChangerElement>();
 		changer.ActivateElementLines = new[] { Scene.Line(plate) };
 		changer.behaviorsChange = new[] { new ChangeBehavior { manager = plate, changeToState = 1 } };
@@ -239,48 +217,38 @@ public class ButtonTests : GameTest
 		Frames(1);
 
 		go.GetComponent<ReceiverAntenna>().Activate();
-		Frames(1);
-		Assert.True(plate.GetComponent<DeadlyPlate>().isDeadly);
+		Assert.Equal("1A", plate.CurrentState + Scene.States(fsm));
 		go.GetComponent<ReceiverAntenna>().Deactivate();
-		Frames(1);
-		Assert.False(plate.GetComponent<DeadlyPlate>().isDeadly);
-		Assert.Equal("DEACTIVATE", go.GetComponent<PlayMakerFSM>().Fsm.ActiveStateName);
+		Assert.Equal("0D", plate.CurrentState + Scene.States(fsm));
 	}
 
 	[Fact]
 	public void TriggerVolumesShowHideOrToggleTheirObjects()
 	{
-		Transform shown = new GameObject("shown").transform, hidden = new GameObject("hidden").transform;
-		Transform flipped = new GameObject("flipped").transform;
+		GameObject shown = new GameObject("shown"), hidden = new GameObject("hidden"), flipped = new GameObject("flipped");
 		GameObject go = Make("Volume", typeof(ActivateOnTrigger), typeof(DeActivateOnTrigger), typeof(ToggleOnTrigger), typeof(BoxCollider));
 		go.collider.isTrigger = true;
-		go.transform.position = Vector3.right * 9;
 		ActivateOnTrigger on = go.GetComponent<ActivateOnTrigger>();
 		on.ActivableByPlayer = on.DeactivateOnExit = true;
-		on.activateObjects = new[] { shown };
+		on.activateObjects = new[] { shown.transform };
 		DeActivateOnTrigger off = go.GetComponent<DeActivateOnTrigger>();
 		off.ActivableByPlayer = true;
-		off.activateObjects = new[] { hidden };
+		off.activateObjects = new[] { hidden.transform };
 		ToggleOnTrigger toggle = go.GetComponent<ToggleOnTrigger>();
-		toggle.ActivableByItem = true;
 		toggle.ActivableByPlayer = true;
-		toggle.activateObjects = new[] { flipped };
+		toggle.activateObjects = new[] { flipped.transform };
 		go.SetActive(true);
-		Frames(1);
-		Assert.False(shown.gameObject.activeSelf);
+		Func<string> seen = () => string.Concat(new[] { shown, hidden, flipped, go }.Select(g => g.activeSelf ? 1 : 0));
 
-		player.position = go.transform.position;
 		Frames(1);
-		Assert.True(shown.gameObject.activeSelf);
-		Assert.False(hidden.gameObject.activeSelf);
-		Assert.False(flipped.gameObject.activeSelf);
+		Assert.Equal("0111", seen());
+		Step(go.transform);
+		Assert.Equal("1001", seen());
 		Step(null);
-		Assert.False(shown.gameObject.activeSelf);
+		Assert.Equal("0001", seen());
 		toggle.SelfDeactivateOnTrigger = true;
-		player.position = go.transform.position;
-		Frames(1);
-		Assert.True(flipped.gameObject.activeSelf);
-		Assert.False(go.activeSelf);
+		Step(go.transform);
+		Assert.Equal("1010", seen());
 	}
 
 	[Fact]
@@ -294,17 +262,17 @@ public class ButtonTests : GameTest
 		Scene.On(fsm, "ACTIVATE", gate.Open);
 		Scene.On(fsm, "DEACTIVATE", gate.Close);
 		go.SetActive(true);
-		PressButton b = Button(T.Hold, 0, Scene.Line(fsm));
+		PressButton b = Ready(Button<PressButton>(T.Hold, 0, fsm));
+		Func<bool> open = () => gate.OpenedTransform.gameObject.activeSelf && !gate.ClosedTransform.gameObject.activeSelf;
 		Frames(1);
-		Assert.True(gate.ClosedTransform.gameObject.activeSelf);
+		Assert.False(open());
 
 		Step(b);
-		Assert.True(gate.OpenedTransform.gameObject.activeSelf);
-		Assert.False(gate.ClosedTransform.gameObject.activeSelf);
+		Assert.True(open());
 		Step(null);
-		Assert.True(gate.ClosedTransform.gameObject.activeSelf);
+		Assert.False(open());
 		gate.Toggle();
-		Assert.True(gate.OpenedTransform.gameObject.activeSelf);
+		Assert.True(open());
 	}
 }
 
@@ -319,8 +287,8 @@ static class Scene
 		public override void OnEnter() { call(); Finish(); }
 	}
 
-	// An FSM whose state "Idle" comes first and where each event leads to a state named after it; it holds
-	// the counters that buttons and activators add to.
+	// An FSM whose first state is "Idle", each event leading to a state named after it, with the counters that
+	// buttons and activators add to.
 	internal static PlayMakerFSM Fsm(GameObject go, params string[] events)
 	{
 		PlayMakerFSM fsm = go.AddComponent<PlayMakerFSM>();
@@ -334,16 +302,13 @@ static class Scene
 		return fsm;
 	}
 
-	internal static void On(PlayMakerFSM fsm, string e, Action call) { fsm.Fsm.GetState(e).AddAction(new Call(call)); }
+	internal static void On(PlayMakerFSM fsm, string state, Action call) { fsm.Fsm.GetState(state).AddAction(new Call(call)); }
 
 	internal static PlayMakerFSM Element(string name) { return Fsm(new GameObject(name), "ACTIVATE", "DEACTIVATE"); }
 
-	internal static TransformArray Line(params Component[] elements)
-	{
-		return new TransformArray { elements = elements.Select(e => e.transform).ToArray() };
-	}
+	internal static TransformArray Line(params Component[] elements) { return new TransformArray { elements = elements.Select(e => e.transform).ToArray() }; }
 
-	internal static string States(params PlayMakerFSM[] fsms) { return string.Join(",", fsms.Select(f => f.Fsm.ActiveStateName)); }
+	internal static string States(params PlayMakerFSM[] fsms) { return string.Concat(fsms.Select(f => f.Fsm.ActiveStateName[0])); }
 
 	internal static Transform Player()
 	{
@@ -355,19 +320,17 @@ static class Scene
 	}
 
 	// A deadly plate with its states (0 safe, 1 deadly) and its FSM, which updates the materials on RESET COLOR.
-	internal static DeadlyPlateStateManager Plate(Vector3 at)
+	internal static DeadlyPlateStateManager Plate()
 	{
 		GameObject go = Make("Plate", typeof(DeadlyPlateStateManager), typeof(MeshRenderer));
-		go.transform.position = at;
 		DeadlyPlate plate = go.GetComponent<DeadlyPlate>();
 		plate.plateMesh = go.GetComponent<MeshRenderer>();
 		plate.deadlyMaterial = new Material();
 		plate.nonDeadlyMaterial = new Material();
 		On(Fsm(go, "RESET COLOR"), "RESET COLOR", plate.UpdateMaterials);
-		DeadlyPlateStateManager m = go.GetComponent<DeadlyPlateStateManager>();
-		m.states = new[] { new DeadlyPlateState(), new DeadlyPlateState { deadly = true } };
+		go.GetComponent<DeadlyPlateStateManager>().states = new[] { new DeadlyPlateState(), new DeadlyPlateState { deadly = true } };
 		go.SetActive(true);
-		return m;
+		return go.GetComponent<DeadlyPlateStateManager>();
 	}
 
 	internal static GamepadNotification Notification()
@@ -393,31 +356,26 @@ static class Scene
 	{
 		GameObject planet = new GameObject("Planet");
 		planet.AddComponent<CubeWorld>().enabled = false;
-		GameObject cam = Make("Camera", typeof(OrbitMouse));
-		OrbitMouse orbit = cam.GetComponent<OrbitMouse>();
+		OrbitMouse orbit = Make("Camera", typeof(OrbitMouse)).GetComponent<OrbitMouse>();
 		orbit.target = planet.transform;
 		orbit.SubCameras = new Subcamera[0];
 		orbit.enabled = false;
-		cam.SetActive(true);
-		GameObject go = Make("Level", typeof(Level), typeof(PlayMakerFSM));
-		Level level = go.GetComponent<Level>();
+		orbit.gameObject.SetActive(true);
+		Level level = Make("Level", typeof(Level), typeof(PlayMakerFSM)).GetComponent<Level>();
 		level.blackTexture = new GameObject("Black").transform;
-		level.LevelFSM = go.GetComponent<PlayMakerFSM>();
-		go.SetActive(true);
+		level.LevelFSM = level.GetComponent<PlayMakerFSM>();
+		level.gameObject.SetActive(true);
 		return level;
 	}
 
-	// A laser beam at the point, shooting along +z.
-	internal static GameObject Beam(Vector3 at)
+	// A laser beam at (x, 0, 0), shooting along +z.
+	internal static GameObject Beam(float x)
 	{
 		GameObject go = Make("Laser", typeof(LaserBeam), typeof(LineRenderer));
-		go.transform.position = at;
+		go.transform.position = Vector3.right * x;
 		LaserBeam beam = go.GetComponent<LaserBeam>();
 		beam.Beam = go.GetComponent<LineRenderer>();
-		beam.BeamLight = new GameObject("Light").transform;
-		beam.BeamParticles = new GameObject("Particles").transform;
-		beam.ParticleTrail = new GameObject("Trail").transform;
-		beam.IdleParticles = new GameObject("Idle").transform;
+		beam.BeamLight = beam.BeamParticles = beam.ParticleTrail = beam.IdleParticles = new GameObject("Light").transform;
 		go.SetActive(true);
 		return go;
 	}

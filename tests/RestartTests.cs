@@ -78,6 +78,7 @@ public class RestartTests : GameTest
 		GameObject t = Make("Portal", typeof(TeleportStateManager), typeof(TeleportGameState), typeof(AudioSource));
 		AdvancedTeleport portal = t.GetComponent<AdvancedTeleport>();
 		portal.insideMarker = new GameObject("Marker");
+		portal.changeColorSound = t.audio;
 		t.GetComponent<TeleportStateManager>().states = new[] { new TeleportState(), new TeleportState { color = AdvancedTeleport.TeleportColor.Red } };
 		PlayMakerFSM tf = Scene.Fsm(t, "RESET COLOR", "RESTARTLEVEL");
 		GameObject mt = Make("Multi", typeof(MultiTeleportStateManager), typeof(MultiTeleportGameState), typeof(AudioSource));
@@ -115,6 +116,9 @@ public class RestartTests : GameTest
 		portal.isActiveOnStart = false;
 		portal.Disable();
 		Frames(20);
+		Assert.Equal(AdvancedTeleport.TeleportColor.Red, portal.FXColor);
+		Assert.Equal(1, t.audio.playCount);
+		Assert.Equal(1, r.audio.playCount);
 		Assert.Equal(90, rotator.angle);
 		Assert.NotEqual(30, orbiter.angle);
 		level.RestartLevel();
@@ -223,12 +227,12 @@ public class RestartTests : GameTest
 		Restartable();
 		MeltingBlock b = Block(2);
 		level.SaveInitialLevelState();
-		GameObject one = Scene.Beam(Vector3.zero);
+		Scene.Beam(0);
 		Frames(15);
 		Assert.Equal("1,0", Marks(b));
 		Assert.True(b.hideonDie.activeSelf);
 
-		Scene.Beam(Vector3.right);
+		Scene.Beam(1);
 		Frames(2);
 		Assert.False(b.hideonDie.activeSelf);
 		GameObject fx = b.transform.GetChild(0).gameObject;
@@ -254,7 +258,7 @@ public class RestartTests : GameTest
 	public void AMeltingBlocksMarksFollowTheBeamsAsTheyRiseAndFall(int before, int after, string marks)
 	{
 		MeltingBlock b = Block(4);
-		GameObject[] beams = Enumerable.Range(-1, 3).Select(x => Scene.Beam(Vector3.right * x)).ToArray();
+		GameObject[] beams = Enumerable.Range(-1, 3).Select(x => Scene.Beam(x)).ToArray();
 		for (int i = 0; i < 3; i++)
 			beams[i].SetActive(i < before);
 		Frames(15);
