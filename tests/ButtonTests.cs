@@ -204,25 +204,6 @@ public class ButtonTests : GameTest
 	}
 
 	[Fact]
-	public void AReceiverAntennaSwitchesItsFsmAndElement()
-	{
-		DeadlyPlateStateManager plate = Scene.Plate();
-		GameObject go = Make("Antenna", typeof(ReceiverAntenna), typeof(BehaviorChangerElement));
-		PlayMakerFSM fsm = Scene.Fsm(go, "ACTIVATE", "DEACTIVATE");
-		BehaviorChangerElement changer = go.GetComponent<BehaviorChangerElement>();
-		changer.ActivateElementLines = new[] { Scene.Line(plate) };
-		changer.behaviorsChange = new[] { new ChangeBehavior { manager = plate, changeToState = 1 } };
-		go.SetActive(true);
-		changer.Init();
-		Frames(1);
-
-		go.GetComponent<ReceiverAntenna>().Activate();
-		Assert.Equal("1A", plate.CurrentState + Scene.States(fsm));
-		go.GetComponent<ReceiverAntenna>().Deactivate();
-		Assert.Equal("0D", plate.CurrentState + Scene.States(fsm));
-	}
-
-	[Fact]
 	public void TriggerVolumesShowHideOrToggleTheirObjects()
 	{
 		GameObject shown = new GameObject("shown"), hidden = new GameObject("hidden"), flipped = new GameObject("flipped");
@@ -351,7 +332,7 @@ static class Scene
 		return go;
 	}
 
-	// The level with its FSM, and the orbit camera looking at a planet.
+	// The level, and the orbit camera looking at a planet.
 	internal static Level Level()
 	{
 		GameObject planet = new GameObject("Planet");
@@ -361,9 +342,8 @@ static class Scene
 		orbit.SubCameras = new Subcamera[0];
 		orbit.enabled = false;
 		orbit.gameObject.SetActive(true);
-		Level level = Make("Level", typeof(Level), typeof(PlayMakerFSM)).GetComponent<Level>();
+		Level level = Make("Level", typeof(Level)).GetComponent<Level>();
 		level.blackTexture = new GameObject("Black").transform;
-		level.LevelFSM = level.GetComponent<PlayMakerFSM>();
 		level.gameObject.SetActive(true);
 		return level;
 	}

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using Symbol = MultiTeleport.TeleportSymbol;
 
-// Teleports: an item walking into a portal comes out of its twin.
+// Teleports: an item or the player walking into a portal comes out of its twin.
 public class TeleportTests : GameTest
 {
 	readonly Level level;
@@ -24,22 +24,34 @@ public class TeleportTests : GameTest
 		return p;
 	}
 
-	static Transform Item()
+	// An item, or the player with its navigation and cursor.
+	static Transform Item(string tag = "Item")
 	{
-		GameObject go = Make("Item", typeof(Item), typeof(SphereCollider));
-		go.tag = "Item";
+		GameObject go = Make(tag, typeof(SphereCollider));
+		go.tag = tag;
 		go.transform.position = Vector3.up * 50;
+		if (tag == "Item")
+			go.AddComponent<Item>();
+		else {
+			go.AddComponent<NavigationNavigator>();
+			PlayerControl p = go.AddComponent<PlayerControl>();
+			p.DestinationCursor = new GameObject("Cursor").transform;
+			p.movingSound = go.AddComponent<AudioSource>();
+			p.clickSounds = p.wrongSounds = go.AddComponent<soundRandomizer>();
+		}
 		go.SetActive(true);
 		return go.transform;
 	}
 
-	[Fact]
-	public void AnItemEnteringAPortalComesOutOfItsTwinAndStaysThere()
+	[Theory]
+	[InlineData("Item")]
+	[InlineData("Player")]
+	public void AnItemOrThePlayerEnteringAPortalComesOutOfItsTwinAndStaysThere(string tag)
 	{
 		AdvancedTeleport a = Portal<AdvancedTeleport>(0), b = Portal<AdvancedTeleport>(10);
 		a.Destiny = b;
 		b.Destiny = a;
-		Transform item = Item();
+		Transform item = Item(tag);
 		Frames(1);
 
 		item.position = a.transform.position;
