@@ -98,7 +98,7 @@ public class ButtonTests : GameTest
 	}
 
 	[Fact]
-	public void ButtonsAndActivatorsRegisterWithTheirTargetsCounters()
+	public void ButtonsAndActivatorElementsRegisterWithTheirTargetsAndSignalThem()
 	{
 		PlayMakerFSM e = Scene.Element("e");
 		Ready(Button<PressButton>(T.Hold, 0, e));
@@ -112,6 +112,8 @@ public class ButtonTests : GameTest
 
 		Assert.Equal(3, e.Fsm.Variables.GetFsmInt("Activators").Value);
 		Assert.Equal(2, e.Fsm.Variables.GetFsmInt("ActivatorsActive").Value);
+		act.Deactivate();
+		Assert.Equal("D", Scene.States(e));
 	}
 
 	// A behaviour button with its own FSM, switching the manager to the state, forcing the other buttons off.
