@@ -118,8 +118,6 @@ public abstract class WorldScene : GameTest
 		orbit.InitialVerticalRotation = pitch;
 		orbit.SubCameras = new Subcamera[0];
 		new GameObject("Navigation", typeof(NavigationLayer), typeof(WoldInteraction));
-		// GameInput keeps the Rewired player of an earlier scene: let it find this one.
-		typeof(GameInput).GetField("player", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		p.SetActive(true);
 		cam.SetActive(true);
 		Frames(1);
