@@ -11,13 +11,12 @@ public class BootTests : GameTest
 		GameSetup setup = boot.GetComponent<GameSetup>();
 		setup.NextScene = LevelManager.MAINMENULEVEL;
 		setup.showMouse = true;
-		boot.GetComponent<GameSetup>().gameObject.SetActive(true);
 		Screen.showCursor = false;
 		AudioSettings.outputSampleRate = 0;
+		AudioSettings.speakerMode = AudioSpeakerMode.Mono;
+		boot.SetActive(true);
 
-		Frames(1);
-		boot = new GameObject("kept");
-		Frames(3);
+		Frames(4);
 
 		Assert.True(Screen.showCursor);
 		Assert.Equal(AudioSettings.driverCaps, AudioSettings.speakerMode);
