@@ -23,7 +23,6 @@ namespace HutongGames.PlayMaker
 
 		public string Name { get; private set; }
 		public Fsm Fsm { get { return fsm; } }
-		public FsmStateAction[] Actions { get { return actions.ToArray(); } }
 
 		/// <summary>Stand-in-only: appends an action (its Fsm and State are set).</summary>
 		public void AddAction(FsmStateAction action) {
@@ -52,8 +51,6 @@ namespace HutongGames.PlayMaker
 		public GameObject GameObject { get { return Owner == null ? null : Owner.gameObject; } }
 
 		public FsmVariables Variables { get { return variables; } set { variables = value ?? new FsmVariables(); } }
-
-		public FsmState[] States { get { return states.ToArray(); } }
 
 		public FsmState ActiveState { get; private set; }
 

@@ -9,14 +9,9 @@ namespace HutongGames.PlayMaker
 {
 	public abstract class FsmStateAction
 	{
-		public string Name;
-		public bool Enabled = true;
 
 		public Fsm Fsm { get; private set; }
 		public FsmState State { get; private set; }
-
-		/// <summary>The GameObject that owns the FSM.</summary>
-		public GameObject Owner { get { return Fsm == null ? null : Fsm.GameObject; } }
 
 		public bool Finished { get; private set; }
 

@@ -35,7 +35,6 @@ namespace HutongGames.PlayMaker
 	public class FsmFloat : NamedVariable
 	{
 		public FsmFloat() { }
-		public FsmFloat(string name) : base(name) { }
 
 		public float Value { get; set; }
 
@@ -61,7 +60,6 @@ namespace HutongGames.PlayMaker
 		string v = "";
 
 		public FsmString() { }
-		public FsmString(string name) : base(name) { }
 
 		public string Value { get { return v; } set { v = value ?? ""; } }
 
@@ -73,7 +71,6 @@ namespace HutongGames.PlayMaker
 	public class FsmGameObject : NamedVariable
 	{
 		public FsmGameObject() { }
-		public FsmGameObject(string name) : base(name) { }
 
 		public GameObject Value { get; set; }
 
@@ -130,9 +127,6 @@ namespace HutongGames.PlayMaker
 		}
 
 		public FsmInt GetFsmInt(string name) { return Find<FsmInt>(name); }
-		public FsmFloat GetFsmFloat(string name) { return Find<FsmFloat>(name); }
 		public FsmBool GetFsmBool(string name) { return Find<FsmBool>(name); }
-		public FsmString GetFsmString(string name) { return Find<FsmString>(name); }
-		public FsmGameObject GetFsmGameObject(string name) { return Find<FsmGameObject>(name); }
 	}
 }

@@ -99,8 +99,6 @@ namespace Rewired
 
 		public float GetAxisPrev(string actionName) { return Read(prevAxes, actionName); }
 
-		public bool GetButton(string actionName) { return actionName != null && held.Contains(actionName); }
-
 		public bool GetButtonDown(string actionName) { return actionName != null && down.Contains(actionName); }
 
 		public bool GetAnyButtonDown() { return down.Count > 0; }

@@ -20,13 +20,6 @@ namespace UnityEngine
 			inTangent = 0f;
 			outTangent = 0f;
 		}
-
-		public Keyframe(float time, float value, float inTangent, float outTangent) {
-			this.time = time;
-			this.value = value;
-			this.inTangent = inTangent;
-			this.outTangent = outTangent;
-		}
 	}
 
 	[Serializable]
@@ -47,10 +40,6 @@ namespace UnityEngine
 				m_Keys = copy;
 			}
 		}
-
-		public int length { get { return m_Keys.Length; } }
-
-		public Keyframe this[int index] { get { return m_Keys[index]; } }
 
 		public float Evaluate(float time) {
 			int n = m_Keys.Length;
@@ -80,7 +69,5 @@ namespace UnityEngine
 			keys = copy;
 			return Array.IndexOf(m_Keys, key);
 		}
-
-		public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
 	}
 }

@@ -46,8 +46,6 @@ namespace UnityEngine
 			return new AsyncOperation(5, () => LoadLevel(name));
 		}
 
-		public static void Quit() { }
-
 		internal static void ResetState()
 		{
 			loadedLevelName = "";

@@ -27,34 +27,6 @@ namespace UnityEngine
 
 		public void Encapsulate(Vector3 point) { SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point)); }
 
-		public void Encapsulate(Bounds bounds) {
-			Encapsulate(bounds.center - bounds.extents);
-			Encapsulate(bounds.center + bounds.extents);
-		}
-
-		public void Expand(float amount) {
-			amount *= 0.5f;
-			m_Extents += new Vector3(amount, amount, amount);
-		}
-
-		public void Expand(Vector3 amount) { m_Extents += amount * 0.5f; }
-
-		// Points on the surface count as inside.
-		public bool Contains(Vector3 point) {
-			Vector3 lo = min, hi = max;
-			return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
-		}
-
-		public bool Intersects(Bounds bounds) {
-			Vector3 lo = min, hi = max, blo = bounds.min, bhi = bounds.max;
-			return lo.x <= bhi.x && hi.x >= blo.x && lo.y <= bhi.y && hi.y >= blo.y && lo.z <= bhi.z && hi.z >= blo.z;
-		}
-
-		public bool IntersectRay(Ray ray) {
-			float distance;
-			return IntersectRay(ray, out distance);
-		}
-
 		// Slab method; distance is 0 when the origin is inside the box.
 		public bool IntersectRay(Ray ray, out float distance) {
 			Vector3 o = ray.origin, d = ray.direction, lo = min, hi = max;
@@ -83,18 +55,6 @@ namespace UnityEngine
 			}
 			distance = tmin > 0f ? tmin : 0f;
 			return true;
-		}
-
-		// Squared distance from the point to the box (0 inside).
-		public float SqrDistance(Vector3 point) {
-			Vector3 lo = min, hi = max;
-			float sqr = 0f;
-			for (int i = 0; i < 3; i++) {
-				float v = point[i];
-				if (v < lo[i]) sqr += (lo[i] - v) * (lo[i] - v);
-				else if (v > hi[i]) sqr += (v - hi[i]) * (v - hi[i]);
-			}
-			return sqr;
 		}
 
 		public static bool operator ==(Bounds lhs, Bounds rhs) { return lhs.m_Center == rhs.m_Center && lhs.m_Extents == rhs.m_Extents; }

@@ -31,18 +31,6 @@ namespace UnityEngine
 				return null;
 			}
 		}
-
-		// The world-space axis-aligned box around the collider.
-		public Bounds bounds {
-			get {
-				ColliderShape s;
-				if (!ColliderShape.TryMake(this, out s))
-					return new Bounds(transform.position, Vector3.zero);
-				Vector3 min, max;
-				s.GetAabb(out min, out max);
-				return new Bounds((min + max) * 0.5f, max - min);
-			}
-		}
 	}
 
 	public class BoxCollider : Collider
@@ -70,6 +58,5 @@ namespace UnityEngine
 	{
 		// Tested by the mesh's bounds (a unit box when null).
 		public Mesh sharedMesh { get; set; }
-		public bool convex { get; set; }
 	}
 }

@@ -32,22 +32,9 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) { return gameObjectValue.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return gameObjectValue.GetComponent<T>(); }
-		public Component GetComponent(string type) { return gameObjectValue.GetComponent(type); }
-		public T[] GetComponents<T>() where T : Component { return gameObjectValue.GetComponents<T>(); }
-		public Component[] GetComponents(Type type) { return gameObjectValue.GetComponents(type); }
-		public T GetComponentInChildren<T>() where T : Component { return gameObjectValue.GetComponentInChildren<T>(); }
-		public Component GetComponentInChildren(Type type) { return gameObjectValue.GetComponentInChildren(type); }
-		public T[] GetComponentsInChildren<T>() where T : Component { return gameObjectValue.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return gameObjectValue.GetComponentsInChildren<T>(includeInactive); }
 
 		public void SendMessage(string methodName) { gameObjectValue.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { gameObjectValue.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, SendMessageOptions options) { gameObjectValue.SendMessage(methodName, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObjectValue.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName) { gameObjectValue.BroadcastMessage(methodName); }
-		public void BroadcastMessage(string methodName, object parameter) { gameObjectValue.BroadcastMessage(methodName, parameter); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { gameObjectValue.BroadcastMessage(methodName, parameter, options); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { gameObjectValue.BroadcastMessage(methodName, options); }
 
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
@@ -55,10 +42,7 @@ namespace UnityEngine
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 
 		internal virtual bool IsEnabled { get { return true; } }
 
@@ -123,13 +107,10 @@ namespace UnityEngine
 		internal void SetEnabledQuietly(bool value) { enabledValue = value; }
 
 		internal override bool IsEnabled { get { return enabledValue; } }
-
-		public bool isActiveAndEnabled { get { return enabledValue && gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout { get; set; }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartRoutine(this, routine, null); }
 
@@ -147,21 +128,9 @@ namespace UnityEngine
 
 		public void StopCoroutine(string methodName) { EngineLoop.StopRoutines(this, methodName); }
 
-		public void StopCoroutine(Coroutine routine) { EngineLoop.StopRoutine(routine); }
-
 		public void StopAllCoroutines() { EngineLoop.StopRoutines(this, null); }
 
 		public void Invoke(string methodName, float time) { EngineLoop.AddInvoke(this, methodName, time, -1); }
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.AddInvoke(this, methodName, time, repeatRate); }
-
-		public void CancelInvoke() { EngineLoop.CancelInvokes(this, null); }
-
-		public void CancelInvoke(string methodName) { EngineLoop.CancelInvokes(this, methodName); }
-
-		public bool IsInvoking(string methodName) { return EngineLoop.IsInvoking(this, methodName); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	// Finds and calls the engine's messages by name: any access, declared on the class or a base class.

@@ -17,7 +17,6 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float time { get; internal set; }
 		public static float unscaledTime { get; internal set; }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static int frameCount { get; internal set; }
 		public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
 
@@ -36,8 +35,6 @@ namespace UnityEngine
 	}
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	public sealed class Coroutine : YieldInstruction
 	{
@@ -63,7 +60,6 @@ namespace UnityEngine
 
 		static readonly List<Coroutine> routines = new List<Coroutine>();
 		static readonly List<Timer> timers = new List<Timer>();
-		static bool inFixedUpdate;
 
 		// Stand-in only: runs one frame of the given length.
 		public static void Step(float deltaTime)
@@ -89,13 +85,6 @@ namespace UnityEngine
 
 			Input.EndFrame();
 			Rewired.ReInput.EndFrame();
-		}
-
-		// Stand-in only: runs frames until the given time has passed.
-		public static void Run(float seconds, float deltaTime = 1f / 30f)
-		{
-			for (float t = 0; t < seconds; t += deltaTime)
-				Step(deltaTime);
 		}
 
 		// Stand-in only: empties the scene and resets time, input and the loaded level.

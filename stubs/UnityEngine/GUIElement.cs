@@ -14,12 +14,8 @@ namespace UnityEngine
 				&& screenPosition.y >= r.y && screenPosition.y < r.y + r.height;
 		}
 
-		public bool HitTest(Vector3 screenPosition, Camera camera) { return HitTest(screenPosition); }
-
 		/// <summary>The element's rectangle on screen, in pixels (x, y is the lower left corner).</summary>
 		public virtual Rect GetScreenRect() { return new Rect(0f, 0f, 0f, 0f); }
-
-		public Rect GetScreenRect(Camera camera) { return GetScreenRect(); }
 	}
 
 	public sealed class GUITexture : GUIElement

@@ -178,12 +178,6 @@ namespace UnityEngine
 			return rt;
 		}
 
-		public Component AddComponent(string className)
-		{
-			Type t = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(className)).FirstOrDefault(x => x != null);
-			return t == null ? null : AddComponent(t);
-		}
-
 		public Component GetComponent(Type type)
 		{
 			foreach (Component c in components)
@@ -227,8 +221,6 @@ namespace UnityEngine
 				}
 			return null;
 		}
-
-		public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
 		{
@@ -298,9 +290,7 @@ namespace UnityEngine
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 	}
 }

@@ -62,9 +62,6 @@ namespace UnityEngine
 
 		public static Vector3 mousePosition { get { return mousePos; } }
 
-		public static bool anyKey { get { return keys.AnyHeld || buttons.AnyHeld || mouse.AnyHeld; } }
-		public static bool anyKeyDown { get { return keys.AnyDown || buttons.AnyDown || mouse.AnyDown; } }
-
 		public static bool GetKey(KeyCode key) { return keys.Held(key); }
 		public static bool GetKeyDown(KeyCode key) { return keys.Down(key); }
 		public static bool GetKeyUp(KeyCode key) { return keys.Up(key); }
@@ -75,11 +72,8 @@ namespace UnityEngine
 			return axes.TryGetValue(axisName ?? "", out v) ? v : 0f;
 		}
 
-		public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
-
 		public static bool GetButton(string buttonName) { return buttons.Held(buttonName ?? ""); }
 		public static bool GetButtonDown(string buttonName) { return buttons.Down(buttonName ?? ""); }
-		public static bool GetButtonUp(string buttonName) { return buttons.Up(buttonName ?? ""); }
 
 		public static bool GetMouseButton(int button) { return mouse.Held(button); }
 		public static bool GetMouseButtonDown(int button) { return mouse.Down(button); }

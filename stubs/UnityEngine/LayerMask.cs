@@ -21,8 +21,6 @@ namespace UnityEngine
 
 		int mask;
 
-		public int value { get { return mask; } set { mask = value; } }
-
 		public static implicit operator int(LayerMask m) { return m.mask; }
 
 		public static implicit operator LayerMask(int i) { LayerMask m = new LayerMask(); m.mask = i; return m; }
@@ -42,13 +40,6 @@ namespace UnityEngine
 					}
 			}
 			return -1;
-		}
-
-		public static string LayerToName(int layer)
-		{
-			if (layer < 0 || layer > 31)
-				return "";
-			return names[layer] ?? "";
 		}
 	}
 }

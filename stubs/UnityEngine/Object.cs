@@ -19,8 +19,6 @@ namespace UnityEngine
 			set { objectName = value ?? ""; }
 		}
 
-		public int GetInstanceID() { return instanceId; }
-
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		public override bool Equals(object other) { return ReferenceEquals(this, other) || (other == null && destroyed); }
@@ -43,12 +41,6 @@ namespace UnityEngine
 		// Objects go at once: callers see them as null from the call on.
 		public static void Destroy(Object obj) { DestroyImmediate(obj); }
 
-		public static void Destroy(Object obj, float delay)
-		{
-			if (delay <= 0) { DestroyImmediate(obj); return; }
-			EngineLoop.Schedule(delay, () => DestroyImmediate(obj));
-		}
-
 		public static void DestroyImmediate(Object obj)
 		{
 			if (IsNull(obj))
@@ -68,11 +60,6 @@ namespace UnityEngine
 			GameObject go = obj is Component ? ((Component)obj).gameObject : obj as GameObject;
 			if (go != null)
 				go.transform.root.gameObject.keepOnLoad = true;
-		}
-
-		public static Object Instantiate(Object original)
-		{
-			return Cloner.Clone(original, null, null);
 		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)

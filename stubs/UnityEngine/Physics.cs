@@ -10,23 +10,10 @@ namespace UnityEngine
 	{
 		public const int IgnoreRaycastLayer = 1 << 2;
 		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-		public const int AllLayers = ~0;
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-		{
-			RaycastHit hit;
-			return Cast(origin, direction, 0f, out hit, distance, layerMask);
-		}
 
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
 			return Cast(origin, direction, 0f, out hitInfo, distance, layerMask);
-		}
-
-		public static bool Raycast(Ray ray, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-		{
-			RaycastHit hit;
-			return Cast(ray.origin, ray.direction, 0f, out hit, distance, layerMask);
 		}
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
@@ -43,11 +30,6 @@ namespace UnityEngine
 		{
 			RaycastHit hit;
 			return Cast(ray.origin, ray.direction, radius, out hit, distance, layerMask);
-		}
-
-		public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-		{
-			return Cast(ray.origin, ray.direction, radius, out hitInfo, distance, layerMask);
 		}
 
 		// Stand-in-only: the enabled colliders on active objects, in scene order.

@@ -14,30 +14,7 @@ namespace UnityEngine
 
 		public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
-		public float this[int index] {
-			get {
-				switch (index) {
-				case 0: return x;
-				case 1: return y;
-				case 2: return z;
-				case 3: return w;
-				default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-				}
-			}
-			set {
-				switch (index) {
-				case 0: x = value; break;
-				case 1: y = value; break;
-				case 2: z = value; break;
-				case 3: w = value; break;
-				default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-				}
-			}
-		}
-
 		public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
-
-		public void Set(float newX, float newY, float newZ, float newW) { x = newX; y = newY; z = newZ; w = newW; }
 
 		public Vector3 eulerAngles {
 			get { return ToEuler(this); }
@@ -54,23 +31,12 @@ namespace UnityEngine
 			return new Quaternion(n.x * s, n.y * s, n.z * s, MathF.Cos(half));
 		}
 
-		public void ToAngleAxis(out float angle, out Vector3 axis) {
-			Quaternion q = Normalize(this);
-			if (q.w < 0f) q = new Quaternion(-q.x, -q.y, -q.z, -q.w);
-			angle = 2f * MathF.Acos(Mathf.Clamp(q.w, -1f, 1f)) * Mathf.Rad2Deg;
-			float s = MathF.Sqrt(Math.Max(0f, 1f - q.w * q.w));
-			if (s < 1E-06f) axis = Vector3.right;
-			else axis = new Vector3(q.x / s, q.y / s, q.z / s);
-		}
-
 		// Rotates z degrees around z, then x degrees around x, then y degrees around y.
 		public static Quaternion Euler(float x, float y, float z) {
 			return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
 		}
 
 		public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
-
-		public void SetEulerAngles(float x, float y, float z) { this = Euler(x, y, z); }
 
 		public static Quaternion Inverse(Quaternion rotation) {
 			float n = Dot(rotation, rotation);
@@ -98,8 +64,6 @@ namespace UnityEngine
 			return AngleAxis(MathF.Acos(dot) * Mathf.Rad2Deg, axis);
 		}
 
-		public void SetFromToRotation(Vector3 fromDirection, Vector3 toDirection) { this = FromToRotation(fromDirection, toDirection); }
-
 		public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
 
 		// The rotation whose forward (Z) axis is forward and whose up (Y) axis lies towards upwards.
@@ -111,17 +75,6 @@ namespace UnityEngine
 			r = r.normalized;
 			Vector3 u = Vector3.Cross(f, r);
 			return FromBasis(r, u, f);
-		}
-
-		public void SetLookRotation(Vector3 view) { this = LookRotation(view); }
-		public void SetLookRotation(Vector3 view, Vector3 up) { this = LookRotation(view, up); }
-
-		public static Quaternion Slerp(Quaternion a, Quaternion b, float t) { return SlerpUnclamped(a, b, Mathf.Clamp01(t)); }
-
-		public static Quaternion Lerp(Quaternion a, Quaternion b, float t) {
-			t = Mathf.Clamp01(t);
-			if (Dot(a, b) < 0f) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-			return Normalize(new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
 		}
 
 		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta) {

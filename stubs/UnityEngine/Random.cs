@@ -9,11 +9,6 @@ namespace UnityEngine
 		static System.Random generator = new System.Random();
 		static int currentSeed;
 
-		public static int seed {
-			get { return currentSeed; }
-			set { currentSeed = value; generator = new System.Random(value); }
-		}
-
 		// 0 and 1 both included.
 		public static float value { get { return generator.Next(0, (1 << 24) + 1) / (float)(1 << 24); } }
 
@@ -49,15 +44,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static Vector2 insideUnitCircle {
-			get {
-				while (true) {
-					Vector2 p = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-					if (p.sqrMagnitude <= 1f) return p;
-				}
-			}
-		}
-
 		// A uniformly distributed rotation.
 		public static Quaternion rotation {
 			get {
@@ -67,7 +53,5 @@ namespace UnityEngine
 				return new Quaternion(s1 * MathF.Sin(a), s1 * MathF.Cos(a), s2 * MathF.Sin(b), s2 * MathF.Cos(b));
 			}
 		}
-
-		public static Quaternion rotationUniform { get { return rotation; } }
 	}
 }

@@ -9,7 +9,5 @@ namespace UnityEngine
 		public Vector3 point { get; set; }
 		public Vector3 normal { get; set; }
 		public float distance { get; set; }
-		public Transform transform { get { return hitCollider != null ? hitCollider.transform : null; } }
-		public Rigidbody rigidbody { get { return hitCollider != null ? hitCollider.attachedRigidbody : null; } }
 	}
 }

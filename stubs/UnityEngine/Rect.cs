@@ -24,19 +24,6 @@ namespace UnityEngine
 		public float xMax { get { return m_x + m_width; } set { m_width = value - m_x; } }
 		public float yMax { get { return m_y + m_height; } set { m_height = value - m_y; } }
 
-		public Vector2 center {
-			get { return new Vector2(m_x + m_width / 2f, m_y + m_height / 2f); }
-			set { m_x = value.x - m_width / 2f; m_y = value.y - m_height / 2f; }
-		}
-
-		public bool Contains(Vector2 point) {
-			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
-
-		public bool Contains(Vector3 point) {
-			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
-
 		public static bool operator ==(Rect lhs, Rect rhs) {
 			return lhs.m_x == rhs.m_x && lhs.m_y == rhs.m_y && lhs.m_width == rhs.m_width && lhs.m_height == rhs.m_height;
 		}

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	public class Texture : Object { }
-	public class Texture2D : Texture { }
 	public class RenderTexture : Texture { public RenderTexture(int width, int height, int depth) { } }
 
 	public class MovieTexture : Texture
@@ -14,7 +13,6 @@ namespace UnityEngine
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
 		public void Pause() { isPlaying = false; }
-		public void Stop() { isPlaying = false; }
 	}
 
 	public class Sprite : Object { }
@@ -44,8 +42,6 @@ namespace UnityEngine
 		public Color GetColor(string propertyName) { return Get(propertyName, Color.white); }
 		public void SetTexture(string propertyName, Texture value) { properties[propertyName] = value; }
 		public Texture GetTexture(string propertyName) { return Get<Texture>(propertyName, null); }
-		public void SetFloat(string propertyName, float value) { properties[propertyName] = value; }
-		public float GetFloat(string propertyName) { return Get(propertyName, 0f); }
 		public void SetTextureOffset(string propertyName, Vector2 offset) { properties[propertyName + "_Offset"] = offset; }
 		public Vector2 GetTextureOffset(string propertyName) { return Get(propertyName + "_Offset", Vector2.zero); }
 		public void SetTextureScale(string propertyName, Vector2 scale) { properties[propertyName + "_Scale"] = scale; }
@@ -55,7 +51,6 @@ namespace UnityEngine
 	public class Mesh : Object
 	{
 		public Vector3[] vertices { get; set; } = new Vector3[0];
-		public int[] triangles { get; set; } = new int[0];
 
 		// The stand-in's bounds: set by the host, else those of the vertices.
 		Bounds? boundsValue;
@@ -75,7 +70,6 @@ namespace UnityEngine
 	public class MeshFilter : Component
 	{
 		public Mesh mesh { get; set; }
-		public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
 	}
 
 	public class Renderer : Component
@@ -128,33 +122,23 @@ namespace UnityEngine
 	{
 		// Stand-in only: what was set, for a test to read.
 		public Vector3[] positions = new Vector3[2];
-		public bool useWorldSpace { get; set; } = true;
 
 		public void SetVertexCount(int count) { System.Array.Resize(ref positions, count); }
 		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-		public void SetWidth(float start, float end) { }
-		public void SetColors(Color start, Color end) { }
 	}
 
 	public class TextMesh : Component
 	{
 		public string text { get; set; }
-		public Font font { get; set; }
-		public int fontSize { get; set; }
-		public Color color { get; set; } = Color.white;
 	}
 
 	public class Light : Behaviour
 	{
 		public Color color { get; set; } = Color.white;
-		public float intensity { get; set; } = 1f;
-		public float range { get; set; } = 10f;
 	}
 
 	public class LensFlare : Behaviour
 	{
-		public Color color { get; set; }
-		public float brightness { get; set; }
 	}
 
 	public class Canvas : Behaviour { }
@@ -163,39 +147,23 @@ namespace UnityEngine
 	{
 		public bool isPlaying { get; private set; }
 		public float time { get; set; }
-		public bool loop { get; set; }
-		public bool enableEmission { get; set; } = true;
-		public Color startColor { get; set; } = Color.white;
 		// Stand-in only: how often Clear was called.
 		public int clearCount { get; private set; }
 
 		public void Play() { isPlaying = true; }
-		public void Play(bool withChildren) { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
-		public void Stop(bool withChildren) { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
 		public void Clear() { clearCount++; }
-		public void Clear(bool withChildren) { clearCount++; }
 	}
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
-		public float pitch { get; set; } = 1f;
-		public bool loop { get; set; }
-		public bool mute { get; set; }
-		public bool playOnAwake { get; set; } = true;
 		public float dopplerLevel { get; set; } = 1f;
-		public float time { get; set; }
 		public bool isPlaying { get; private set; }
 		// Stand-in only: how many times Play was called.
 		public int playCount { get; private set; }
 
 		public void Play() { isPlaying = true; playCount++; }
-		public void Play(ulong delay) { Play(); }
-		public void PlayOneShot(AudioClip clip) { playCount++; }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { playCount++; }
 		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }
 	}
@@ -204,7 +172,6 @@ namespace UnityEngine
 
 	public class Animation : Behaviour
 	{
-		public AnimationClip clip { get; set; }
 		public bool isPlaying { get; private set; }
 		// Stand-in only: the last clip name played ("" for the default clip).
 		public string lastPlayed { get; private set; }
@@ -212,9 +179,6 @@ namespace UnityEngine
 		public bool Play() { return Play(""); }
 		public bool Play(PlayMode mode) { return Play(""); }
 		public bool Play(string animation) { isPlaying = true; lastPlayed = animation; return true; }
-		public bool Play(string animation, PlayMode mode) { return Play(animation); }
-		public void CrossFade(string animation) { Play(animation); }
 		public void Stop() { isPlaying = false; }
-		public void Stop(string name) { isPlaying = false; }
 	}
 }

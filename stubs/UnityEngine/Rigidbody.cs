@@ -5,7 +5,6 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public bool freezeRotation { get; set; }
-		public bool isKinematic { get; set; }
 		public Vector3 velocity { get; set; }
 		// Stand-in-only: set by Sleep().
 		internal bool sleeping;
@@ -19,10 +18,6 @@ namespace UnityEngine
 		readonly Collider other;
 
 		internal Collision(Collider other) { this.other = other; }
-
-		public Collider collider { get { return other; } }
 		public GameObject gameObject { get { return other != null ? other.gameObject : null; } }
-		public Transform transform { get { return other != null ? other.transform : null; } }
-		public Rigidbody rigidbody { get { return other != null ? other.attachedRigidbody : null; } }
 	}
 }

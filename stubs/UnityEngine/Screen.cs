@@ -45,17 +45,11 @@ namespace UnityEngine
 
 		public static bool showCursor { get { return cursor; } set { cursor = value; } }
 
-		public static bool lockCursor { get { return locked; } set { locked = value; } }
-
 		/// <summary>Changes width, height and fullScreen at once (the host also sets the size with it).</summary>
 		public static void SetResolution(int width, int height, bool fullscreen) {
 			w = width;
 			h = height;
 			full = fullscreen;
-		}
-
-		public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate) {
-			SetResolution(width, height, fullscreen);
 		}
 
 		/// <summary>Stand-in-only: back to 1280x720 windowed, cursor shown and unlocked.</summary>

@@ -38,7 +38,6 @@ namespace UnityEngine
 		public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
 		public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
 		public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
-		public static Vector3 down { get { return new Vector3(0f, -1f, 0f); } }
 		public static Vector3 left { get { return new Vector3(-1f, 0f, 0f); } }
 		public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
 
@@ -49,10 +48,6 @@ namespace UnityEngine
 		public Vector3 normalized { get { return Normalize(this); } }
 
 		public void Normalize() { this = Normalize(this); }
-
-		public void Set(float newX, float newY, float newZ) { x = newX; y = newY; z = newZ; }
-
-		public void Scale(Vector3 scale) { x *= scale.x; y *= scale.y; z *= scale.z; }
 
 		public static Vector3 Normalize(Vector3 value) {
 			float mag = value.magnitude;
@@ -66,19 +61,11 @@ namespace UnityEngine
 			return new Vector3(lhs.y * rhs.z - lhs.z * rhs.y, lhs.z * rhs.x - lhs.x * rhs.z, lhs.x * rhs.y - lhs.y * rhs.x);
 		}
 
-		public static float Magnitude(Vector3 a) { return a.magnitude; }
-		public static float SqrMagnitude(Vector3 a) { return a.sqrMagnitude; }
-
 		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 
 		// Smaller angle between the two vectors, in degrees (0..180).
 		public static float Angle(Vector3 from, Vector3 to) {
 			return MathF.Acos(Mathf.Clamp(Dot(from.normalized, to.normalized), -1f, 1f)) * Mathf.Rad2Deg;
-		}
-
-		public static Vector3 Lerp(Vector3 from, Vector3 to, float t) {
-			t = Mathf.Clamp01(t);
-			return new Vector3(from.x + (to.x - from.x) * t, from.y + (to.y - from.y) * t, from.z + (to.z - from.z) * t);
 		}
 
 		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta) {
@@ -123,21 +110,12 @@ namespace UnityEngine
 			return onNormal * Dot(vector, onNormal) / sqr;
 		}
 
-		public static Vector3 ProjectOnPlane(Vector3 vector, Vector3 planeNormal) {
-			return vector - Project(vector, planeNormal);
-		}
-
 		public static Vector3 Min(Vector3 lhs, Vector3 rhs) {
 			return new Vector3(Math.Min(lhs.x, rhs.x), Math.Min(lhs.y, rhs.y), Math.Min(lhs.z, rhs.z));
 		}
 
 		public static Vector3 Max(Vector3 lhs, Vector3 rhs) {
 			return new Vector3(Math.Max(lhs.x, rhs.x), Math.Max(lhs.y, rhs.y), Math.Max(lhs.z, rhs.z));
-		}
-
-		public static Vector3 ClampMagnitude(Vector3 vector, float maxLength) {
-			if (vector.sqrMagnitude > maxLength * maxLength) return vector.normalized * maxLength;
-			return vector;
 		}
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
@@ -162,11 +140,6 @@ namespace UnityEngine
 
 		public override string ToString() {
 			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
-		}
-
-		public string ToString(string format) {
-			return string.Format("({0}, {1}, {2})", x.ToString(format, CultureInfo.InvariantCulture),
-				y.ToString(format, CultureInfo.InvariantCulture), z.ToString(format, CultureInfo.InvariantCulture));
 		}
 	}
 }

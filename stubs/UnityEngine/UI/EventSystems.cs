@@ -21,6 +21,5 @@ namespace UnityEngine.EventSystems
 
 	public interface ICancelHandler : IEventSystemHandler
 	{
-		void OnCancel(BaseEventData eventData);
 	}
 }

@@ -7,8 +7,6 @@ namespace UnityEngine.UI
 	public abstract class Graphic : UIBehaviour
 	{
 		Color c = new Color(1f, 1f, 1f, 1f);
-
-		public virtual Color color { get { return c; } set { c = value; } }
 	}
 
 	public abstract class MaskableGraphic : Graphic
@@ -29,7 +27,6 @@ namespace UnityEngine.UI
 
 	public class RawImage : MaskableGraphic
 	{
-		public Texture texture { get; set; }
 	}
 
 	public class Selectable : UIBehaviour
