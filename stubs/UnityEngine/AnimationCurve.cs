@@ -61,13 +61,5 @@ namespace UnityEngine
 			float h11 = s3 - s2;
 			return h00 * k0.value + h10 * dt * k0.outTangent + h01 * k1.value + h11 * dt * k1.inTangent;
 		}
-
-		public int AddKey(Keyframe key) {
-			Keyframe[] copy = new Keyframe[m_Keys.Length + 1];
-			Array.Copy(m_Keys, copy, m_Keys.Length);
-			copy[m_Keys.Length] = key;
-			keys = copy;
-			return Array.IndexOf(m_Keys, key);
-		}
 	}
 }

@@ -16,7 +16,6 @@ namespace UnityEngine
 
 		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
 		public Vector3 size { get { return m_Extents * 2f; } set { m_Extents = value * 0.5f; } }
-		public Vector3 extents { get { return m_Extents; } set { m_Extents = value; } }
 		public Vector3 min { get { return m_Center - m_Extents; } set { SetMinMax(value, max); } }
 		public Vector3 max { get { return m_Center + m_Extents; } set { SetMinMax(min, value); } }
 
@@ -26,36 +25,6 @@ namespace UnityEngine
 		}
 
 		public void Encapsulate(Vector3 point) { SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point)); }
-
-		// Slab method; distance is 0 when the origin is inside the box.
-		public bool IntersectRay(Ray ray, out float distance) {
-			Vector3 o = ray.origin, d = ray.direction, lo = min, hi = max;
-			float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
-			for (int i = 0; i < 3; i++) {
-				if (Math.Abs(d[i]) < 1E-12f) {
-					if (o[i] < lo[i] || o[i] > hi[i]) {
-						distance = 0f;
-						return false;
-					}
-					continue;
-				}
-				float t1 = (lo[i] - o[i]) / d[i];
-				float t2 = (hi[i] - o[i]) / d[i];
-				if (t1 > t2) {
-					float t = t1;
-					t1 = t2;
-					t2 = t;
-				}
-				if (t1 > tmin) tmin = t1;
-				if (t2 < tmax) tmax = t2;
-			}
-			if (tmax < tmin || tmax < 0f) {
-				distance = 0f;
-				return false;
-			}
-			distance = tmin > 0f ? tmin : 0f;
-			return true;
-		}
 
 		public static bool operator ==(Bounds lhs, Bounds rhs) { return lhs.m_Center == rhs.m_Center && lhs.m_Extents == rhs.m_Extents; }
 		public static bool operator !=(Bounds lhs, Bounds rhs) { return !(lhs == rhs); }

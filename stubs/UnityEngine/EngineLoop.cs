@@ -142,11 +142,6 @@ namespace UnityEngine
 					Messages.Send(c, message, null);
 		}
 
-		internal static void Schedule(float delay, Action action)
-		{
-			timers.Add(new Timer { action = action, due = Time.time + delay, repeat = -1 });
-		}
-
 		internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float repeat)
 		{
 			timers.Add(new Timer { owner = owner, method = method, due = Time.time + delay, repeat = repeat });
@@ -155,11 +150,6 @@ namespace UnityEngine
 		internal static void CancelInvokes(Component owner, string method)
 		{
 			timers.RemoveAll(t => t.owner == (object)owner && (method == null || t.method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return timers.Any(t => t.owner == (object)owner && t.method == method);
 		}
 
 		static void RunTimers()

@@ -196,30 +196,9 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component[] GetComponents(Type type)
-		{
-			return components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
-		}
-
 		public T[] GetComponents<T>() where T : Component
 		{
 			return components.Where(c => !c.destroyed).OfType<T>().ToArray();
-		}
-
-		public T GetComponentInChildren<T>() where T : Component
-		{
-			T[] all = GetComponentsInChildren<T>(false);
-			return all.Length > 0 ? all[0] : null;
-		}
-
-		public Component GetComponentInChildren(Type type)
-		{
-			foreach (GameObject go in Tree())
-				if (go.activeInHierarchy) {
-					Component c = go.GetComponent(type);
-					if (c != null) return c;
-				}
-			return null;
 		}
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
@@ -242,10 +221,6 @@ namespace UnityEngine
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
-
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
 
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
 		{

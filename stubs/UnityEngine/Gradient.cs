@@ -43,15 +43,6 @@ namespace UnityEngine
 			}
 		}
 
-		public GradientAlphaKey[] alphaKeys {
-			get { return (GradientAlphaKey[])m_AlphaKeys.Clone(); }
-			set {
-				GradientAlphaKey[] copy = value == null ? new GradientAlphaKey[0] : (GradientAlphaKey[])value.Clone();
-				Array.Sort(copy, (a, b) => a.time.CompareTo(b.time));
-				m_AlphaKeys = copy;
-			}
-		}
-
 		public Color Evaluate(float time) {
 			Color c = Color.white;
 			int n = m_ColorKeys.Length;

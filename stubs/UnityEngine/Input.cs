@@ -27,8 +27,6 @@ namespace UnityEngine
 			public bool Held(T key) { return held.Contains(key); }
 			public bool Down(T key) { return down.Contains(key); }
 			public bool Up(T key) { return up.Contains(key); }
-			public bool AnyHeld { get { return held.Count > 0; } }
-			public bool AnyDown { get { return down.Count > 0; } }
 
 			public void Begin() {
 				down.Clear();

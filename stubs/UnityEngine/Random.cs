@@ -7,7 +7,6 @@ namespace UnityEngine
 	public sealed class Random
 	{
 		static System.Random generator = new System.Random();
-		static int currentSeed;
 
 		// 0 and 1 both included.
 		public static float value { get { return generator.Next(0, (1 << 24) + 1) / (float)(1 << 24); } }

@@ -18,12 +18,6 @@ namespace UnityEngine
 		public float width { get { return m_width; } set { m_width = value; } }
 		public float height { get { return m_height; } set { m_height = value; } }
 
-		// Setting one edge keeps the opposite edge where it was.
-		public float xMin { get { return m_x; } set { float max = xMax; m_x = value; m_width = max - m_x; } }
-		public float yMin { get { return m_y; } set { float max = yMax; m_y = value; m_height = max - m_y; } }
-		public float xMax { get { return m_x + m_width; } set { m_width = value - m_x; } }
-		public float yMax { get { return m_y + m_height; } set { m_height = value - m_y; } }
-
 		public static bool operator ==(Rect lhs, Rect rhs) {
 			return lhs.m_x == rhs.m_x && lhs.m_y == rhs.m_y && lhs.m_width == rhs.m_width && lhs.m_height == rhs.m_height;
 		}

@@ -18,7 +18,6 @@ namespace UnityEngine
 	public class Sprite : Object { }
 	public class Font : Object { }
 	public class AnimationClip : Object { }
-	public class AudioClip : Object { }
 
 	public class Material : Object
 	{

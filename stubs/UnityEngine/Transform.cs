@@ -127,13 +127,6 @@ namespace UnityEngine
 			return new Vector3(Div(p.x, localScale.x), Div(p.y, localScale.y), Div(p.z, localScale.z));
 		}
 
-		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-
-		public void Translate(Vector3 translation, Space relativeTo)
-		{
-			position += relativeTo == Space.World ? translation : TransformDirection(translation);
-		}
-
 		public void Rotate(Vector3 eulerAngles, Space relativeTo)
 		{
 			Quaternion q = Quaternion.Euler(eulerAngles);
@@ -141,14 +134,6 @@ namespace UnityEngine
 				localRotation = localRotation * q;
 			else
 				rotation = q * rotation;
-		}
-
-		public void Rotate(Vector3 axis, float angle, Space relativeTo)
-		{
-			if (relativeTo == Space.Self)
-				localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
-			else
-				rotation = Quaternion.AngleAxis(angle, axis) * rotation;
 		}
 
 		// The obsolete 4.x overload: the angle is in radians, the axis in world space, around the object's own position.

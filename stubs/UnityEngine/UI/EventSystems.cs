@@ -11,10 +11,6 @@ namespace UnityEngine.EventSystems
 	{
 	}
 
-	public class BaseEventData
-	{
-	}
-
 	public interface IEventSystemHandler
 	{
 	}

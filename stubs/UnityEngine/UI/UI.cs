@@ -6,7 +6,6 @@ namespace UnityEngine.UI
 {
 	public abstract class Graphic : UIBehaviour
 	{
-		Color c = new Color(1f, 1f, 1f, 1f);
 	}
 
 	public abstract class MaskableGraphic : Graphic
