@@ -38,8 +38,6 @@ namespace HutongGames.PlayMaker
 
 		public float Value { get; set; }
 
-		public static implicit operator FsmFloat(float value) { return new FsmFloat { Value = value }; }
-
 		public override string ToString() { return Value.ToString(); }
 	}
 

@@ -21,10 +21,6 @@ namespace UnityEngine
 
 		int mask;
 
-		public static implicit operator int(LayerMask m) { return m.mask; }
-
-		public static implicit operator LayerMask(int i) { LayerMask m = new LayerMask(); m.mask = i; return m; }
-
 		public static int NameToLayer(string layerName)
 		{
 			if (string.IsNullOrEmpty(layerName))
