@@ -19,8 +19,6 @@ namespace UnityEngine
 			return n;
 		}
 
-		int mask;
-
 		public static int NameToLayer(string layerName)
 		{
 			if (string.IsNullOrEmpty(layerName))

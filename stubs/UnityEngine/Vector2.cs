@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Vector2 (not the real engine): a 2D float vector with Unity's operators and conversions.
+// Stand-in for UnityEngine's Vector2 (not the real engine): a 2D float vector.
 using System;
 using System.Globalization;
 
