@@ -3,13 +3,11 @@
 // when the state is left. Reset() is called by whoever makes the action (PlayMaker's loader; here the host).
 using System.Collections.Generic;
 using System.Reflection;
-using UnityEngine;
 
 namespace HutongGames.PlayMaker
 {
 	public abstract class FsmStateAction
 	{
-
 		public Fsm Fsm { get; private set; }
 		public FsmState State { get; private set; }
 

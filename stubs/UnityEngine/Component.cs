@@ -111,7 +111,6 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-
 		public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartRoutine(this, routine, null); }
 
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }

@@ -53,7 +53,6 @@ namespace UnityEngine
 		{
 			internal MonoBehaviour owner;
 			internal string method;
-			internal Action action;
 			internal float due;
 			internal float repeat;
 		}
@@ -161,10 +160,6 @@ namespace UnityEngine
 					t.due += t.repeat;
 				else
 					timers.Remove(t);
-				if (t.action != null) {
-					t.action();
-					continue;
-				}
 				if (t.owner.destroyed)
 					continue;
 				System.Reflection.MethodInfo m = Messages.Find(t.owner.GetType(), t.method);

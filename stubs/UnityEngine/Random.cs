@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Random (not the real engine): Range (float max inclusive, int max exclusive), value,
-// unit sphere points and random rotations, from one private System.Random that seed resets.
+// unit sphere points and random rotations, from one private System.Random.
 using System;
 
 namespace UnityEngine

@@ -20,7 +20,6 @@ namespace UnityEngine
 		static int w = DefaultWidth, h = DefaultHeight;
 		static bool full;
 		static bool cursor = true;
-		static bool locked;
 
 		static Resolution Make(int width, int height) {
 			Resolution r = new Resolution();
@@ -52,13 +51,12 @@ namespace UnityEngine
 			full = fullscreen;
 		}
 
-		/// <summary>Stand-in-only: back to 1280x720 windowed, cursor shown and unlocked.</summary>
+		/// <summary>Stand-in-only: back to 1280x720 windowed, cursor shown.</summary>
 		internal static void ResetState() {
 			w = DefaultWidth;
 			h = DefaultHeight;
 			full = false;
 			cursor = true;
-			locked = false;
 		}
 	}
 }
