@@ -62,6 +62,11 @@ namespace UnityEngine
 				go.transform.root.gameObject.keepOnLoad = true;
 		}
 
+		public static Object Instantiate(Object original)
+		{
+			return Cloner.Clone(original, null, null);
+		}
+
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			return Cloner.Clone(original, position, rotation);
