@@ -3,20 +3,13 @@
 // when the state is left. Reset() is called by whoever makes the action (PlayMaker's loader; here the host).
 using System.Collections.Generic;
 using System.Reflection;
-using UnityEngine;
 
 namespace HutongGames.PlayMaker
 {
 	public abstract class FsmStateAction
 	{
-		public string Name;
-		public bool Enabled = true;
-
 		public Fsm Fsm { get; private set; }
 		public FsmState State { get; private set; }
-
-		/// <summary>The GameObject that owns the FSM.</summary>
-		public GameObject Owner { get { return Fsm == null ? null : Fsm.GameObject; } }
 
 		public bool Finished { get; private set; }
 

@@ -20,13 +20,6 @@ namespace UnityEngine
 			inTangent = 0f;
 			outTangent = 0f;
 		}
-
-		public Keyframe(float time, float value, float inTangent, float outTangent) {
-			this.time = time;
-			this.value = value;
-			this.inTangent = inTangent;
-			this.outTangent = outTangent;
-		}
 	}
 
 	[Serializable]
@@ -48,10 +41,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int length { get { return m_Keys.Length; } }
-
-		public Keyframe this[int index] { get { return m_Keys[index]; } }
-
 		public float Evaluate(float time) {
 			int n = m_Keys.Length;
 			if (n == 0) return 0f;
@@ -72,15 +61,5 @@ namespace UnityEngine
 			float h11 = s3 - s2;
 			return h00 * k0.value + h10 * dt * k0.outTangent + h01 * k1.value + h11 * dt * k1.inTangent;
 		}
-
-		public int AddKey(Keyframe key) {
-			Keyframe[] copy = new Keyframe[m_Keys.Length + 1];
-			Array.Copy(m_Keys, copy, m_Keys.Length);
-			copy[m_Keys.Length] = key;
-			keys = copy;
-			return Array.IndexOf(m_Keys, key);
-		}
-
-		public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
 	}
 }

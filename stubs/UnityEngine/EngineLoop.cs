@@ -17,7 +17,6 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float time { get; internal set; }
 		public static float unscaledTime { get; internal set; }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static int frameCount { get; internal set; }
 		public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
 
@@ -37,8 +36,6 @@ namespace UnityEngine
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
@@ -56,14 +53,12 @@ namespace UnityEngine
 		{
 			internal MonoBehaviour owner;
 			internal string method;
-			internal Action action;
 			internal float due;
 			internal float repeat;
 		}
 
 		static readonly List<Coroutine> routines = new List<Coroutine>();
 		static readonly List<Timer> timers = new List<Timer>();
-		static bool inFixedUpdate;
 
 		// Stand-in only: runs one frame of the given length.
 		public static void Step(float deltaTime)
@@ -89,13 +84,6 @@ namespace UnityEngine
 
 			Input.EndFrame();
 			Rewired.ReInput.EndFrame();
-		}
-
-		// Stand-in only: runs frames until the given time has passed.
-		public static void Run(float seconds, float deltaTime = 1f / 30f)
-		{
-			for (float t = 0; t < seconds; t += deltaTime)
-				Step(deltaTime);
 		}
 
 		// Stand-in only: empties the scene and resets time, input and the loaded level.
@@ -153,11 +141,6 @@ namespace UnityEngine
 					Messages.Send(c, message, null);
 		}
 
-		internal static void Schedule(float delay, Action action)
-		{
-			timers.Add(new Timer { action = action, due = Time.time + delay, repeat = -1 });
-		}
-
 		internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float repeat)
 		{
 			timers.Add(new Timer { owner = owner, method = method, due = Time.time + delay, repeat = repeat });
@@ -166,11 +149,6 @@ namespace UnityEngine
 		internal static void CancelInvokes(Component owner, string method)
 		{
 			timers.RemoveAll(t => t.owner == (object)owner && (method == null || t.method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return timers.Any(t => t.owner == (object)owner && t.method == method);
 		}
 
 		static void RunTimers()
@@ -182,10 +160,6 @@ namespace UnityEngine
 					t.due += t.repeat;
 				else
 					timers.Remove(t);
-				if (t.action != null) {
-					t.action();
-					continue;
-				}
 				if (t.owner.destroyed)
 					continue;
 				System.Reflection.MethodInfo m = Messages.Find(t.owner.GetType(), t.method);

@@ -178,12 +178,6 @@ namespace UnityEngine
 			return rt;
 		}
 
-		public Component AddComponent(string className)
-		{
-			Type t = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(className)).FirstOrDefault(x => x != null);
-			return t == null ? null : AddComponent(t);
-		}
-
 		public Component GetComponent(Type type)
 		{
 			foreach (Component c in components)
@@ -202,33 +196,10 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component[] GetComponents(Type type)
-		{
-			return components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
-		}
-
 		public T[] GetComponents<T>() where T : Component
 		{
 			return components.Where(c => !c.destroyed).OfType<T>().ToArray();
 		}
-
-		public T GetComponentInChildren<T>() where T : Component
-		{
-			T[] all = GetComponentsInChildren<T>(false);
-			return all.Length > 0 ? all[0] : null;
-		}
-
-		public Component GetComponentInChildren(Type type)
-		{
-			foreach (GameObject go in Tree())
-				if (go.activeInHierarchy) {
-					Component c = go.GetComponent(type);
-					if (c != null) return c;
-				}
-			return null;
-		}
-
-		public T[] GetComponentsInChildren<T>() where T : Component { return GetComponentsInChildren<T>(false); }
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
 		{
@@ -250,10 +221,6 @@ namespace UnityEngine
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
-
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
 
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
 		{
@@ -298,9 +265,7 @@ namespace UnityEngine
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 	}
 }

@@ -19,14 +19,6 @@ namespace UnityEngine
 			return n;
 		}
 
-		int mask;
-
-		public int value { get { return mask; } set { mask = value; } }
-
-		public static implicit operator int(LayerMask m) { return m.mask; }
-
-		public static implicit operator LayerMask(int i) { LayerMask m = new LayerMask(); m.mask = i; return m; }
-
 		public static int NameToLayer(string layerName)
 		{
 			if (string.IsNullOrEmpty(layerName))
@@ -42,13 +34,6 @@ namespace UnityEngine
 					}
 			}
 			return -1;
-		}
-
-		public static string LayerToName(int layer)
-		{
-			if (layer < 0 || layer > 31)
-				return "";
-			return names[layer] ?? "";
 		}
 	}
 }

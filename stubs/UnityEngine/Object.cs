@@ -19,8 +19,6 @@ namespace UnityEngine
 			set { objectName = value ?? ""; }
 		}
 
-		public int GetInstanceID() { return instanceId; }
-
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		public override bool Equals(object other) { return ReferenceEquals(this, other) || (other == null && destroyed); }
@@ -42,12 +40,6 @@ namespace UnityEngine
 
 		// Objects go at once: callers see them as null from the call on.
 		public static void Destroy(Object obj) { DestroyImmediate(obj); }
-
-		public static void Destroy(Object obj, float delay)
-		{
-			if (delay <= 0) { DestroyImmediate(obj); return; }
-			EngineLoop.Schedule(delay, () => DestroyImmediate(obj));
-		}
 
 		public static void DestroyImmediate(Object obj)
 		{

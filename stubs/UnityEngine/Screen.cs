@@ -20,7 +20,6 @@ namespace UnityEngine
 		static int w = DefaultWidth, h = DefaultHeight;
 		static bool full;
 		static bool cursor = true;
-		static bool locked;
 
 		static Resolution Make(int width, int height) {
 			Resolution r = new Resolution();
@@ -45,8 +44,6 @@ namespace UnityEngine
 
 		public static bool showCursor { get { return cursor; } set { cursor = value; } }
 
-		public static bool lockCursor { get { return locked; } set { locked = value; } }
-
 		/// <summary>Changes width, height and fullScreen at once (the host also sets the size with it).</summary>
 		public static void SetResolution(int width, int height, bool fullscreen) {
 			w = width;
@@ -54,17 +51,12 @@ namespace UnityEngine
 			full = fullscreen;
 		}
 
-		public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate) {
-			SetResolution(width, height, fullscreen);
-		}
-
-		/// <summary>Stand-in-only: back to 1280x720 windowed, cursor shown and unlocked.</summary>
+		/// <summary>Stand-in-only: back to 1280x720 windowed, cursor shown.</summary>
 		internal static void ResetState() {
 			w = DefaultWidth;
 			h = DefaultHeight;
 			full = false;
 			cursor = true;
-			locked = false;
 		}
 	}
 }

@@ -11,16 +11,11 @@ namespace UnityEngine.EventSystems
 	{
 	}
 
-	public class BaseEventData
-	{
-	}
-
 	public interface IEventSystemHandler
 	{
 	}
 
 	public interface ICancelHandler : IEventSystemHandler
 	{
-		void OnCancel(BaseEventData eventData);
 	}
 }
