@@ -72,11 +72,6 @@ namespace UnityEngine
 			return Cloner.Clone(original, position, rotation);
 		}
 
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			return (T)Cloner.Clone(original, null, null);
-		}
-
 		public static Object FindObjectOfType(Type type)
 		{
 			Object[] all = FindObjectsOfType(type);
