@@ -17,9 +17,6 @@ public class GamepadNavigationPoint : MonoBehaviour {
 [Serializable]
 public class GamepadNavigationLink
 {
-	private const string DYNAMIC_COLLIDER_LAYER = "Dynamic Colliders";
-	private const string AVOID_PLAYER_LAYER = "Avoid Player";
-
 	public GamepadNavigationPoint Origin;
 	public GamepadNavigationPoint Target;
 	public bool Dynamic;
@@ -40,13 +37,6 @@ public class GamepadNavigationLink
 	/// the origin block's side.
 	/// </summary>
 	public bool canReachEnd {
-		get {
-			int layerMask = (1 << LayerMask.NameToLayer(DYNAMIC_COLLIDER_LAYER)) | (1 << LayerMask.NameToLayer(AVOID_PLAYER_LAYER));
-			Vector3 up = Origin.block.transform.parent.up * 0.5f;
-			Vector3 start = Origin.block.transform.position;
-			Vector3 end = Target.block.transform.position;
-			RaycastHit hit;
-			return !Physics.Raycast(start + up, end - start, out hit, Vector3.Distance(start, end), layerMask);
-		}
+		get { return NavigationLink.IsClear(Origin.block.transform.position, Target.block.transform.position, Origin.block.transform.parent.up * 0.5f); }
 	}
 }

@@ -25,11 +25,16 @@ public class NavigationLink
 	/// half a unit off the surface as the gizmo draws it.
 	/// </summary>
 	public bool canReachEnd {
-		get {
-			int layerMask = (1 << LayerMask.NameToLayer(DYNAMIC_COLLIDER_LAYER)) | (1 << LayerMask.NameToLayer(AVOID_PLAYER_LAYER));
-			Vector3 up = Target.transform.up * 0.5f;
-			RaycastHit hit;
-			return !Physics.Raycast(Origin + up, Destination - Origin, out hit, Length, layerMask);
-		}
+		get { return IsClear(Origin, Destination, Target.transform.up * 0.5f); }
+	}
+
+	/// <summary>
+	/// True when no dynamic or player-avoiding collider lies on the line from start to end, both
+	/// lifted by lift.
+	/// </summary>
+	public static bool IsClear(Vector3 start, Vector3 end, Vector3 lift) {
+		int layerMask = (1 << LayerMask.NameToLayer(DYNAMIC_COLLIDER_LAYER)) | (1 << LayerMask.NameToLayer(AVOID_PLAYER_LAYER));
+		RaycastHit hit;
+		return !Physics.Raycast(start + lift, end - start, out hit, Vector3.Distance(start, end), layerMask);
 	}
 }
