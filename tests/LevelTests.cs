@@ -277,6 +277,23 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
+	public void EscapePausesAgainAfterThePauseMenuHasBeenShown()
+	{
+		Scene(0);
+		pauseMenu.AddComponent<GuiMenuEscape>();
+		Frames(1);
+		level.EnableUpdateLoop();
+		level.EnablePause();
+
+		Press(KeyCode.Escape);
+		AssertPaused(true);
+		Press(KeyCode.Escape);
+		AssertPaused(false);
+		Press(KeyCode.Escape);
+		AssertPaused(true);
+	}
+
+	[Fact]
 	public void RestartButtonResumesAndRestoresTheLevelAsItStarted()
 	{
 		wormhole hole = Scene(1)[0];

@@ -134,10 +134,12 @@ namespace UnityEngine
 			}
 		}
 
+		// Reaches the behaviours that were running when the pass began and still run: one enabled during the pass
+		// joins from the next frame.
 		static void Broadcast(string message)
 		{
-			foreach (Component c in Snapshot())
-				if (c.started && Runs(c))
+			foreach (Component c in Snapshot().Where(c => c.started && Runs(c)).ToList())
+				if (Runs(c))
 					Messages.Send(c, message, null);
 		}
 
