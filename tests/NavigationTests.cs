@@ -61,6 +61,16 @@ public class NavigationTests : WorldScene
 	}
 
 	[Fact]
+	public void RouteGoesStraightPastAWallCornerTheSphereClears()
+	{
+		BuildWorld(9, "4-0", "4-1", "4-2", "4-3", "4-4", "4-5");
+		Point("4-8");
+		StartNavigation();
+
+		Assert.Equal(new[] { Block("0-2").transform.position, Block("4-7").transform.position }, Route("0-2", "4-7").NavigationSteps);
+	}
+
+	[Fact]
 	public void SearchPrunesWithTheBoundMeasuredFromItsStart()
 	{
 		NavigationPoint r = At(2, 6), x = At(10, 6), c1 = At(16, 12), y = At(14, 1), d2 = At(16, 1);

@@ -195,11 +195,38 @@ namespace UnityEngine
 			if (kind == Kind.Sphere)
 				return RaySphere(o, d, a, radius + grow, out t, out n);
 			if (kind == Kind.Capsule)
-				return RayCapsule(o, d, radius + grow, out t, out n);
-			return RayBox(o, d, grow, out t, out n);
+				return RayCapsule(a, b, o, d, radius + grow, out t, out n);
+			if (grow <= 0f)
+				return RayBox(o, d, Vector3.zero, out t, out n);
+			if ((ClosestOnBox(o) - o).sqrMagnitude <= grow * grow)
+				return false;
+			// A box grown by a sphere has rounded edges and corners: the box grown along each axis alone, and its
+			// twelve edges as capsules.
+			bool found = false;
+			float best = float.PositiveInfinity, ti;
+			Vector3 ni;
+			for (int i = 0; i < 3; i++) {
+				int j = (i + 1) % 3, k = (i + 2) % 3;
+				if (RayBox(o, d, Unit(i) * grow, out ti, out ni) && ti < best) {
+					found = true;
+					best = ti;
+					n = ni;
+				}
+				for (int e = 0; e < 4; e++) {
+					Vector3 c = obbCenter + axes[j] * (halves[j] * ((e & 1) == 0 ? -1f : 1f)) + axes[k] * (halves[k] * ((e & 2) == 0 ? -1f : 1f));
+					if (RayCapsule(c - axes[i] * halves[i], c + axes[i] * halves[i], o, d, grow, out ti, out ni) && ti < best) {
+						found = true;
+						best = ti;
+						n = ni;
+					}
+				}
+			}
+			t = best;
+			return found;
 		}
 
-		bool RayBox(Vector3 o, Vector3 d, float grow, out float t, out Vector3 n)
+		// The box grown by `grow` along its local axes.
+		bool RayBox(Vector3 o, Vector3 d, Vector3 grow, out float t, out Vector3 n)
 		{
 			t = 0f;
 			n = Vector3.zero;
@@ -217,7 +244,7 @@ namespace UnityEngine
 			for (int i = 0; i < 3; i++) {
 				float oi = Get(lo, i) / sa[i] - Get(c, i);
 				float di = Get(ld, i) / sa[i];
-				float hi = Get(localHalf, i) + grow / Math.Abs(sa[i]);
+				float hi = Get(localHalf, i) + Get(grow, i) / Math.Abs(sa[i]);
 				if (Math.Abs(di) < 1e-12f) {
 					if (Math.Abs(oi) > hi)
 						return false;
@@ -267,7 +294,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		bool RayCapsule(Vector3 o, Vector3 d, float r, out float t, out Vector3 n)
+		static bool RayCapsule(Vector3 a, Vector3 b, Vector3 o, Vector3 d, float r, out float t, out Vector3 n)
 		{
 			t = 0f;
 			n = Vector3.zero;
