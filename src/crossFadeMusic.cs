@@ -69,7 +69,7 @@ public class crossFadeMusic : SELSAVIAAudioVolumeControl {
 		Racks[targetMusic].source.volume = volume;
 		
 		// Only after the full duration is the old source stopped and the target made current, so a
-		// new CrossFade during a fade switches target but keeps fading from the old current rack.
+		// new CrossFade during a fade stops the old target and keeps fading from the current rack.
 		if(crossTime>crossfadeDuration){
 			Racks[currentMusic].source.Stop();
 			currentMusic=targetMusic;
@@ -88,6 +88,9 @@ public class crossFadeMusic : SELSAVIAAudioVolumeControl {
 			return;
 		}
 		
+		if(this.targetMusic != currentMusic && this.targetMusic != targetMusic){
+			Racks[this.targetMusic].source.Stop();
+		}
 		this.targetMusic = targetMusic;
 		crossTime = 0;
 		
@@ -96,17 +99,16 @@ public class crossFadeMusic : SELSAVIAAudioVolumeControl {
 	}
 	
 	/// <summary>
-	/// Stops whichever rack is playing, with a fade still running meaning the target one, and then
-	/// goes back to the initial music at full volume.
+	/// Stops the current rack, and the target one too while a fade is running, and then goes back
+	/// to the initial music at full volume.
 	/// </summary>
 	public void ResetAfterRestart(){
 		if(crossTime!=0){
 			Racks[targetMusic].source.Stop();
 			Racks[targetMusic].source.volume=0;
-		}else{
-			Racks[currentMusic].source.Stop();
-			Racks[currentMusic].source.volume=0;
 		}
+		Racks[currentMusic].source.Stop();
+		Racks[currentMusic].source.volume=0;
 		
 		
 		targetMusic = initialMusic;

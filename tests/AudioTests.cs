@@ -106,6 +106,29 @@ public class AudioTests : GameTest
 	}
 
 	[Fact]
+	public void OnlyTheLastAskedMusicPlaysAfterAFadeAndOnlyTheInitialOneAfterARestart()
+	{
+		NewRun();
+		AudioSource theme = Source(0.8f), caves = Source(0.6f), storm = Source(0.5f);
+		crossFadeMusic music = Make("music", typeof(crossFadeMusic)).GetComponent<crossFadeMusic>();
+		music.Racks = new[] { Rack(theme), Rack(caves), Rack(storm) };
+		music.crossfadeDuration = 1f;
+		music.gameObject.SetActive(true);
+		Frames(1);
+		music.Play();
+
+		music.CrossFade(1);
+		Frames(10);
+		music.CrossFade(2);
+		Frames(40);
+		Assert.Equal(new[] { false, false, true }, new[] { theme.isPlaying, caves.isPlaying, storm.isPlaying });
+		music.CrossFade(1);
+		Frames(10);
+		music.ResetAfterRestart();
+		Assert.Equal(new[] { true, false, false }, new[] { theme.isPlaying, caves.isPlaying, storm.isPlaying });
+	}
+
+	[Fact]
 	public void TheRandomizerPlaysOneOfItsSoundsAndStopsTheLastPlayed()
 	{
 		AudioSource[] sounds = { Source(1f), Source(1f), Source(1f) };
