@@ -129,6 +129,10 @@ public class SELSAVIAGuiMenuKeyNavitagor : MonoBehaviour
 		}
 		else //navigate the menu to the option
 		{
+			// A menu opened while the mouse was in use has no current control yet: the move starts
+			// from the highlighted one.
+			if(currentControl == null)
+				currentControl = selControl;
 			// Starts from currentControl, not the highlighted one, so the move is relative to the
 			// last control this navigator chose.
 			SELSAVIAGuiControlComponent selectableControls = currentControl;

@@ -255,6 +255,29 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
+	public void PadMovesOnFromTheEntryTheMouseHighlighted()
+	{
+		ReInput.players.GetPlayer(0).controllers.SetLastActiveController(new Mouse());
+		GameObject menu = Make("menu");
+		SELSAVIAGuiControlComponent[] c = new SELSAVIAGuiControlComponent[2];
+		for (int i = 0; i < 2; i++)
+			c[i] = Control(menu.transform, 100, 500 - 100 * i).GetComponent<SELSAVIAGuiControlComponent>();
+		GameObject navigator = Make("navigator", typeof(SELSAVIAGuiMenuKeyNavitagor));
+		navigator.transform.parent = menu.transform;
+		navigator.GetComponent<SELSAVIAGuiMenuKeyNavitagor>().menuOptions = new[] {
+			new KeyNavigation { SelectedControl = c[0], downControl = c[1] },
+			new KeyNavigation { SelectedControl = c[1], upControl = c[0] },
+		};
+		menu.SetActiveRecursively(true);
+		MouseAt(150, 520);
+		Assert.Equal(State.over, c[0].State);
+
+		UsePad();
+		Press("GUI DOWN");
+		Assert.Equal(new[] { State.idle, State.over }, c.Select(x => x.State));
+	}
+
+	[Fact]
 	public void PadStepsTheHighlightedSelectorAndStopsAtTheEnd()
 	{
 		UsePad();
