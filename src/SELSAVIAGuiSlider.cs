@@ -81,8 +81,10 @@ public class SELSAVIAGuiSlider : MonoBehaviour {
 		///
 		/// Capturar los pinchados con el mouse
 		///
+		bool dragged=false;
 		if(controlTexture.HitTest(Input.mousePosition) && Input.GetMouseButton(0) && 
 			control.State!=SELSAVIAGuiControlComponent.ControlState.disabled){
+			dragged=true;
 			Rect screen=controlTexture.GetScreenRect();
 			float mouseX=Input.mousePosition.x-screen.x;
 			float mouseY=Input.mousePosition.y-screen.y;
@@ -111,8 +113,11 @@ public class SELSAVIAGuiSlider : MonoBehaviour {
 		///
 		if(lastValue!=currentValue){
 			if(!clickControl.IsClickActive){
-				// Cambiar el estado del control a Active, para que aparezca en pantalla la textura correspondiente a este estado
-				control.State=SELSAVIAGuiControlComponent.ControlState.active;
+				// Cambiar el estado del control a Active, para que aparezca en pantalla la textura correspondiente a este estado.
+				// Solo al arrastrar con el mouse: un paso del mando mantiene el control resaltado.
+				if(dragged){
+					control.State=SELSAVIAGuiControlComponent.ControlState.active;
+				}
 
 				//
 				// Hacer el click

@@ -383,6 +383,7 @@ public class MenuTests : GameTest
 		Click(230, 110);
 
 		Assert.Equal(2.5f, slider.currentValue, 4);
+		Assert.Equal(State.active, StateOf(slider.gameObject));
 		Assert.Equal(240f, slider.thumbControl.guiTexture.pixelInset.x, 3);
 		Assert.True(panel.activeSelf);
 	}
@@ -415,5 +416,31 @@ public class MenuTests : GameTest
 
 		Assert.Equal(3f, slider.currentValue);
 		Assert.True(panel.activeSelf);
+	}
+
+	[Fact]
+	public void PadStepsTheSliderKeepsItHighlightedAndMovesOnFromIt()
+	{
+		UsePad();
+		SELSAVIAGuiSlider slider = Slider(Panel(), typeof(SELSAVIAGuiEditSliderValueOnArrows));
+		slider.GetComponent<SELSAVIAGuiEditSliderValueOnArrows>().sliderValueStep = 0.5f;
+		SELSAVIAGuiControlComponent bar = slider.GetComponent<SELSAVIAGuiControlComponent>();
+		SELSAVIAGuiControlComponent below = Control(null, 100, 0).GetComponent<SELSAVIAGuiControlComponent>();
+		GameObject navigator = Make("navigator", typeof(SELSAVIAGuiMenuKeyNavitagor));
+		navigator.GetComponent<SELSAVIAGuiMenuKeyNavitagor>().defaultControl = bar;
+		navigator.GetComponent<SELSAVIAGuiMenuKeyNavitagor>().menuOptions = new[] {
+			new KeyNavigation { SelectedControl = bar, downControl = below },
+			new KeyNavigation { SelectedControl = below, upControl = bar },
+		};
+		below.gameObject.SetActive(true);
+		navigator.SetActive(true);
+		Frames(1);
+
+		Press("GUI Right");
+		Press("GUI Right");
+		Assert.Equal(2f, slider.currentValue);
+		Assert.Equal(State.over, bar.State);
+		Press("GUI DOWN");
+		Assert.Equal(new[] { State.idle, State.over }, new[] { bar.State, below.State });
 	}
 }
