@@ -69,7 +69,7 @@ public class AnimatorTests : WorldScene
 			a.minRotationTime = a.maxRotationTime = 0.5f;
 			go.SetActive(true);
 			Frames(36);
-			Assert.InRange(Quaternion.Angle(Quaternion.identity, t.localRotation), 0.01f, 40);
+			Assert.True(t.localRotation.x != 0 && Quaternion.Angle(Quaternion.identity, t.localRotation) <= 40);
 			Frozen(() => t.localRotation);
 			a.DisableRotation();
 			Frames(60);
