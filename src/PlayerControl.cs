@@ -317,6 +317,8 @@ public class PlayerControl : MonoBehaviour
         
         if (route != null)
         {
+            // The stick's last block no longer stands for the player's way once a click sends it elsewhere.
+            nextGamepadBlock = null;
             CubeWorld world;
             Transform side = GetWorldFace(out world);
             navigation.Navigate(route,side);

@@ -238,6 +238,36 @@ public class NavigationTests : WorldScene
 	}
 
 	[Fact]
+	public void StickMovesAgainToTheBlockItLeftAfterAClickBroughtThePlayerBack()
+	{
+		BuildWorld(3);
+		GamepadNavigationPoint[] pads = new[] { "1-1", "1-2" }.Select(name => {
+			GamepadNavigationPoint g = Block(name).gameObject.AddComponent<GamepadNavigationPoint>();
+			g.block = Block(name);
+			g.block.gamepadNavigationPoint = g;
+			return g;
+		}).ToArray();
+		pads[0].links = new[] { new GamepadNavigationLink { Origin = pads[0], Target = pads[1] } };
+		pads[1].links = new[] { new GamepadNavigationLink { Origin = pads[1], Target = pads[0] } };
+		StartPlay("1-1");
+		Rewired.Player pad = Rewired.ReInput.players.GetPlayer(0);
+		System.Action push = () => {
+			pad.SetAxis("Left Stick Vertical", 1);
+			Frames(1);
+			pad.SetAxis("Left Stick Vertical", 0);
+			Frames(30);
+		};
+
+		push();
+		Near(Block("1-2").transform.position, player.transform.position);
+		Click(Block("1-1").transform.position);
+		Frames(30);
+		Near(Block("1-1").transform.position, player.transform.position);
+		push();
+		Near(Block("1-2").transform.position, player.transform.position);
+	}
+
+	[Fact]
 	public void PlayerShowsItIsMovingAndObeysTheHooks()
 	{
 		BuildWorld(5);
