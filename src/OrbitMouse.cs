@@ -374,6 +374,7 @@ public class OrbitMouse : MonoBehaviour
         if (side == null)
             return;
         planet = playerPlanet;
+        target = planet.transform;
         targetLookAt = planet.transform.position;
         getDesitinyAngles(planet, side.name);
         Quaternion dir = Quaternion.Euler(verticalDestiny, horizontalDestiny, 0);

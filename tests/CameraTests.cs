@@ -85,6 +85,24 @@ public class CameraTests : WorldScene
 	}
 
 	[Fact]
+	public void FindingThePlayerFastFromAnotherWorldMakesItsWorldTheTargetOfLaterGlides()
+	{
+		BuildWorld(3);
+		CubeWorld next = Make("Next", typeof(CubeWorld)).GetComponent<CubeWorld>();
+		next.transform.position = new Vector3(40, 0, 0);
+		world.NextWorld = next;
+		next.gameObject.SetActive(true);
+		StartPlay("1-1", 30);
+		orbit.MoveToNextPlanet();
+		Frames(90);
+
+		level.FindPlayerFast();
+		orbit.GotoFace(world, CubeWorld.FRONTSIDENAME, 10, 0);
+		Frames(60);
+		Pose(-22, 165, Vector3.zero, 13);
+	}
+
+	[Fact]
 	public void IntroSweepRunsFromTheLevelFsmAndThenRests()
 	{
 		BuildWorld(3);
