@@ -148,15 +148,15 @@ public class ProgrammableOrbiter : MonoBehaviour {
 		}
 		
 		if(Indicator1 != null){
-			// Indicators sit at target's world position rotated by plus and minus
-			// IndicatorSeparation degrees about this transform's up axis.
-			Vector3 separationIndicator = Quaternion.AngleAxis(IndicatorSeparation, thisTransform.up) * target.position;
+			// Indicators sit on the orbit beside target, rotated by plus and minus
+			// IndicatorSeparation degrees about this transform's position and up axis.
+			Vector3 separationIndicator = thisTransform.position + Quaternion.AngleAxis(IndicatorSeparation, thisTransform.up) * (target.position - thisTransform.position);
 			Indicator1.position = separationIndicator;
 			Indicator1.LookAt(thisTransform.position);
 		}
 		
 		if(indicator2 != null){
-			Vector3 separationIndicator = Quaternion.AngleAxis(-IndicatorSeparation, thisTransform.up) * target.position;
+			Vector3 separationIndicator = thisTransform.position + Quaternion.AngleAxis(-IndicatorSeparation, thisTransform.up) * (target.position - thisTransform.position);
 			indicator2.position = separationIndicator;
 			indicator2.LookAt(thisTransform.position);
 		}

@@ -56,6 +56,24 @@ public class OrbiterTests : GameTest
 	}
 
 	[Fact]
+	public void AProgrammableOrbitersIndicatorsStandBesideItsBodyOnItsOrbit()
+	{
+		GameObject go = Make("Orbiter", typeof(ProgrammableOrbiter));
+		go.transform.position = new Vector3(10, 0, 0);
+		ProgrammableOrbiter o = go.GetComponent<ProgrammableOrbiter>();
+		o.target = Body(go, Vector3.zero);
+		o.Indicator1 = new GameObject("Indicator 1").transform;
+		o.indicator2 = new GameObject("Indicator 2").transform;
+		o.radius = 3;
+		o.IndicatorSeparation = 30;
+		go.SetActive(true);
+		Frames(1);
+
+		Assert.True(Near(new Vector3(11.5f, 0, 2.598f), o.Indicator1.position));
+		Assert.True(Near(new Vector3(8.5f, 0, 2.598f), o.indicator2.position));
+	}
+
+	[Fact]
 	public void AProgrammableRotatorTurnsToItsTargetAndNotifiesOnArrival()
 	{
 		GameObject go = Make("Rotator", typeof(ProgrammableRotatorDrawer));
