@@ -21,6 +21,17 @@ public class NavigationTests : WorldScene
 		return Data.FindRoute(Block(from).transform.position, Block(from), Block(to));
 	}
 
+	// A gamepad navigation point on each named block, as the editor bakes them.
+	GamepadNavigationPoint[] GamepadPoints(params string[] names)
+	{
+		return names.Select(name => {
+			GamepadNavigationPoint g = Block(name).gameObject.AddComponent<GamepadNavigationPoint>();
+			g.block = Block(name);
+			g.block.gamepadNavigationPoint = g;
+			return g;
+		}).ToArray();
+	}
+
 	static NavigationPoint At(float x, float z)
 	{
 		NavigationPoint p = new GameObject("Point", typeof(NavigationPoint)).GetComponent<NavigationPoint>();
@@ -210,12 +221,7 @@ public class NavigationTests : WorldScene
 	public void StickMovesThePlayerOneBlockThePushedWayUnlessTheLinkIsBlocked()
 	{
 		BuildWorld(3);
-		GamepadNavigationPoint[] pads = new[] { "1-1", "2-1", "1-2" }.Select(name => {
-			GamepadNavigationPoint g = Block(name).gameObject.AddComponent<GamepadNavigationPoint>();
-			g.block = Block(name);
-			g.block.gamepadNavigationPoint = g;
-			return g;
-		}).ToArray();
+		GamepadNavigationPoint[] pads = GamepadPoints("1-1", "2-1", "1-2");
 		pads[0].links = new[] {
 			new GamepadNavigationLink { Origin = pads[0], Target = pads[1] },
 			new GamepadNavigationLink { Origin = pads[0], Target = pads[2], Dynamic = true } };
@@ -241,12 +247,7 @@ public class NavigationTests : WorldScene
 	public void StickMovesAgainToTheBlockItLeftAfterAClickBroughtThePlayerBack()
 	{
 		BuildWorld(3);
-		GamepadNavigationPoint[] pads = new[] { "1-1", "1-2" }.Select(name => {
-			GamepadNavigationPoint g = Block(name).gameObject.AddComponent<GamepadNavigationPoint>();
-			g.block = Block(name);
-			g.block.gamepadNavigationPoint = g;
-			return g;
-		}).ToArray();
+		GamepadNavigationPoint[] pads = GamepadPoints("1-1", "1-2");
 		pads[0].links = new[] { new GamepadNavigationLink { Origin = pads[0], Target = pads[1] } };
 		pads[1].links = new[] { new GamepadNavigationLink { Origin = pads[1], Target = pads[0] } };
 		StartPlay("1-1");
