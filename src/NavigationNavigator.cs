@@ -55,8 +55,8 @@ public class NavigationNavigator : MonoBehaviour {
 			}
 			else {
 				// Aims at step 1, not step 0, because step 0 is the start point the character
-				// already stands on.
-				Vector3 v = route.NavigationSteps[1] - objTransform.position;
+				// already stands on; a one-step route aims at its only step.
+				Vector3 v = route.NavigationSteps[Mathf.Min(1, route.NavigationSteps.Count - 1)] - objTransform.position;
 				v.Normalize();
 				if (v.Equals(Vector3.zero)) {
 					cancel = true;

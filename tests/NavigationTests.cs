@@ -175,6 +175,11 @@ public class NavigationTests : WorldScene
 		Near(new Vector3(-1, 0, -1).normalized, player.transform.forward);
 		Frames(30);
 		Near(start, player.transform.position);
+		route = new NavigationRoute();
+		route.AddStep(start + Vector3.right);
+		nav.Navigate(route, top.transform);
+		Frames(20);
+		Near(start + Vector3.right, player.transform.position);
 	}
 
 	[Fact]
