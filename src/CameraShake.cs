@@ -20,13 +20,14 @@ public class CameraShake : MonoBehaviour
     }
 
     /// <summary>
-    /// The current position is saved so StopShake can return to it. Moving the object elsewhere
-    /// during a shake is undone at the end.
+    /// The current position is saved so StopShake can return to it; a shake already running keeps
+    /// the position it saved. Moving the object elsewhere during a shake is undone at the end.
     /// </summary>
     public void Shake()
     {
+        if (!this.shaking)
+            this.initialPos = trans.position;
         this.shaking = true;
-        this.initialPos = trans.position;
         this.time = 0;
     }
 

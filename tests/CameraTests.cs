@@ -163,7 +163,8 @@ public class CameraTests : WorldScene
 		shake.Shake();
 		Frames(1);
 		Assert.NotEqual(Vector3.zero, shake.transform.position);
-		Frames(30);
+		shake.Shake();
+		Frames(31);
 		Assert.Equal(Vector3.zero, shake.transform.position);
 	}
 
