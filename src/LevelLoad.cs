@@ -97,9 +97,9 @@ public class LevelLoad : MonoBehaviour {
 				StartCoroutine(LoadLevel());
 			}
 
-			// Async progress stops near 0.9 until activation, so this threshold may never be
-			// crossed before the scene switches.
-			if (async != null && async.progress > 0.95 && ! faded)
+			// Async progress stops at 0.9 until activation switches the scene, so the fade-out
+			// starts once it gets there.
+			if (async != null && async.progress >= 0.9f && ! faded)
 			{
 				faded = true;
 				fsm.SendEvent("DEACTIVATE");
