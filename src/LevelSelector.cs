@@ -242,8 +242,8 @@ public class LevelSelector : MonoBehaviour {
 	
 	void OnMouseExit() {
 		// Ignored while the camera rotates, the same as in OnMouseEnter, so the hover state stays
-		// put during rotation.
-		if (Camera.main.GetComponent<OrbitMouse>().isRotating) return;
+		// put during rotation; with no orbit camera it always resets.
+		if (Camera.main.GetComponent<OrbitMouse>()!=null && Camera.main.GetComponent<OrbitMouse>().isRotating) return;
 		
 		nextScale = baseScale;
 		isOver = false;
