@@ -61,9 +61,9 @@ public class Monolyth : MonoBehaviour {
 		if(destroyed || destroying) {
 			return;
 		}
-		// The count is cleared every frame, so all 4 hits must arrive in one frame to start
+		// The count is cleared every frame, so 4 or more hits must arrive in one frame to start
 		// destruction.
-		if(currentHits == meltingHits) {
+		if(currentHits >= meltingHits) {
 			StartCoroutine(destroy());
 		}	
 		else {

@@ -442,8 +442,8 @@ public class LevelTests : GameTest
 	[Theory]
 	[InlineData(3, "0010")]
 	[InlineData(4, "0001")]
-	[InlineData(5, "0000")]
-	public void MonolithBreaksOnlyWhenExactlyFourBeamsHitItInOneFrame(int beams, string hitSoundsPlayed)
+	[InlineData(5, "0001")]
+	public void MonolithBreaksWhenFourOrMoreBeamsHitItInOneFrame(int beams, string hitSoundsPlayed)
 	{
 		GameObject m = Make("Monolith", typeof(BoxCollider), typeof(AudioSource), typeof(Monolyth));
 		m.transform.position = new Vector3(1, 2, 3);
@@ -467,7 +467,7 @@ public class LevelTests : GameTest
 			Frames(1);
 		}
 
-		bool broken = beams == 4;
+		bool broken = beams >= 4;
 		Assert.Equal(hitSoundsPlayed, string.Concat(monolith.hitSounds.Select(s => s.playCount)));
 		Assert.Equal(broken, !monolith.hideonDie.activeSelf && monolith.destroyParticles.activeSelf);
 		Assert.Equal(broken, monolith.HideObject.position == m.transform.position);
