@@ -103,6 +103,8 @@ public class WorldSelector : MonoBehaviour
 				levelIconFrameMesh.material = FrameMaterial;
 				levelIconMesh.material = BackgroundMaterial;
 			}
+			// Both scales are now equal, so Update would not write this one.
+			transform.localScale = new Vector3(currentScale, currentScale, currentScale);
 		}
 		else
 		{
