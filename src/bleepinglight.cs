@@ -49,8 +49,9 @@ public class bleepinglight : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(level != null){
-			if(level.IsPaused || !enableBleep) return;
+			if(level.IsPaused) return;
 		}
+		if(!enableBleep) return;
 		
 		currentTime += Time.deltaTime;
 		
