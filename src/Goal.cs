@@ -83,8 +83,8 @@ public class Goal : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Resets the goal to match the reached flag, with no animation; reached goals are placed 1000
-	/// units up.
+	/// Resets the goal to match the reached flag, with no animation; reached goals are placed 10000
+	/// units up, as after the animation.
 	/// </summary>
 	public void RestoreCheckpoint(){
 		if (!reached) {
@@ -97,7 +97,7 @@ public class Goal : MonoBehaviour {
 			size = reductionLimit;
 			trans.localScale = new Vector3 (size, size, size);
 			collider.enabled = false;
-			trans.position = initialPosition + 1000*trans.up;
+			trans.position = initialPosition + 10000*trans.up;
 			animationFinished = true;
 		}
 		sparks.transform.position = initialPosition;
