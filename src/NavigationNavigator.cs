@@ -246,6 +246,7 @@ public class NavigationNavigator : MonoBehaviour {
 	}
 	
 	public void StopNavigation() {
+		isRotating = false;
 		route = null;
 		bareRoute = null;
 		destiny = objTransform.position;
