@@ -113,7 +113,7 @@ public class PlayerControl : MonoBehaviour
             }
         }
         //Check if the link is reachable
-        if (!nav.links[bestLink].Dynamic || (nav.links[bestLink].Dynamic && nav.links[bestLink].canReachEnd))
+        if (bestLink >= 0 && (!nav.links[bestLink].Dynamic || (nav.links[bestLink].Dynamic && nav.links[bestLink].canReachEnd)))
         {
             reachable = true;
         }
