@@ -29,13 +29,15 @@ public class PlayInitialCameraMovement : FsmStateAction
 
 	/// <summary>
 	/// Polled each frame; once the sweep stops finding a face, the orbit component is switched off
-	/// again and finishedEvent is sent.
+	/// again and finishedEvent is sent. With no orbit component there is no sweep, and the event is
+	/// sent on the first update.
 	/// </summary>
 	public override void OnUpdate()
 	{
-		if ( !orbit.IsFindingFace )
+		if ( orbit == null || !orbit.IsFindingFace )
 		{
-			orbit.enabled = false;
+			if ( orbit != null )
+				orbit.enabled = false;
 			Fsm.Event( finishedEvent );
 		}
 	}
