@@ -390,7 +390,7 @@ public class PlayerControl : MonoBehaviour
     public void PlayWrongAnimations()
     {
         // The guard stops overlapping red-eye sequences. The flag is cleared only when the
-        // coroutine finishes, about 0.5 s later.
+        // coroutine finishes, about 0.5 s later (OnEnable runs it again if a deactivation stopped it).
         if (redEyePlaying)
         {
             return;
@@ -398,6 +398,15 @@ public class PlayerControl : MonoBehaviour
         redEyePlaying = true;
         wrongSounds.PlaySound();
         StartCoroutine(SetRedEye());
+    }
+
+    void OnEnable()
+    {
+        // Deactivating the object stops SetRedEye before it clears the flag, so it runs again to its end.
+        if (redEyePlaying)
+        {
+            StartCoroutine(SetRedEye());
+        }
     }
 
     void OnDisable()
