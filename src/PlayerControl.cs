@@ -330,6 +330,7 @@ public class PlayerControl : MonoBehaviour
     public void ClearDestiny()
     {
         navigation.StopNavigation();
+        nextGamepadBlock = null;
         cursorObject.SetActiveRecursively(false);
     }
     

@@ -249,7 +249,7 @@ public class NavigationTests : WorldScene
 	}
 
 	[Fact]
-	public void StickMovesAgainToTheBlockItLeftAfterAClickBroughtThePlayerBack()
+	public void StickMovesAgainToTheBlockItLeftAfterAClickOrATeleportBroughtThePlayerBack()
 	{
 		BuildWorld(3);
 		GamepadNavigationPoint[] pads = GamepadPoints("1-1", "1-2");
@@ -269,6 +269,10 @@ public class NavigationTests : WorldScene
 		Click(Block("1-1").transform.position);
 		Frames(30);
 		Near(Block("1-1").transform.position, player.transform.position);
+		push();
+		Near(Block("1-2").transform.position, player.transform.position);
+		player.ClearDestiny();
+		player.TranslateTo(Block("1-1").transform.position);
 		push();
 		Near(Block("1-2").transform.position, player.transform.position);
 	}
