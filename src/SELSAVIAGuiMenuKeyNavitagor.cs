@@ -170,7 +170,8 @@ public class SELSAVIAGuiMenuKeyNavitagor : MonoBehaviour
 				}
 				
 				// A neighbour that is inactive or not idle is passed through: the loop keeps going
-				// in the same direction from that neighbour's own entry.
+				// in the same direction from that neighbour's own entry, until it comes back to the
+				// current control.
 				if(selectedControlIsValid)
 				{
 					//continue to navigate throw the neighbors untill a valid options is found
@@ -181,7 +182,7 @@ public class SELSAVIAGuiMenuKeyNavitagor : MonoBehaviour
 					}
 				}
 				
-			}while(selectedControlIsValid && (!selectableControls.gameObject.activeSelf  || 
+			}while(selectedControlIsValid && selectableControls != currentControl && (!selectableControls.gameObject.activeSelf  || 
 					selectableControls.State!=SELSAVIAGuiControlComponent.ControlState.idle));
 			
 			// Moves only if the walk ended on an active, idle control; otherwise the selection

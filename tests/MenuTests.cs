@@ -252,6 +252,12 @@ public class MenuTests : GameTest
 		Assert.Same(c[2], nav.CurrentControl);
 		Press("GUI UP");
 		Assert.Equal(new[] { State.over, State.disabled, State.idle }, c.Select(x => x.State));
+
+		// A link that wraps round, with the others disabled: the walk comes back and the highlight stays.
+		nav.menuOptions[0].upControl = c[2];
+		c[2].SetDisabledState();
+		Press("GUI UP");
+		Assert.Equal(new[] { State.over, State.disabled, State.disabled }, c.Select(x => x.State));
 	}
 
 	[Fact]
