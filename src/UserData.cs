@@ -110,9 +110,8 @@ public class UserData
 				bool state = false;
 				if(xmlReader.GetAttribute("challenge") != null)
 				{
-					// float.Parse uses the current culture, and the value read is not stored
-					// anywhere.
-					challenge = float.Parse(xmlReader.GetAttribute("challenge"));
+					// Read in the XML form that WriteValue writes, whatever the current culture.
+					challenge = XmlConvert.ToSingle(xmlReader.GetAttribute("challenge"));
 				}
 				
 				// Only event 1 is stored; older files without it give false.
@@ -128,6 +127,7 @@ public class UserData
 					+ "]ShowedInMap " + world + "-" + level, System.Convert.ToInt32(showed));
 				PlayerPrefs.SetInt("Data[" + SELSAVIAGameProperties.UserSlot + "]EVENT[" + 1 + "] " + world + "-" + level, 
 				                   System.Convert.ToInt32(state));
+				PlayerPrefs.SetFloat("Data[" + SELSAVIAGameProperties.UserSlot + "]Challenge " + world + "-" + level, challenge);
 
 				// Objective attributes run obj1..objN with N from the "objetives" attribute; a
 				// missing one reads as false.
@@ -245,6 +245,9 @@ public class UserData
 				xmlWriter.WriteValue (System.Convert.ToBoolean (
 					PlayerPrefs.GetInt ("Data[" + SELSAVIAGameProperties.UserSlot + "]EVENT[" + 1 + "] " + w + "-" + l, System.Convert.ToInt32 (false))));
 				
+				xmlWriter.WriteEndAttribute ();
+				xmlWriter.WriteStartAttribute ("challenge");
+				xmlWriter.WriteValue (getChallengeData (w, l));
 				xmlWriter.WriteEndAttribute ();
 				
 

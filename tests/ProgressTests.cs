@@ -32,6 +32,7 @@ public class ProgressTests : GameTest
 		UserData.setWorldShowedInMap(2, true);
 		UserData.setLevelShowedInMap(2, 3, true);
 		UserData.UnlockHologram(4, true);
+		UserData.setChallengeData(2, 3, 12.5f);
 		UserData.SaveGameData();
 
 		UserData.DeleteUserData();
@@ -46,6 +47,7 @@ public class ProgressTests : GameTest
 		Assert.True(UserData.levelHasBeenShowedInMap(2, 3));
 		Assert.True(UserData.IsHologramUnlocked(4));
 		Assert.False(UserData.IsHologramUnlocked(3));
+		Assert.Equal(12.5f, UserData.getChallengeData(2, 3));
 	}
 
 	// A level's state machine: its first state runs the actions, then FINISHED leads to "Done".
