@@ -66,9 +66,10 @@ public class SELSAVIAGuiClickComponent : MonoBehaviour {
 		if(OnClickBehaviors!=null){
 			for(int i=0;i<OnClickBehaviors.Length;i++){
 				// Invoke with delay 0 schedules OnGUIClick for later rather than calling it now,
-				// so isclicking is cleared below before the receivers run. A null entry in the
-				// array throws and leaves isclicking set.
-				OnClickBehaviors[i].Invoke("OnGUIClick",0);
+				// so isclicking is cleared below before the receivers run. An empty slot in the
+				// array is passed over.
+				if(OnClickBehaviors[i]!=null)
+					OnClickBehaviors[i].Invoke("OnGUIClick",0);
 			}
 		}
 		isclicking=false;

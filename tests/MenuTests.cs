@@ -322,7 +322,8 @@ public class MenuTests : GameTest
 		GameObject button = Button(null, 100, 100, panel, typeof(SELSAVIAGuiSetControlStateOnClick));
 		button.GetComponent<SELSAVIAGuiEnableDisableObjectOnClick>().disableObjects = new[] { menu };
 		button.GetComponent<SELSAVIAGuiSetControlStateOnClick>().targetState = State.disabled;
-		Receivers(button, button.GetComponent<SELSAVIAGuiEnableDisableObjectOnClick>(), button.GetComponent<SELSAVIAGuiSetControlStateOnClick>());
+		// (an empty slot between the receivers is passed over)
+		Receivers(button, button.GetComponent<SELSAVIAGuiEnableDisableObjectOnClick>(), null, button.GetComponent<SELSAVIAGuiSetControlStateOnClick>());
 		button.SetActive(true);
 
 		Click(150, 120);
