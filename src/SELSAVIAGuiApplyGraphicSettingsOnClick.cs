@@ -16,7 +16,9 @@ public class SELSAVIAGuiApplyGraphicSettingsOnClick : MonoBehaviour
 	void OnGUIClick()
 	{
 		currentQuality = QualitySettings.GetQualityLevel();
-		currentResolution = Screen.currentResolution;
+		// The game's own size: in a window, Screen.currentResolution is the desktop's.
+		currentResolution.width = Screen.width;
+		currentResolution.height = Screen.height;
 		isFullScreen = Screen.fullScreen;
 		// Nothing is applied or saved unless at least one of width, height, quality or full screen
 		// differs from what is running now.
