@@ -91,7 +91,8 @@ public class GamepadNotificationPlayer : MonoBehaviour {
 	
 	private void PullNotification() {
 		if (SELSAVIAGameProperties.Instance.gamepadDualshockLights) {
-			if (currentNotification != null && currentNotification.useDualshockColor) {
+			// Past the notification's length (a looping one's quiet gap) the curves are not read.
+			if (currentNotification != null && currentNotification.useDualshockColor && notificationTime <= notificationLength) {
 				float ratio = notificationTime / notificationLength;
 				currentColor = currentNotification.dualshockColor.Evaluate(ratio);
 				if (currentNotification.blendWithDefaultColor)
@@ -106,7 +107,7 @@ public class GamepadNotificationPlayer : MonoBehaviour {
 			GameInput.SetDualshockColor(currentColor);
 		}
 		if (SELSAVIAGameProperties.Instance.gamepadRumble) {
-			if (currentNotification != null && currentNotification.useRumble) {
+			if (currentNotification != null && currentNotification.useRumble && notificationTime <= notificationLength) {
 				currentLeftRumble = currentNotification.leftRumbleValue.Evaluate(notificationTime);
 				currentRightRumble = currentLeftRumble;
 				if (!currentNotification.useLeftCurveAsRight) {

@@ -111,7 +111,15 @@ public class GamepadTests : GameTest
 		Assert.Equal(new[] { 0f, 0f }, new[] { pad.vibrationLeftMotor, pad.vibrationRightMotor });
 		Assert.Equal(Color.blue, light.lightColor);
 
-		GamepadNotificationPlayer.Player.PlayNotification(Notification());
+		// A looping one is quiet for its offset after each pass, then plays again.
+		GamepadNotification loop = Notification();
+		(loop.loop, loop.loopOffset) = (true, 1f);
+		GamepadNotificationPlayer.Player.PlayNotification(loop);
+		Assert.Equal(1f, pad.vibrationLeftMotor);
+		Frames(31);
+		Assert.Equal(new[] { 0f, 0f }, new[] { pad.vibrationLeftMotor, pad.vibrationRightMotor });
+		Assert.Equal(Color.blue, light.lightColor);
+		Frames(30);
 		Assert.Equal(1f, pad.vibrationLeftMotor);
 		Assert.Single(UnityEngine.Object.FindObjectsOfType<GamepadNotificationPlayer>());
 		UnityEngine.Object.Destroy(GamepadNotificationPlayer.Player.gameObject);
