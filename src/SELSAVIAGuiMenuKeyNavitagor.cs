@@ -145,6 +145,9 @@ public class SELSAVIAGuiMenuKeyNavitagor : MonoBehaviour
 
 			do
 			{
+				// A control missing from the table has no links to follow: the selection stays.
+				if(currentControlIndex == -1)
+					break;
 				switch(pressedKey)
 				{
 				case KeyStroke.left:
