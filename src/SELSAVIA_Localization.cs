@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -192,8 +193,8 @@ public class SELSAVIA_Localization
 	}
 	
 	/// <summary>
-	/// Replaces %Name with the primary key of the input at the same index. A name that begins
-	/// another name can replace that one first.
+	/// Replaces %Name with the primary key of the input at the same index. Longer names go first,
+	/// so a name that begins another name does not replace part of it.
 	/// </summary>
 	private string Replacement(string translation)
 	{
@@ -201,7 +202,7 @@ public class SELSAVIA_Localization
 	    {
 	        return translation;
 	    }
-		for(int i = 0;i < SELSAVIAInput.Instance.InputNames.Length;i++)
+		foreach(int i in Enumerable.Range(0,SELSAVIAInput.Instance.InputNames.Length).OrderByDescending(n => SELSAVIAInput.Instance.InputNames[n].Length))
 		{
 		    if(translation.IndexOf("%"+SELSAVIAInput.Instance.InputNames[i]) != -1)
 		    {
