@@ -252,6 +252,12 @@ public class MenuTests : GameTest
 		Assert.Same(c[2], nav.CurrentControl);
 		Press("GUI UP");
 		Assert.Equal(new[] { State.over, State.disabled, State.idle }, c.Select(x => x.State));
+
+		// A link that wraps round, with the others disabled: the walk comes back and the highlight stays.
+		nav.menuOptions[0].upControl = c[2];
+		c[2].SetDisabledState();
+		Press("GUI UP");
+		Assert.Equal(new[] { State.over, State.disabled, State.disabled }, c.Select(x => x.State));
 	}
 
 	[Fact]
@@ -316,7 +322,8 @@ public class MenuTests : GameTest
 		GameObject button = Button(null, 100, 100, panel, typeof(SELSAVIAGuiSetControlStateOnClick));
 		button.GetComponent<SELSAVIAGuiEnableDisableObjectOnClick>().disableObjects = new[] { menu };
 		button.GetComponent<SELSAVIAGuiSetControlStateOnClick>().targetState = State.disabled;
-		Receivers(button, button.GetComponent<SELSAVIAGuiEnableDisableObjectOnClick>(), button.GetComponent<SELSAVIAGuiSetControlStateOnClick>());
+		// (an empty slot between the receivers is passed over)
+		Receivers(button, button.GetComponent<SELSAVIAGuiEnableDisableObjectOnClick>(), null, button.GetComponent<SELSAVIAGuiSetControlStateOnClick>());
 		button.SetActive(true);
 
 		Click(150, 120);
