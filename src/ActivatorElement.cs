@@ -31,7 +31,7 @@ public class ActivatorElement : AbstractActivatorElement{
 				HutongGames.PlayMaker.FsmInt activatorsInc = ActivateFSms[i][j].Fsm.Variables.GetFsmInt("Activators");
 				HutongGames.PlayMaker.FsmInt activatorsActive = ActivateFSms[i][j].Fsm.Variables.GetFsmInt("ActivatorsActive");
 				if (activatorsInc != null) activatorsInc.Value += 1;
-				if (isActive) {
+				if (isActive && activatorsActive != null) {
 					Debug.Log ("Aqui hay una cosa activa");
 					activatorsActive.Value += 1;
 				}

@@ -53,7 +53,7 @@ public class BehaviorChangerElement : AbstractActivatorElement{
 				HutongGames.PlayMaker.FsmInt activatorsInc = ActivateFSms[i][j].Fsm.Variables.GetFsmInt("Activators");
 				HutongGames.PlayMaker.FsmInt activatorsActive = ActivateFSms[i][j].Fsm.Variables.GetFsmInt("ActivatorsActive");
 				if (activatorsInc != null) activatorsInc.Value += 1;
-				if (isActive) {
+				if (isActive && activatorsActive != null) {
 					activatorsActive.Value += 1;
 				}
 			}

@@ -35,7 +35,7 @@ public class PressButton : AbstractPressButton {
 				if(activators!=null){
 					activators.Value+=1;
 					// A button that starts active is counted as already pressed.
-					if(isActive){
+					if(isActive && activatorsActive!=null){
 						activatorsActive.Value += 1;
 					}
 				}

@@ -97,20 +97,28 @@ public class ButtonTests : GameTest
 		Assert.Equal(seen, s + "," + Scene.States(e));
 	}
 
+	// The element "bare" counts its activators only.
 	[Fact]
 	public void ButtonsAndActivatorElementsRegisterWithTheirTargetsAndSignalThem()
 	{
-		PlayMakerFSM e = Scene.Element("e");
+		PlayMakerFSM e = Scene.Element("e"), bare = new GameObject("bare").AddComponent<PlayMakerFSM>();
+		bare.Fsm.AddState("Idle");
+		bare.Fsm.AddVariable(new FsmInt("Activators"));
 		Ready(Button<PressButton>(T.Hold, 0, e));
-		PressButton on = Button<PressButton>(T.Toggle, 0, e);
+		PressButton on = Button<PressButton>(T.Toggle, 0, e, bare);
 		on.isActive = true;
 		Ready(on);
 		ActivatorElement act = new GameObject("Activator").AddComponent<ActivatorElement>();
-		act.ActivateElementLines = new[] { Scene.Line(e) };
+		act.ActivateElementLines = new[] { Scene.Line(e, bare) };
 		act.isActive = true;
 		act.Init();
+		BehaviorChangerElement changer = new GameObject("Changer").AddComponent<BehaviorChangerElement>();
+		changer.ActivateElementLines = new[] { Scene.Line(bare) };
+		changer.isActive = true;
+		changer.Init();
 
 		Assert.Equal(3, e.Fsm.Variables.GetFsmInt("Activators").Value);
+		Assert.Equal(3, bare.Fsm.Variables.GetFsmInt("Activators").Value);
 		Assert.Equal(2, e.Fsm.Variables.GetFsmInt("ActivatorsActive").Value);
 		act.Deactivate();
 		Assert.Equal("D", Scene.States(e));
