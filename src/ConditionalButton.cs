@@ -9,17 +9,17 @@ public class ConditionalButton : BehaviorButton {
 
 	protected override void TriggerEnterEvent (Collider other)
 	{
-		// While inactive, the linked buttons are switched off only if some required button is not
+		// While inactive, the linked buttons are switched off only if every required button is
 		// active. An empty list always lets this happen.
 		if(!isActive){
-			bool canTrigger = false;
+			bool canTrigger = true;
 			if(requiredActivatedButtons != null && requiredActivatedButtons.Length > 0){
 				canTrigger = true;
 				for(int i = 0 ; i<requiredActivatedButtons.Length ; i++){
 					canTrigger = canTrigger && requiredActivatedButtons[i].isActive;
 				}
 			}
-			if(!canTrigger){
+			if(canTrigger){
 				base.TriggerEnterEvent(other);
 			}
 		}else{

@@ -158,11 +158,11 @@ public class ButtonTests : GameTest
 		Assert.False(plate.GetComponent<DeadlyPlate>().isDeadly);
 	}
 
-	// A conditional button forces its other buttons off unless every required button is active; its own line
+	// A conditional button forces its other buttons off only when every required button is active; its own line
 	// switches either way.
 	[Theory]
-	[InlineData(true, "A")]
-	[InlineData(false, "D")]
+	[InlineData(true, "D")]
+	[InlineData(false, "A")]
 	public void AConditionalButtonChecksTheButtonsItRequires(bool requiredActive, string otherLine)
 	{
 		DeadlyPlateStateManager plate = Scene.Plate();
