@@ -106,8 +106,8 @@ public class MeltingBlock : MonoBehaviour {
 			return;
 		}
 		// Hits are counted per frame and cleared at the end of Update, so only a beam hitting in
-		// the same frame keeps the count up; the block breaks when that count equals meltingHits.
-		if(currentHits == meltingHits) {
+		// the same frame keeps the count up; the block breaks when that count reaches meltingHits.
+		if(currentHits >= meltingHits) {
 			destroyed = true;
 			hideonDie.SetActiveRecursively(false);
 			

@@ -230,6 +230,16 @@ public class RestartTests : GameTest
 		Assert.Equal("R", Scene.States(b.fsm));
 	}
 
+	[Fact]
+	public void TwoBeamsBreakAOneHitMeltingBlock()
+	{
+		MeltingBlock b = Block(1);
+		Scene.Beam(0);
+		Scene.Beam(1);
+		Frames(2);
+		Assert.False(b.hideonDie.activeSelf);
+	}
+
 	// Beams hit together, then some go away or come: the marks lit are those of the beams hitting.
 	[Theory]
 	[InlineData(3, 1, "1000")]
