@@ -77,11 +77,11 @@ public class ProgrammableOrbiter : MonoBehaviour {
 		float offset = Time.deltaTime * rotationSpeed * PuzzleConfig.GameSpeed;
 
 		// Clamp the last move of a step so exactly stepAngle is covered. Example: stepAngle 90,
-		// stepOffset 85, move 10 becomes 5 and the rest begins.
+		// stepOffset 85, move 10 becomes 5 (-10 becomes -5) and the rest begins.
 		if(stepAngle != 0 && behavior != OrbitBehavior.Static){
 			float absoluteDifference = Mathf.Abs(offset);
 			if(stepOffset + absoluteDifference >= stepAngle){
-				offset = stepAngle - stepOffset;
+				offset = Mathf.Sign(offset) * (stepAngle - stepOffset);
 				stopped = true;
                 stopTime = 0;
 			}else{

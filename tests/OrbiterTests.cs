@@ -19,21 +19,22 @@ public class OrbiterTests : GameTest
 		return t;
 	}
 
-	// Speed 90 degrees a second for one second, once the level has started.
+	// Speed 90 (or the speed given) degrees a second for one second, once the level has started.
 	[Theory]
 	[InlineData(B.Static, 0f, 90f)]
 	[InlineData(B.Rotative, 0f, 90f)]
 	[InlineData(B.PingPong, 0f, 31.5f)]
 	[InlineData(B.Fixed, 0f, 0f)]
 	[InlineData(B.Rotative, 45f, 46.5f)]
-	public void AProgrammableOrbiterMovesItsBodyByItsBehavior(B behavior, float step, float angle)
+	[InlineData(B.Rotative, 45f, -46.5f, -90f)]
+	public void AProgrammableOrbiterMovesItsBodyByItsBehavior(B behavior, float step, float angle, float speed = 90)
 	{
 		GameObject go = Make("Orbiter", typeof(ProgrammableOrbitDrawer));
 		go.transform.position = new Vector3(4, 0, 0);
 		ProgrammableOrbiter o = go.GetComponent<ProgrammableOrbiter>();
 		o.target = Body(go, Vector3.zero);
 		o.radius = 2;
-		o.rotationSpeed = 90;
+		o.rotationSpeed = speed;
 		o.behavior = behavior;
 		o.targetAngle = 90;
 		o.maxPingPongAngle = 60;
