@@ -182,12 +182,17 @@ public class LaserTurret : MonoBehaviour
 		{
 			// Unwraps the goal so the turn goes the shorter way: current 300 and goal 10 differ by
 			// 290, so the goal becomes 370 and the turret turns 70 degrees forward instead of 290
-			// back.
+			// back; current 0 and goal 300 make the goal -60, except on a ping-pong turret, whose
+			// search must end inside its ping-pong range as set.
 			if(currentHAngle - HAngle > 180f) //Search clock wise
 				 HAngle += 360;
+			else if(HAngle - currentHAngle > 180f && Behavior != TurretBehaviors.PingPong)
+				 HAngle -= 360;
 			
 			if(currentVAngle - VAngle > 180f) //Search clock wise
 				 VAngle += 360;
+			else if(VAngle - currentVAngle > 180f)
+				 VAngle -= 360;
 		}
 		
 		SetRotation(currentHAngle,currentVAngle);

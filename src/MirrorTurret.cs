@@ -77,15 +77,24 @@ public class MirrorTurret : MonoBehaviour
     public void SearchTarget()
     {
         isSearchingTarget=true;
-        // If the current angle is more than 180 above the target, the target is raised by 360; for
-        // example current 350 and target 10 gives a target of 370.
+        // If the current angle is more than 180 above the target, the target is raised by 360, and
+        // lowered by 360 if more than 180 below; for example current 350 and target 10 gives a
+        // target of 370, current 0 and target 300 gives -60.
         if (currentHAngle-HAngle>180)
         {
             HAngle+=360;
         }
+        else if (HAngle-currentHAngle>180)
+        {
+            HAngle-=360;
+        }
         if (currentVAngle-VAngle>180)
         {
             VAngle+=360;
+        }
+        else if (VAngle-currentVAngle>180)
+        {
+            VAngle-=360;
         }
         SetRotation(currentHAngle,currentVAngle);
     }
