@@ -31,9 +31,8 @@ public class ToggleOnTrigger:MonoBehaviour{
 		
 		if(activateObjects!=null){
 			for(int i = 0; i < activateObjects.Length; i++){
-				// The flip reads activeInHierarchy, so a target hidden only through an inactive
-				// parent is set active.
-				activateObjects[i].gameObject.SetActive(!activateObjects[i].gameObject.activeInHierarchy);
+				// The flip reads activeSelf, so a target under an inactive parent still flips.
+				activateObjects[i].gameObject.SetActive(!activateObjects[i].gameObject.activeSelf);
 			}
 		}
 		
