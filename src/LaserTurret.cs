@@ -65,8 +65,9 @@ public class LaserTurret : MonoBehaviour
     private Level level = null;
 
     /// <summary>
-    /// Lets the first search after a restart or switch skip the ping-pong stop pause that later
-    /// searches trigger when they finish.
+    /// Set by every search and cleared after its first frame, so a search that ends in that frame
+    /// (the turret already at its goal) skips the ping-pong stop pause that a longer search
+    /// triggers when it finishes.
     /// </summary>
     private bool justStartedSearch = true;
 
