@@ -72,7 +72,7 @@ public class BehaviorChangerElement : AbstractActivatorElement{
 	protected override void TriggerActivate(int line, int elementIndex){
 		if (changeObjects.ContainsKey(line) && changeObjects[line].ContainsKey(elementIndex)){
 			// Saves the state before the change so deactivation can restore it. Deactivating
-			// before activating throws here, because no state has been saved yet.
+			// before activating leaves the state as it is, because none has been saved yet.
 			this.lastStates[line][elementIndex] = changeObjects[line][elementIndex].CurrentState;
 			int state = this.getChangeState(changeObjects[line][elementIndex]);
 			// -1 means no matching entry in behaviorsChange; the state is left as it is.
@@ -86,7 +86,7 @@ public class BehaviorChangerElement : AbstractActivatorElement{
 	
 	protected override void TriggerDeactivate(int line, int elementIndex){
 		if(changeObjects.ContainsKey(line) && changeObjects[line].ContainsKey(elementIndex)){
-			changeObjects[line][elementIndex].SetState(this.lastStates[line][elementIndex]);
+			if(this.lastStates[line].ContainsKey(elementIndex)) changeObjects[line][elementIndex].SetState(this.lastStates[line][elementIndex]);
 		}
 		else if (ActivateFSms.ContainsKey(line) && ActivateFSms[line].ContainsKey(elementIndex)){
 			ActivateFSms[line][elementIndex].Fsm.Event("DEACTIVATE");

@@ -211,6 +211,16 @@ public class ButtonTests : GameTest
 		beam.SetActive(false);
 		Frames(5);
 		Assert.Equal("0D", plate.CurrentState + Scene.States(e));
+
+		// Restarted lit, with no state saved: losing the beam leaves the plate and still reaches e.
+		e.Fsm.SetState("Idle");
+		act.RestoreAfterRestart();
+		receiver.StartOn();
+		beam.SetActive(true);
+		Frames(2);
+		beam.SetActive(false);
+		Frames(5);
+		Assert.Equal("0D", plate.CurrentState + Scene.States(e));
 	}
 
 	[Fact]
