@@ -147,6 +147,8 @@ public class ProgrammableOrbiter : MonoBehaviour {
 			target.LookAt(thisTransform.position, transform.up);
 		}
 		
+		// UpdatePosition can run from the state manager's Start before this Start.
+		if(thisTransform == null) thisTransform = transform;
 		if(Indicator1 != null){
 			// Indicators sit on the orbit beside target, rotated by plus and minus
 			// IndicatorSeparation degrees about this transform's position and up axis.
