@@ -157,6 +157,7 @@ public class LightBarrierLight : MonoBehaviour {
                 break;
             case BarrierType.Border:
                 mf.mesh = PlanetBorderMesh;
+                mf.transform.localPosition = new Vector3(0, 0.5f, 0.0f);
                 ((BoxCollider)collider).size = new Vector3(0.05f, 1.6f, 1.6f);
                 ((BoxCollider)collider).center = new Vector3(0.0f, 0.2f, 1.3f);
                 break;
@@ -169,8 +170,8 @@ public class LightBarrierLight : MonoBehaviour {
     public void setMaterials(Material beam, Material border)
     {
         // In the editor the shared materials are written so that editing does not create material
-        // instances; in play the per-renderer copies are used so other renderers with the same
-        // material keep theirs.
+        // instances; in play the materials list is written. Either way only this renderer's slots
+        // change, not the materials themselves.
         if (Application.isEditor)
         {
             Material[] mats = barrierRender.sharedMaterials;

@@ -77,11 +77,11 @@ public class ProgrammableOrbiter : MonoBehaviour {
 		float offset = Time.deltaTime * rotationSpeed * PuzzleConfig.GameSpeed;
 
 		// Clamp the last move of a step so exactly stepAngle is covered. Example: stepAngle 90,
-		// stepOffset 85, move 10 becomes 5 and the rest begins.
+		// stepOffset 85, move 10 becomes 5 (-10 becomes -5) and the rest begins.
 		if(stepAngle != 0 && behavior != OrbitBehavior.Static){
 			float absoluteDifference = Mathf.Abs(offset);
 			if(stepOffset + absoluteDifference >= stepAngle){
-				offset = stepAngle - stepOffset;
+				offset = Mathf.Sign(offset) * (stepAngle - stepOffset);
 				stopped = true;
                 stopTime = 0;
 			}else{
@@ -147,6 +147,8 @@ public class ProgrammableOrbiter : MonoBehaviour {
 			target.LookAt(thisTransform.position, transform.up);
 		}
 		
+		// UpdatePosition can run from the state manager's Start before this Start.
+		if(thisTransform == null) thisTransform = transform;
 		if(Indicator1 != null){
 			// Indicators sit on the orbit beside target, rotated by plus and minus
 			// IndicatorSeparation degrees about this transform's position and up axis.

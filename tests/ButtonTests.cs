@@ -97,20 +97,28 @@ public class ButtonTests : GameTest
 		Assert.Equal(seen, s + "," + Scene.States(e));
 	}
 
+	// The element "bare" counts its activators only.
 	[Fact]
 	public void ButtonsAndActivatorElementsRegisterWithTheirTargetsAndSignalThem()
 	{
-		PlayMakerFSM e = Scene.Element("e");
+		PlayMakerFSM e = Scene.Element("e"), bare = new GameObject("bare").AddComponent<PlayMakerFSM>();
+		bare.Fsm.AddState("Idle");
+		bare.Fsm.AddVariable(new FsmInt("Activators"));
 		Ready(Button<PressButton>(T.Hold, 0, e));
-		PressButton on = Button<PressButton>(T.Toggle, 0, e);
+		PressButton on = Button<PressButton>(T.Toggle, 0, e, bare);
 		on.isActive = true;
 		Ready(on);
 		ActivatorElement act = new GameObject("Activator").AddComponent<ActivatorElement>();
-		act.ActivateElementLines = new[] { Scene.Line(e) };
+		act.ActivateElementLines = new[] { Scene.Line(e, bare) };
 		act.isActive = true;
 		act.Init();
+		BehaviorChangerElement changer = new GameObject("Changer").AddComponent<BehaviorChangerElement>();
+		changer.ActivateElementLines = new[] { Scene.Line(bare) };
+		changer.isActive = true;
+		changer.Init();
 
 		Assert.Equal(3, e.Fsm.Variables.GetFsmInt("Activators").Value);
+		Assert.Equal(3, bare.Fsm.Variables.GetFsmInt("Activators").Value);
 		Assert.Equal(2, e.Fsm.Variables.GetFsmInt("ActivatorsActive").Value);
 		act.Deactivate();
 		Assert.Equal("D", Scene.States(e));
@@ -150,11 +158,11 @@ public class ButtonTests : GameTest
 		Assert.False(plate.GetComponent<DeadlyPlate>().isDeadly);
 	}
 
-	// A conditional button forces its other buttons off unless every required button is active; its own line
+	// A conditional button forces its other buttons off only when every required button is active; its own line
 	// switches either way.
 	[Theory]
-	[InlineData(true, "A")]
-	[InlineData(false, "D")]
+	[InlineData(true, "D")]
+	[InlineData(false, "A")]
 	public void AConditionalButtonChecksTheButtonsItRequires(bool requiredActive, string otherLine)
 	{
 		DeadlyPlateStateManager plate = Scene.Plate();
@@ -200,6 +208,16 @@ public class ButtonTests : GameTest
 		Assert.Equal("1I", plate.CurrentState + Scene.States(e));
 		Frames(4);
 		Assert.Equal("1A", plate.CurrentState + Scene.States(e));
+		beam.SetActive(false);
+		Frames(5);
+		Assert.Equal("0D", plate.CurrentState + Scene.States(e));
+
+		// Restarted lit, with no state saved: losing the beam leaves the plate and still reaches e.
+		e.Fsm.SetState("Idle");
+		act.RestoreAfterRestart();
+		receiver.StartOn();
+		beam.SetActive(true);
+		Frames(2);
 		beam.SetActive(false);
 		Frames(5);
 		Assert.Equal("0D", plate.CurrentState + Scene.States(e));
