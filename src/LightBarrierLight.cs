@@ -157,7 +157,6 @@ public class LightBarrierLight : MonoBehaviour {
                 break;
             case BarrierType.Border:
                 mf.mesh = PlanetBorderMesh;
-                mf.transform.localPosition = new Vector3(0, 0.5f, 0.0f);
                 ((BoxCollider)collider).size = new Vector3(0.05f, 1.6f, 1.6f);
                 ((BoxCollider)collider).center = new Vector3(0.0f, 0.2f, 1.3f);
                 break;
