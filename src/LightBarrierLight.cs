@@ -169,8 +169,8 @@ public class LightBarrierLight : MonoBehaviour {
     public void setMaterials(Material beam, Material border)
     {
         // In the editor the shared materials are written so that editing does not create material
-        // instances; in play the materials list is written. Either way only this renderer's slots
-        // change, not the materials themselves.
+        // instances; in play the per-renderer copies are used so other renderers with the same
+        // material keep theirs.
         if (Application.isEditor)
         {
             Material[] mats = barrierRender.sharedMaterials;
