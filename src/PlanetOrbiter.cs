@@ -20,7 +20,7 @@ public class PlanetOrbiter : MonoBehaviour
 	void Start ()
 	{
 		TimeSpan offsetTicks = new TimeSpan (DateTime.Now.Ticks);
-		double offsetSeconds = (double)offsetTicks.TotalSeconds;
+		double offsetSeconds = offsetTicks.TotalSeconds;
 		float offsetPeriods = (float)( offsetSeconds / period);
 		offsetPeriods = Mathf.Floor (offsetPeriods); //number of complete periods after a long while
 		timeOffset = (float) (offsetSeconds -   offsetPeriods * period);
