@@ -139,8 +139,8 @@ public class ProgrammableOrbiter : MonoBehaviour {
 	/// </summary>
 	public void UpdatePosition(){
 		float localCoordsX = Mathf.Sin(Mathf.Deg2Rad*angle) * radius;
-		float localCoordsY = Mathf.Cos(Mathf.Deg2Rad*angle) * radius;
-		target.localPosition = new Vector3(localCoordsX, 0, localCoordsY);
+		float localCoordsZ = Mathf.Cos(Mathf.Deg2Rad*angle) * radius;
+		target.localPosition = new Vector3(localCoordsX, 0, localCoordsZ);
 		
 		if(forceLookAtCenter){
 			if(thisTransform == null) thisTransform = transform;
