@@ -15,13 +15,13 @@ public class LaserActivatorGameState : ObjectGameState
 		changer = GetComponent<BehaviorChangerElement>();
 	}
 	
-	bool initialSpotted, initialActive, activatorActive;
+	bool initialSpotted, initialActive, initialChangerActive;
 	
 	protected override void SaveInitialState ()
 	{
 		initialSpotted = activator.spotted;
 		initialActive = activator.isActive;
-		activatorActive = changer.isActive;
+		initialChangerActive = changer.isActive;
 	}
 	
 	protected override void RestoreInitialState ()
@@ -29,7 +29,7 @@ public class LaserActivatorGameState : ObjectGameState
 		activator.spotted = initialSpotted;
 		activator.isActive = initialActive;
 		activator.RestoreAfterRestart();
-		changer.isActive = activatorActive;
+		changer.isActive = initialChangerActive;
 		changer.RestoreAfterRestart();
 	}
 }
