@@ -307,8 +307,8 @@ public class LaserTurret : MonoBehaviour
 		float targetHAngle,targetVAngle;
 		targetHAngle = targetVAngle = 0;
 		
-		bool xReached,yReached;
-		xReached = yReached = false;
+		bool hReached,vReached;
+		hReached = vReached = false;
 		
 		if(Behavior != TurretBehaviors.Targeted)
 		{
@@ -339,11 +339,11 @@ public class LaserTurret : MonoBehaviour
 			if((dir < 0 && currentHAngle < targetHAngle) || (dir > 0 && currentHAngle > targetHAngle))
 			{
 				currentHAngle = targetHAngle;
-				xReached = true;
+				hReached = true;
 			} 
 			
 		}
-		else xReached = true;
+		else hReached = true;
 		
 		if(targetVAngle != currentVAngle)
 		{
@@ -352,13 +352,13 @@ public class LaserTurret : MonoBehaviour
 			if((dir < 0 && currentVAngle < targetVAngle) || (dir > 0 && currentVAngle > targetVAngle))
 			{
 				currentVAngle = targetVAngle;
-				yReached = true;
+				vReached = true;
 			} 
 		}
-		else yReached = true;
+		else vReached = true;
 		
 		SetRotation(currentHAngle,currentVAngle);
-		isSearchingTarget = !(xReached && yReached);
+		isSearchingTarget = !(hReached && vReached);
 		
 		// A ping-pong turret that finishes a later search holds still for StepTime before it
 		// starts swinging again.
