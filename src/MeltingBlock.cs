@@ -173,11 +173,11 @@ public class MeltingBlock : MonoBehaviour {
 		}
 		float t = 0;
 		while(t < markChangeTime) {
-			Color sky = Color.Lerp(initial, final, t/markChangeTime);
+			Color color = Color.Lerp(initial, final, t/markChangeTime);
 			
 			for(int i = 0; i < counterHolders.Length; i++) {
-				CounterMarks[i,index].material.color = sky;
-				CounterMarks[i,index].material.SetColor("_Emission", sky);
+				CounterMarks[i,index].material.color = color;
+				CounterMarks[i,index].material.SetColor("_Emission", color);
 				
 			}
 			yield return 0;
