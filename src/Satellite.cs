@@ -69,63 +69,63 @@ public class Satellite : MonoBehaviour {
 	/// symbols per row in enum order; for example, Triangle, value 4, is at (0, .5).
 	/// </summary>
 	private void ChangeMaterialSymbol(Material mat, MultiTeleport.TeleportSymbol symbol) {
-		Vector2 vec = Vector2.zero;
+		Vector2 offset = Vector2.zero;
 		switch(symbol) {
 		case MultiTeleport.TeleportSymbol.Circle:
-			vec = new Vector2(0, .75f);
+			offset = new Vector2(0, .75f);
 			break;
 		case MultiTeleport.TeleportSymbol.Square:
-			vec = new Vector2(.25f, .75f);
+			offset = new Vector2(.25f, .75f);
 			break;
 		case MultiTeleport.TeleportSymbol.Rhomb:
-			vec = new Vector2(.5f, .75f);
+			offset = new Vector2(.5f, .75f);
 			break;
 		case MultiTeleport.TeleportSymbol.TriStar:
-			vec = new Vector2(.75f, .75f);
+			offset = new Vector2(.75f, .75f);
 			break;
 		case MultiTeleport.TeleportSymbol.Triangle:
-			vec = new Vector2(0, .5f);
+			offset = new Vector2(0, .5f);
 			break;
 		case MultiTeleport.TeleportSymbol.Pentagon:
-			vec = new Vector2(.25f, .5f);
+			offset = new Vector2(.25f, .5f);
 			break;
 		case MultiTeleport.TeleportSymbol.PentaStar:
-			vec = new Vector2(.5f, .5f);
+			offset = new Vector2(.5f, .5f);
 			break;
 		case MultiTeleport.TeleportSymbol.TetraStar:
-			vec = new Vector2(.75f, .5f);
+			offset = new Vector2(.75f, .5f);
 			break;
 		case MultiTeleport.TeleportSymbol.TwoLines:
-			vec = new Vector2(0, .25f);
+			offset = new Vector2(0, .25f);
 			break;
 		case MultiTeleport.TeleportSymbol.HollowCircle:
-			vec = new Vector2(.25f, .25f);
+			offset = new Vector2(.25f, .25f);
 			break;
 		case MultiTeleport.TeleportSymbol.HollowSquare:
-			vec = new Vector2(.5f, .25f);
+			offset = new Vector2(.5f, .25f);
 			break;
 		case MultiTeleport.TeleportSymbol.OctoStar:
-			vec = new Vector2(.75f, .25f);
+			offset = new Vector2(.75f, .25f);
 			break;
 		case MultiTeleport.TeleportSymbol.HollowTriangle:
-			vec = new Vector2(0, 0);
+			offset = new Vector2(0, 0);
 			break;
 		case MultiTeleport.TeleportSymbol.HollowPentagon:
-			vec = new Vector2(.25f, 0);
+			offset = new Vector2(.25f, 0);
 			break;
 		case MultiTeleport.TeleportSymbol.ThreeLines:
-			vec = new Vector2(.5f, 0);
+			offset = new Vector2(.5f, 0);
 			break;
 		case MultiTeleport.TeleportSymbol.HollowStar:
-			vec = new Vector2(.75f, 0);
+			offset = new Vector2(.75f, 0);
 			break;
 		}
-		mat.SetTextureOffset("_MainTex", vec);
+		mat.SetTextureOffset("_MainTex", offset);
 		mat.SetTextureScale("_MainTex", new Vector2(.25f, .25f));
 
 		// The self-illumination texture gets the same offset and scale so it lines up with the
 		// main texture.
-		mat.SetTextureOffset("_SelfIlumn", vec);
+		mat.SetTextureOffset("_SelfIlumn", offset);
 		mat.SetTextureScale("_SelfIlumn", new Vector2(.25f, .25f));
 	}
 }
