@@ -140,53 +140,53 @@ public class Connector : MonoBehaviour
                             // up brought back into the parent's frame) is scaled by 0.6 and added
                             // to a pivot at (x, y-0.6, z+1), so each segment sits on an arc of
                             // radius 0.6 whose angle came from the line above.
-                            Vector3 vector = new Vector3(x, y - 0.6f, z + 1f) + Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.up * 0.6f;
+                            Vector3 position = new Vector3(x, y - 0.6f, z + 1f) + Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.up * 0.6f;
 
-                            meshContainers[i].transform.localPosition = vector;
+                            meshContainers[i].transform.localPosition = position;
                         }
                         break;
 
                     case ConnectorOrientation.SquareBorder:
                         for (int i = 0; i < 4; i++)
                         {
-                            Vector3 vector = new Vector3();
+                            Vector3 position = new Vector3();
 
                             if (i < 2)
                             {
                                 // The first two segments lie flat on top at z + 1.125 and z +
                                 // 1.425. The last two are turned 90 degrees and step down the face
                                 // at z + 1.6.
-                                vector = new Vector3(x, y, z + 1f + i * 0.3f + 0.125f);
+                                position = new Vector3(x, y, z + 1f + i * 0.3f + 0.125f);
                             }
                             else
                             {
                                 meshContainers[i].transform.RotateAround(transform.right, Mathf.PI / 2);
-                                vector = new Vector3(x, y - 0.475f + (i - 2) * 0.3f, z + 1.6f);
+                                position = new Vector3(x, y - 0.475f + (i - 2) * 0.3f, z + 1.6f);
                             }
 
 
 
 
-                            meshContainers[i].transform.localPosition = vector;
+                            meshContainers[i].transform.localPosition = position;
                         }
                         break;
 
                     case ConnectorOrientation.FilletBorder:
                         for (int i = 0; i < 4; i++)
                         {
-                            Vector3 vector = new Vector3();
+                            Vector3 position = new Vector3();
 
                             if (i < 2)
                             {
-                                vector = new Vector3(x, y, z + 1f + i * 0.3f + 0.125f);
+                                position = new Vector3(x, y, z + 1f + i * 0.3f + 0.125f);
                             }
                             else
                             {
                                 meshContainers[i].transform.RotateAround(transform.right, Mathf.PI / 2);
-                                vector = new Vector3(x, y - 0.475f + (i - 2) * 0.3f, z + 1.6f);
+                                position = new Vector3(x, y - 0.475f + (i - 2) * 0.3f, z + 1.6f);
                             }
 
-                            meshContainers[i].transform.localPosition = vector;
+                            meshContainers[i].transform.localPosition = position;
                         }
                         break;
                 }
@@ -201,8 +201,8 @@ public class Connector : MonoBehaviour
                             meshContainers[i].transform.RotateAround(transform.up, Mathf.PI / 2);
                             // For Cross, each segment is yawed 90 degrees and spread along x. The
                             // align offset x moves the row along z instead.
-                            Vector3 vector = new Vector3(-0.375f + i * 0.25f, y, x);
-                            meshContainers[i].transform.localPosition = vector;
+                            Vector3 position = new Vector3(-0.375f + i * 0.25f, y, x);
+                            meshContainers[i].transform.localPosition = position;
                         }
                         break;
 
@@ -211,8 +211,8 @@ public class Connector : MonoBehaviour
                         {
                             meshContainers[i].transform.RotateAround(transform.up, Mathf.PI / 2);
                             meshContainers[i].transform.RotateAround(transform.right, -Mathf.PI / 2);
-                            Vector3 vector = new Vector3(-0.375f + i * 0.25f, y - 0.5f + x, z + 0);
-                            meshContainers[i].transform.localPosition = vector;
+                            Vector3 position = new Vector3(-0.375f + i * 0.25f, y - 0.5f + x, z + 0);
+                            meshContainers[i].transform.localPosition = position;
                         }
                         break;
 
@@ -238,8 +238,8 @@ public class Connector : MonoBehaviour
                             }
 
 
-                            Vector3 vector = new Vector3(-0.375f + i * 0.25f, 0 - 0.6f, z + 1f) + Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.up * 0.6f;
-                            meshContainers[i].transform.localPosition = vector;
+                            Vector3 position = new Vector3(-0.375f + i * 0.25f, 0 - 0.6f, z + 1f) + Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.up * 0.6f;
+                            meshContainers[i].transform.localPosition = position;
 
                         }
                     break;
@@ -261,9 +261,9 @@ public class Connector : MonoBehaviour
                             // The turn pivots on the tile's left edge, x = -0.5. The radius is 0.5
                             // + x, which gives 0.25, 0.5 and 0.75 for the three aligns, and it
                             // lies along each segment's rotated right axis.
-                            Vector3 vector = new Vector3(-0.5f, y + 0, z +0) + Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.right * (0.5f + x);
+                            Vector3 position = new Vector3(-0.5f, y + 0, z +0) + Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.right * (0.5f + x);
 
-                            meshContainers[i].transform.localPosition = vector;
+                            meshContainers[i].transform.localPosition = position;
                         }
                         break;
 
@@ -273,9 +273,9 @@ public class Connector : MonoBehaviour
                             meshContainers[i].transform.RotateAround(transform.up, -Mathf.Deg2Rad * (11.25f + 22.5f * i));
                             meshContainers[i].transform.RotateAround(transform.right, -Mathf.PI / 2);
 
-                            Vector3 vector = new Vector3(-0.5f, y - 1f, z + 0) + Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.right * (0.5f + x);
+                            Vector3 position = new Vector3(-0.5f, y - 1f, z + 0) + Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.right * (0.5f + x);
 
-                            meshContainers[i].transform.localPosition = vector;
+                            meshContainers[i].transform.localPosition = position;
                         }
                         break;
 
@@ -284,8 +284,8 @@ public class Connector : MonoBehaviour
                         {
                             meshContainers[i].transform.RotateAround(transform.up, -Mathf.Deg2Rad * (11.25f + 22.5f * i));
 
-                            Vector3 vector = new Vector3(-0.5f, y - 1f, z + 0) + Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.right * (0.5f + x);
-                            meshContainers[i].transform.localPosition = vector;
+                            Vector3 position = new Vector3(-0.5f, y - 1f, z + 0) + Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.right * (0.5f + x);
+                            meshContainers[i].transform.localPosition = position;
 
                             switch (align)
                             {
@@ -308,8 +308,8 @@ public class Connector : MonoBehaviour
                             // The arc step uses the localPosition.x set just before, so the
                             // sideways offset from the curve is kept. Only y and z are replaced by
                             // the 0.6-radius arc around (y-0.6, z+1).
-                            vector = new Vector3(meshContainers[i].transform.localPosition.x, y-0.6f, z +1) + Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.up * 0.6f;
-                            meshContainers[i].transform.localPosition = vector;
+                            position = new Vector3(meshContainers[i].transform.localPosition.x, y-0.6f, z +1) + Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.up * 0.6f;
+                            meshContainers[i].transform.localPosition = position;
                         }
                         break;
                 }
@@ -327,9 +327,9 @@ public class Connector : MonoBehaviour
                             // This mirrors ToLeft: the pivot is x = +0.5 and the radius is 0.5 -
                             // x, subtracted along right. Align3_4 therefore gives the tightest
                             // radius, 0.25.
-                            Vector3 vector = new Vector3(0.5f, y + 0, z + 0) - Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.right * (0.5f - x);
+                            Vector3 position = new Vector3(0.5f, y + 0, z + 0) - Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.right * (0.5f - x);
 
-                            meshContainers[i].transform.localPosition = vector;
+                            meshContainers[i].transform.localPosition = position;
                         }
                         break;
 
@@ -339,9 +339,9 @@ public class Connector : MonoBehaviour
                             meshContainers[i].transform.RotateAround(transform.up, Mathf.Deg2Rad * (11.25f + 22.5f * i));
                             meshContainers[i].transform.RotateAround(transform.right, -Mathf.PI / 2);
 
-                            Vector3 vector = new Vector3(0.5f, y - 1f, z + 0) - Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.right * (0.5f - x);
+                            Vector3 position = new Vector3(0.5f, y - 1f, z + 0) - Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.right * (0.5f - x);
 
-                            meshContainers[i].transform.localPosition = vector;
+                            meshContainers[i].transform.localPosition = position;
                         }
                         break;
 
@@ -350,8 +350,8 @@ public class Connector : MonoBehaviour
                         {
                             meshContainers[i].transform.RotateAround(transform.up, Mathf.Deg2Rad * (11.25f + 22.5f * i));
 
-                            Vector3 vector = new Vector3(0.5f, y + 0, z + 0) - Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.right * (0.5f - x);
-                            meshContainers[i].transform.localPosition = vector;
+                            Vector3 position = new Vector3(0.5f, y + 0, z + 0) - Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.right * (0.5f - x);
+                            meshContainers[i].transform.localPosition = position;
 
                             switch (align)
                             {
@@ -371,8 +371,8 @@ public class Connector : MonoBehaviour
                                     break;
                             }
 
-                            vector = new Vector3(meshContainers[i].transform.localPosition.x, y - 0.6f, z + 1) + Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.up * 0.6f;
-                            meshContainers[i].transform.localPosition = vector;
+                            position = new Vector3(meshContainers[i].transform.localPosition.x, y - 0.6f, z + 1) + Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.up * 0.6f;
+                            meshContainers[i].transform.localPosition = position;
                         }
                         break;
                 }
@@ -390,9 +390,9 @@ public class Connector : MonoBehaviour
                             // FromLeft uses the same pivot as ToLeft but sits at z + 1, the far
                             // edge of the tile, with the yaw sign flipped. The curve enters from
                             // the side instead of leaving toward it.
-                            Vector3 vector = new Vector3(-0.5f, y + 0, z + 1) + Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.right * (0.5f + x);
+                            Vector3 position = new Vector3(-0.5f, y + 0, z + 1) + Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.right * (0.5f + x);
 
-                            meshContainers[i].transform.localPosition = vector;
+                            meshContainers[i].transform.localPosition = position;
                         }
                         break;
 
@@ -402,9 +402,9 @@ public class Connector : MonoBehaviour
                             meshContainers[i].transform.RotateAround(transform.up, Mathf.Deg2Rad * (11.25f + 22.5f * i));
                             meshContainers[i].transform.RotateAround(transform.right, -Mathf.PI / 2);
 
-                            Vector3 vector = new Vector3(-0.5f, y, z + 0) + Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.right * (0.5f + x);
+                            Vector3 position = new Vector3(-0.5f, y, z + 0) + Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.right * (0.5f + x);
 
-                            meshContainers[i].transform.localPosition = vector;
+                            meshContainers[i].transform.localPosition = position;
                         }
                         break;
 
@@ -413,8 +413,8 @@ public class Connector : MonoBehaviour
                         {
                             meshContainers[i].transform.RotateAround(transform.up, Mathf.Deg2Rad * (11.25f + 22.5f * i));
 
-                            Vector3 vector = new Vector3(-0.5f, y, z + 0) + Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.right * (0.5f + x);
-                            meshContainers[i].transform.localPosition = vector;
+                            Vector3 position = new Vector3(-0.5f, y, z + 0) + Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.right * (0.5f + x);
+                            meshContainers[i].transform.localPosition = position;
 
                             switch (align)
                             {
@@ -434,8 +434,8 @@ public class Connector : MonoBehaviour
                                     meshContainers[i].transform.RotateAround(transform.right, -Mathf.Deg2Rad * (7.8375f + 16.875f * i - 90));
                                     break;
                             }
-                            vector = new Vector3(meshContainers[i].transform.localPosition.x, y - 0.6f, z + 1) + Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.up * 0.6f;
-                            meshContainers[i].transform.localPosition = vector;
+                            position = new Vector3(meshContainers[i].transform.localPosition.x, y - 0.6f, z + 1) + Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.up * 0.6f;
+                            meshContainers[i].transform.localPosition = position;
                         }
                         break;
                 }
@@ -450,9 +450,9 @@ public class Connector : MonoBehaviour
                         {
                             meshContainers[i].transform.RotateAround(transform.up, -Mathf.Deg2Rad * (11.25f + 22.5f * i));
 
-                            Vector3 vector = new Vector3(0.5f, y + 0, z + 1) - Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.right * (0.5f - x);
+                            Vector3 position = new Vector3(0.5f, y + 0, z + 1) - Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.right * (0.5f - x);
 
-                            meshContainers[i].transform.localPosition = vector;
+                            meshContainers[i].transform.localPosition = position;
                         }
                         break;
 
@@ -462,9 +462,9 @@ public class Connector : MonoBehaviour
                             meshContainers[i].transform.RotateAround(transform.up, -Mathf.Deg2Rad * (11.25f + 22.5f * i));
                             meshContainers[i].transform.RotateAround(transform.right, -Mathf.PI / 2);
 
-                            Vector3 vector = new Vector3(0.5f, y, z + 0) - Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.right * (0.5f - x);
+                            Vector3 position = new Vector3(0.5f, y, z + 0) - Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.right * (0.5f - x);
 
-                            meshContainers[i].transform.localPosition = vector;
+                            meshContainers[i].transform.localPosition = position;
                         }
                         break;
 
@@ -473,8 +473,8 @@ public class Connector : MonoBehaviour
                         {
                             meshContainers[i].transform.RotateAround(transform.up, -Mathf.Deg2Rad * (11.25f + 22.5f * i));
 
-                            Vector3 vector = new Vector3(0.5f, y, z + 0) - Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.right * (0.5f - x);
-                            meshContainers[i].transform.localPosition = vector;
+                            Vector3 position = new Vector3(0.5f, y, z + 0) - Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.right * (0.5f - x);
+                            meshContainers[i].transform.localPosition = position;
 
                             switch (align)
                             {
@@ -491,8 +491,8 @@ public class Connector : MonoBehaviour
                                     break;
                             }
 
-                            vector = new Vector3(meshContainers[i].transform.localPosition.x, y - 0.6f, z + 1) + Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.up * 0.6f;
-                            meshContainers[i].transform.localPosition = vector;
+                            position = new Vector3(meshContainers[i].transform.localPosition.x, y - 0.6f, z + 1) + Quaternion.Inverse(meshContainers[i].transform.parent.rotation) * meshContainers[i].transform.up * 0.6f;
+                            meshContainers[i].transform.localPosition = position;
                         }
                         break;
                 }
