@@ -95,13 +95,11 @@ public class ProgrammableRotator : MonoBehaviour {
 	
 	
 	public void setInitialPos(){
-		Quaternion q = Quaternion.AngleAxis (angle, rotationAxis); 
-		target.localRotation = q;
+		target.localRotation = Quaternion.AngleAxis (angle, rotationAxis);
 	}
 	
 	public void UpdatePosition(){
-		Quaternion q = Quaternion.AngleAxis (angle, rotationAxis); 
-		target.localRotation = q;
+		target.localRotation = Quaternion.AngleAxis (angle, rotationAxis);
 	}
 	
 	/// <summary>
