@@ -242,27 +242,27 @@ public class GameAchievementManager : MonoBehaviour {
 		
 		//Hard_one
 		bool hardOne = UserData.GetLevelCompletedObjetiveCount(2,2) > 0;
-		bool homeCompleted = UserData.IsLevelCompleted(2,2);
+		bool allHardsCompleted = UserData.IsLevelCompleted(2,2);
 		hardOne = hardOne || UserData.GetLevelCompletedObjetiveCount(2,7) > 0;
-		homeCompleted = homeCompleted && UserData.IsLevelCompleted(2,7);
+		allHardsCompleted = allHardsCompleted && UserData.IsLevelCompleted(2,7);
 		hardOne = hardOne || UserData.GetLevelCompletedObjetiveCount(3,3) > 0;
-		homeCompleted = homeCompleted && UserData.IsLevelCompleted(3,3);
+		allHardsCompleted = allHardsCompleted && UserData.IsLevelCompleted(3,3);
 		hardOne = hardOne || UserData.GetLevelCompletedObjetiveCount(3,6) > 0;
-		homeCompleted = homeCompleted && UserData.IsLevelCompleted(3,6);
+		allHardsCompleted = allHardsCompleted && UserData.IsLevelCompleted(3,6);
 		hardOne = hardOne || UserData.GetLevelCompletedObjetiveCount(3,9) > 0;
-		homeCompleted = homeCompleted && UserData.IsLevelCompleted(3,9);
+		allHardsCompleted = allHardsCompleted && UserData.IsLevelCompleted(3,9);
 		hardOne = hardOne || UserData.GetLevelCompletedObjetiveCount(3,10) > 0;
-		homeCompleted = homeCompleted && UserData.IsLevelCompleted(3,10);
+		allHardsCompleted = allHardsCompleted && UserData.IsLevelCompleted(3,10);
 		hardOne = hardOne || UserData.GetLevelCompletedObjetiveCount(3,11) > 0;
-		homeCompleted = homeCompleted && UserData.IsLevelCompleted(3,11);
+		allHardsCompleted = allHardsCompleted && UserData.IsLevelCompleted(3,11);
 		hardOne = hardOne || UserData.GetLevelCompletedObjetiveCount(5,3) > 0;
-		homeCompleted = homeCompleted && UserData.IsLevelCompleted(5,3);
+		allHardsCompleted = allHardsCompleted && UserData.IsLevelCompleted(5,3);
 		hardOne = hardOne || UserData.GetLevelCompletedObjetiveCount(5,6) > 0;
-		homeCompleted = homeCompleted && UserData.IsLevelCompleted(5,6);
+		allHardsCompleted = allHardsCompleted && UserData.IsLevelCompleted(5,6);
 		hardOne = hardOne || UserData.GetLevelCompletedObjetiveCount(5,7) > 0;
-		homeCompleted = homeCompleted && UserData.IsLevelCompleted(5,7);
+		allHardsCompleted = allHardsCompleted && UserData.IsLevelCompleted(5,7);
 		hardOne = hardOne || UserData.GetLevelCompletedObjetiveCount(7,3) > 0;
-		homeCompleted = homeCompleted && UserData.IsLevelCompleted(7,3);
+		allHardsCompleted = allHardsCompleted && UserData.IsLevelCompleted(7,3);
 
 
 		if (hardOne) 
@@ -270,7 +270,7 @@ public class GameAchievementManager : MonoBehaviour {
 			GameAchievementManager.UnlockAchievement("Hard_one");	
 		}
 
-		if (homeCompleted) 
+		if (allHardsCompleted) 
 		{
 			GameAchievementManager.UnlockAchievement("All_hards");	
 		}
