@@ -53,8 +53,8 @@ public class SELSAVIAAudio : ScriptableObject
 		MasterChannelVolume = PlayerPrefs.GetFloat("SELSAVIAAudio_Master", defaultMasterChannelVolume);
 		// Stored as an enum name and parsed back, so renaming an AudioQuality member makes
 		// Enum.Parse throw on saves holding the old name.
-		SoundQuality = (AudioQuality)(int)Enum.Parse(typeof(AudioQuality), PlayerPrefs.GetString("SELSAVIAAudio_Quality", Enum.GetName(typeof(AudioQuality), defaultSoundQuality)));
-		speakerMode = (AudioSpeakerMode)(int)Enum.Parse(typeof(AudioSpeakerMode), PlayerPrefs.GetString("SELSAVIAAudio_SpeakerMode", Enum.GetName(typeof(AudioSpeakerMode), defaultSpeakerMode)));
+		SoundQuality = (AudioQuality)Enum.Parse(typeof(AudioQuality), PlayerPrefs.GetString("SELSAVIAAudio_Quality", Enum.GetName(typeof(AudioQuality), defaultSoundQuality)));
+		speakerMode = (AudioSpeakerMode)Enum.Parse(typeof(AudioSpeakerMode), PlayerPrefs.GetString("SELSAVIAAudio_SpeakerMode", Enum.GetName(typeof(AudioSpeakerMode), defaultSpeakerMode)));
 		
 		if(Channels == null) return;
 		for (int i = 0; i < Channels.Length; i++)

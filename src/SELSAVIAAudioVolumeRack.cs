@@ -31,8 +31,8 @@ public class SELSAVIAAudioVolumeRack
 	/// </summary>
 	public void UpdateVolume(){
 
-		float finalVolume = SELSAVIAAudio.Instance.GetChannel(audioChannel).currentValue;
+		float channelVolume = SELSAVIAAudio.Instance.GetChannel(audioChannel).currentValue;
 
-		source.volume = initialVolume * finalVolume * SELSAVIAAudio.Instance.MasterChannelVolume;
+		source.volume = initialVolume * channelVolume * SELSAVIAAudio.Instance.MasterChannelVolume;
 	}
 }

@@ -49,23 +49,23 @@ public class crossFadeMusic : SELSAVIAAudioVolumeControl {
 		crossTime += Time.deltaTime;
 		
 		// Fade progress from 0 to 1; with a 2 second duration, 0.5 seconds in it is 0.25.
-		float x = crossTime/crossfadeDuration;
+		float progress = crossTime/crossfadeDuration;
 		
-		if(x>1){
-			x=1;
+		if(progress>1){
+			progress=1;
 		}
 
 		// Both volumes use the target rack's channel value, so the two racks are expected to share
 		// a channel.
-		float currentVol = SELSAVIAAudio.Instance.GetChannel(Racks[targetMusic].audioChannel).currentValue;
-		float targetVol = Racks[targetMusic].InitialVolume*currentVol*SELSAVIAAudio.Instance.MasterChannelVolume;
-		float initialVol = Racks[currentMusic].InitialVolume*currentVol*SELSAVIAAudio.Instance.MasterChannelVolume;
+		float channelVol = SELSAVIAAudio.Instance.GetChannel(Racks[targetMusic].audioChannel).currentValue;
+		float targetVol = Racks[targetMusic].InitialVolume*channelVol*SELSAVIAAudio.Instance.MasterChannelVolume;
+		float initialVol = Racks[currentMusic].InitialVolume*channelVol*SELSAVIAAudio.Instance.MasterChannelVolume;
 		
 		// SmoothStep eases the fade at both ends instead of changing linearly.
-		float volume = Mathf.SmoothStep(initialVol,0,x);
+		float volume = Mathf.SmoothStep(initialVol,0,progress);
 		Racks[currentMusic].source.volume = volume;
 		
-		volume = Mathf.SmoothStep(0,targetVol,x);
+		volume = Mathf.SmoothStep(0,targetVol,progress);
 		Racks[targetMusic].source.volume = volume;
 		
 		// Only after the full duration is the old source stopped and the target made current, so a
