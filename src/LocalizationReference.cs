@@ -46,18 +46,18 @@ public class LocalizationReference_File: ScriptableObject
 		// The result is one slot shorter, so stringID must match exactly one entry.
 		LocalizationReference[] newReferences = new LocalizationReference[references.Length - 1];
 		
-		int id = 0;
+		int shift = 0;
 		for(int i = 0 ; i < references.Length ; i++)
 		{
 			if(references[i].id != stringID)
 			{
-				// Once the match is passed, id is 1 and later entries shift down a slot. For
+				// Once the match is passed, shift is 1 and later entries shift down a slot. For
 				// example, removing index 1 of 4 moves index 2 to 1 and index 3 to 2.
-				newReferences[i-id] = references[i];
+				newReferences[i-shift] = references[i];
 			}
 			else
 			{
-				id = 1;
+				shift = 1;
 			}
 		}
 		

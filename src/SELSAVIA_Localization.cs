@@ -109,8 +109,7 @@ public class SELSAVIA_Localization
 	    for(int i = 0;i < this.loadedFiles.Length;i++)
 	    {
 	        string fileName = TRANSLATIONSDIR+this.loadedFiles[i]+"."+selectedLanguage;
-	        LocalizationFile lf = (LocalizationFile)Resources.Load(fileName);
-	        this.translationFiles[i] = lf;
+	        this.translationFiles[i] = (LocalizationFile)Resources.Load(fileName);
 	    }
 	    
 	    GameObject[] objs = (GameObject[])GameObject.FindObjectsOfType(typeof(GameObject));
@@ -146,8 +145,7 @@ public class SELSAVIA_Localization
 	    this.translationReferences[this.loadedFiles.Length - 1] = referenceFile;
 	    Debug.Log((this.loadedFiles.Length - 1)+": "+filename);
 	    
-	    LocalizationFile tranlationFile = (LocalizationFile)Resources.Load(TRANSLATIONSDIR+filename+"."+selectedLanguage,typeof(LocalizationFile));
-	    this.translationFiles[this.loadedFiles.Length - 1] = tranlationFile;
+	    this.translationFiles[this.loadedFiles.Length - 1] = (LocalizationFile)Resources.Load(TRANSLATIONSDIR+filename+"."+selectedLanguage,typeof(LocalizationFile));
 	}
 	
 	public string GetString(string filename, string stringID)
@@ -155,13 +153,13 @@ public class SELSAVIA_Localization
         int fileIndex = Array.IndexOf(this.loadedFiles,filename);
         if(fileIndex == -1)
         {
-            return "##TRANSLATION NOT FOUND## (STRING: "+stringID+"@"+filename+")";
+            return NOTFOUND+" (STRING: "+stringID+"@"+filename+")";
         }
         // Ids from the reference file are looked up in the translation file by number.
         int translationID = this.translationReferences[fileIndex].GetReferenceID(stringID);
         if(translationID == -1)
         {
-            return "##TRANSLATION NOT FOUND## (STRING: "+stringID+"@"+filename+")";
+            return NOTFOUND+" (STRING: "+stringID+"@"+filename+")";
         }
         return GetString(filename,translationID);
 	}
@@ -182,12 +180,12 @@ public class SELSAVIA_Localization
 	    int fileIndex = Array.IndexOf(this.loadedFiles,filename);
 	    if(fileIndex == -1)
 	    {
-	        return "##TRANSLATION NOT FOUND## (STRING: "+stringID+"@"+filename+")";
+	        return NOTFOUND+" (STRING: "+stringID+"@"+filename+")";
 	    }
 	    string translation = this.translationFiles[fileIndex].GetTranslation(stringID);
 	    if(translation == null)
 	    {
-	        return "##TRANSLATION NOT FOUND## (ID: "+stringID+"@"+filename+") ";
+	        return NOTFOUND+" (ID: "+stringID+"@"+filename+") ";
 	    }
 		return this.Replacement(translation);
 	}
