@@ -18,16 +18,16 @@ public class InterfaceHelperAnimator : MonoBehaviour {
 	}
 	
 	private float time = 0;
-	private GUITexture text;
-	private Rect r = new Rect();
+	private GUITexture texture;
+	private Rect inset = new Rect();
 
 	private void Start () {
-		text = guiTexture;
+		texture = guiTexture;
 		time = 0;
 	}
 	
 	private void Update () {
-		text.pixelInset = OriginalTexture.pixelInset;
+		texture.pixelInset = OriginalTexture.pixelInset;
 		
 		time+=Time.deltaTime;
 		
@@ -35,31 +35,31 @@ public class InterfaceHelperAnimator : MonoBehaviour {
 		// so the width is three times the original.
 		float extraSize = (time/animationTime)*(sizeMultiplier-1);
 		
-		r.width = OriginalTexture.pixelInset.width*(1+extraSize);
-		r.height = OriginalTexture.pixelInset.height*(1+extraSize);
+		inset.width = OriginalTexture.pixelInset.width*(1+extraSize);
+		inset.height = OriginalTexture.pixelInset.height*(1+extraSize);
 
 		switch(alignment){
 		case Alignment.center:
-			r.x = OriginalTexture.pixelInset.x - (OriginalTexture.pixelInset.width*extraSize/2);
+			inset.x = OriginalTexture.pixelInset.x - (OriginalTexture.pixelInset.width*extraSize/2);
 			break;
 		case Alignment.left:
-			r.x = OriginalTexture.pixelInset.x ;
+			inset.x = OriginalTexture.pixelInset.x ;
 			break;
 		case Alignment.right:
-			r.x = OriginalTexture.pixelInset.x - (OriginalTexture.pixelInset.width*extraSize);
+			inset.x = OriginalTexture.pixelInset.x - (OriginalTexture.pixelInset.width*extraSize);
 			break;
 		}
 		
-		r.y = 0;
+		inset.y = 0;
 		
-		text.pixelInset = r;
+		texture.pixelInset = inset;
 		
-		Color c = text.color;
+		Color c = texture.color;
 		
 		// Alpha falls linearly from startAlpha to 0; with 0.25 at half time it is 0.125.
 		c.a = startAlpha-(startAlpha*(time/animationTime));
 		
-		text.color = c;
+		texture.color = c;
 		
 		// Time can overshoot animationTime by one frame, so the last frame may be slightly larger
 		// and its alpha slightly negative before the reset.

@@ -135,7 +135,7 @@ public class SELSAVIAGuiMenuKeyNavitagor : MonoBehaviour
 				currentControl = selControl;
 			// Starts from currentControl, not the highlighted one, so the move is relative to the
 			// last control this navigator chose.
-			SELSAVIAGuiControlComponent selectableControls = currentControl;
+			SELSAVIAGuiControlComponent candidateControl = currentControl;
 			selControl = currentControl;
 			
 			//detect the position of the current control
@@ -153,22 +153,22 @@ public class SELSAVIAGuiMenuKeyNavitagor : MonoBehaviour
 				case KeyStroke.left:
 					selectedControlIsValid = menuOptions[currentControlIndex].leftControl!=null;
 					if(selectedControlIsValid)
-						selectableControls = menuOptions[currentControlIndex].leftControl;
+						candidateControl = menuOptions[currentControlIndex].leftControl;
 					break;
 				case KeyStroke.right:				
 					selectedControlIsValid = menuOptions[currentControlIndex].rightControl!=null;
 					if(selectedControlIsValid)
-						selectableControls = menuOptions[currentControlIndex].rightControl;
+						candidateControl = menuOptions[currentControlIndex].rightControl;
 					break;
 				case KeyStroke.up:				
 					selectedControlIsValid = menuOptions[currentControlIndex].upControl!=null;
 					if(selectedControlIsValid)
-						selectableControls = menuOptions[currentControlIndex].upControl;
+						candidateControl = menuOptions[currentControlIndex].upControl;
 					break;
 				case KeyStroke.down:				
 					selectedControlIsValid = menuOptions[currentControlIndex].downControl!=null;
 					if(selectedControlIsValid)
-						selectableControls = menuOptions[currentControlIndex].downControl;
+						candidateControl = menuOptions[currentControlIndex].downControl;
 					break;
 				}
 				
@@ -178,20 +178,20 @@ public class SELSAVIAGuiMenuKeyNavitagor : MonoBehaviour
 				if(selectedControlIsValid)
 				{
 					//continue to navigate throw the neighbors untill a valid options is found
-					if(!selectableControls.gameObject.activeSelf ||
-						selectableControls.State!=SELSAVIAGuiControlComponent.ControlState.idle)
+					if(!candidateControl.gameObject.activeSelf ||
+						candidateControl.State!=SELSAVIAGuiControlComponent.ControlState.idle)
 					{
-						currentControlIndex = getMenuControlIndex(selectableControls);							
+						currentControlIndex = getMenuControlIndex(candidateControl);							
 					}
 				}
 				
-			}while(selectedControlIsValid && selectableControls != currentControl && (!selectableControls.gameObject.activeSelf  || 
-					selectableControls.State!=SELSAVIAGuiControlComponent.ControlState.idle));
+			}while(selectedControlIsValid && candidateControl != currentControl && (!candidateControl.gameObject.activeSelf  || 
+					candidateControl.State!=SELSAVIAGuiControlComponent.ControlState.idle));
 			
 			// Moves only if the walk ended on an active, idle control; otherwise the selection
 			// stays where it was.
-			if(selectableControls.gameObject.activeSelf && selectableControls.State==SELSAVIAGuiControlComponent.ControlState.idle)
-				selControl = selectableControls;
+			if(candidateControl.gameObject.activeSelf && candidateControl.State==SELSAVIAGuiControlComponent.ControlState.idle)
+				selControl = candidateControl;
 		}
 			
 		if(selControl != null && selControl!=currentControl)

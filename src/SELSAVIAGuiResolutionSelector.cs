@@ -47,8 +47,7 @@ public class SELSAVIAGuiResolutionSelector : MonoBehaviour {
 	///
 	
 	private void UpdateText(){
-		string resolutionText=resolutions[resolutionIndex].width+" x "+resolutions[resolutionIndex].height;
-		textControl.text=resolutionText;
+		textControl.text=resolutions[resolutionIndex].width+" x "+resolutions[resolutionIndex].height;
 	}
 	
 	/// <summary>

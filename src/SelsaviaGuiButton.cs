@@ -77,24 +77,24 @@ public class SELSAVIAGuiButton : MonoBehaviour
 	{
 		controlTexture = guiTexture;
 		
-		float captureRatio;
+		float resolutionRatio;
 		
 		try
 		{
 			// Example: a 1080-pixel screen with BaseScreenHeight 720 gives 1.5, so a text offset
 			// of 20 becomes 30 pixels.
-			captureRatio = Screen.height / control.BaseScreenHeight;
+			resolutionRatio = Screen.height / control.BaseScreenHeight;
 		}
 		catch
 		{
-			captureRatio = 1.0f;
+			resolutionRatio = 1.0f;
 		}
 				
 		//set the position and size of the text
 		if(controlText!=null)
 		{			
-			float newGuiTextX = controlTexture.pixelInset.x + textPosition.x * captureRatio; 
-			float newGuiTextY = controlTexture.pixelInset.y + textPosition.y * captureRatio; 
+			float newGuiTextX = controlTexture.pixelInset.x + textPosition.x * resolutionRatio; 
+			float newGuiTextY = controlTexture.pixelInset.y + textPosition.y * resolutionRatio; 
 			
 			controlText.pixelOffset = new Vector2(newGuiTextX, newGuiTextY);
 			
@@ -111,8 +111,8 @@ public class SELSAVIAGuiButton : MonoBehaviour
 		//set the position and size of the image
 		if(buttonImage!=null)
 		{						
-			float newGuiImageX = controlTexture.pixelInset.x + imagePosition.x * captureRatio; 
-			float newGuiImageY = controlTexture.pixelInset.y + imagePosition.y * captureRatio; 
+			float newGuiImageX = controlTexture.pixelInset.x + imagePosition.x * resolutionRatio; 
+			float newGuiImageY = controlTexture.pixelInset.y + imagePosition.y * resolutionRatio; 
 					
 			Rect newPixelInset = buttonImage.pixelInset;
 			
