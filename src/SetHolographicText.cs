@@ -21,9 +21,9 @@ public class SetHolographicText : MonoBehaviour {
 	/// <summary>
 	/// Ids look like "h3Text" for text 3; locked holograms show the "NotFound" string.
 	/// </summary>
-	public void SetText(int text){
-		string id = "h" + text + "Text";
-		if (UserData.IsHologramUnlocked (text)) {
+	public void SetText(int hologram){
+		string id = "h" + hologram + "Text";
+		if (UserData.IsHologramUnlocked (hologram)) {
 			txt.text = SELSAVIA_Localization.Instance.GetString ("HOLOGRAMS", id).Replace ("<line>", "\n").Replace ("<tab>", "\t");
 		} else {
 			txt.text = SELSAVIA_Localization.Instance.GetString ("HOLOGRAMS", "NotFound");

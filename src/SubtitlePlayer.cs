@@ -52,7 +52,7 @@ public class SubtitlePlayer : MonoBehaviour {
 			return;
 		}
 		
-		float textTimerAux = textTimer;
+		float previousTextTimer = textTimer;
 		textTimer += Time.deltaTime;
 		
 		if (BackgroundObject != null) {
@@ -60,24 +60,24 @@ public class SubtitlePlayer : MonoBehaviour {
 		}
 		// The timer wrapping past a multiple of textDuration marks the end of one line's slot;
 		// e.g. 3.9 to 4.1 hides line 0.
-		if (textTimer % textDuration < textTimerAux % textDuration) {
+		if (textTimer % textDuration < previousTextTimer % textDuration) {
 			//La linea
-			int textStart = Mathf.FloorToInt(textTimerAux / textDuration);
+			int endedLine = Mathf.FloorToInt(previousTextTimer / textDuration);
 			// The last SubtitleLinesAtOnce lines stay visible at the end unless hide is set.
-			if (textStart < currentGroup.Lines.Length && (textStart < currentGroup.Lines.Length - SubtitleLinesAtOnce || (textStart >= currentGroup.Lines.Length - SubtitleLinesAtOnce && hide))) {
-				currentGroup.Lines[textStart].gameObject.active = false;
+			if (endedLine < currentGroup.Lines.Length && (endedLine < currentGroup.Lines.Length - SubtitleLinesAtOnce || (endedLine >= currentGroup.Lines.Length - SubtitleLinesAtOnce && hide))) {
+				currentGroup.Lines[endedLine].gameObject.active = false;
 			}
-			if (textStart == currentGroup.Lines.Length && hide) {
+			if (endedLine == currentGroup.Lines.Length && hide) {
 				HideTexts();
 			}
-			else if (textStart == currentGroup.Lines.Length && !hide) {
+			else if (endedLine == currentGroup.Lines.Length && !hide) {
 				isDisplayingText = false;
 			}
 		}
 		
 		// Same wrap test shifted by 2 seconds, so a new line appears at 2, 6, 10 seconds, between
 		// hides.
-		if ((textTimer + timeBetweenLines) % textDuration < (textTimerAux + timeBetweenLines) % textDuration) {
+		if ((textTimer + timeBetweenLines) % textDuration < (previousTextTimer + timeBetweenLines) % textDuration) {
 			//La linea
 			currentLine++;
 			if (currentLine < currentGroup.Lines.Length) {

@@ -37,9 +37,9 @@ public class UserData
 		DeleteUserData ();
 	
 		FileStream fs = File.OpenRead (file);
-		StreamReader fileWr = new StreamReader (fs);
-		string xmlData = fileWr.ReadToEnd ();
-		fileWr.Close ();
+		StreamReader fileReader = new StreamReader (fs);
+		string xmlData = fileReader.ReadToEnd ();
+		fileReader.Close ();
 		fs.Close ();
 		StringReader strReader = new StringReader (xmlData);
 		XmlReader xmlReader;
