@@ -1,5 +1,4 @@
 using System;
-using System.IO.Compression;
 using UnityEngine;
 
 public class CameraShake : MonoBehaviour
@@ -44,7 +43,7 @@ public class CameraShake : MonoBehaviour
         if (!shaking)
             return;
         //Shake cam
-        float dumpingFactor = ((float)shakeDuration - (float)time) / (float)shakeDuration;
+        float dumpingFactor = (shakeDuration - time) / shakeDuration;
         float shakeDistanceX = UnityEngine.Random.Range(-maxDistances.x, maxDistances.x) * dumpingFactor;
         float shakeDistanceY = UnityEngine.Random.Range(-maxDistances.y, maxDistances.y) * dumpingFactor;
         float shakeDistanceZ = UnityEngine.Random.Range(-maxDistances.z, maxDistances.z) * dumpingFactor;

@@ -1,6 +1,4 @@
 using System;
-using System.Security.Cryptography;
-using System.IO.Compression;
 using UnityEngine;
 
 [AddComponentMenu("Six Sides of the World/Camera/Orbit Mouse")]
@@ -288,10 +286,10 @@ public class OrbitMouse : MonoBehaviour
                     // 1080-high landscape screen gives 720/1080, about 0.67.
                     if (Screen.currentResolution.width > Screen.currentResolution.height)
                     {
-                        resolutionFactor = 720.0f/(float)Screen.height;
+                        resolutionFactor = 720.0f/Screen.height;
                     } else
                     {
-                        resolutionFactor = 720.0f/(float)Screen.width;
+                        resolutionFactor = 720.0f/Screen.width;
                     }
 					
                     mouseIntensity =  Mathf.SmoothStep(0,1,Mathf.Clamp((clickTime-holdMouseTime)/holdAccelerationTime,0,1));					
@@ -333,7 +331,7 @@ public class OrbitMouse : MonoBehaviour
         if (shaking)
         {	
             //Apply shaking if option is enabled
-            float shakePower = ((float)shakeTime-(float)shakingTime)/(float)shakeTime;
+            float shakePower = (shakeTime-shakingTime)/shakeTime;
             Vector3 shakeVector = new Vector3(
                 UnityEngine.Random.Range(-shakeMax.x,shakeMax.x),
                 UnityEngine.Random.Range(-shakeMax.y,shakeMax.y),
@@ -637,7 +635,7 @@ public class OrbitMouse : MonoBehaviour
         targetRotation = newRotation;
         destinyPlanetDistance = planet.CameraDistance;
         float findingTime = Quaternion.Angle(camTransform.rotation,targetRotation) / introRotationSpeed;
-        float findingTimeZoom = Mathf.Abs(Mathf.Abs((float)destinyPlanetDistance) - Mathf.Abs((float)distance)) / introZoomSpeed;
+        float findingTimeZoom = Mathf.Abs(Mathf.Abs(destinyPlanetDistance) - Mathf.Abs(distance)) / introZoomSpeed;
         findMovementSinc = 1;
         findRotationSinc = 1;
         findZoomSinc = 1;

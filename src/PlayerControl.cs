@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO.Compression;
 using UnityEngine;
 
 [AddComponentMenu("Six Sides of the World/Logic/Player Control")]
