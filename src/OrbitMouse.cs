@@ -315,9 +315,9 @@ public class OrbitMouse : MonoBehaviour
                     rotationY *= -1; 
                 }
                 // Yaw turns around world up and pitch around the camera's own right axis.
-                // 0.017453292 converts degrees to radians for RotateAround.
-                camTransform.RotateAround(Vector3.up, (0.017453292f * rotationX));
-                camTransform.RotateAround(camTransform.right, (0.017453292f * rotationY));
+                // Deg2Rad converts degrees to radians for RotateAround.
+                camTransform.RotateAround(Vector3.up, (Mathf.Deg2Rad * rotationX));
+                camTransform.RotateAround(camTransform.right, (Mathf.Deg2Rad * rotationY));
                 newRotation = camTransform.rotation;
             }
         }
