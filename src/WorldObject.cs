@@ -91,7 +91,7 @@ public class WorldObject : MonoBehaviour {
 		Transform side = World.transform.FindChild(Side);
 		
 		objectBlock = side.transform.FindChild(VerticalPosition+"-"+HorizontalPosition).GetComponent<WorldBlock>();
-		transform.position = objectBlock.transform.position+HeightOffset*0.25f*side.transform.up.normalized;
+		transform.position = objectBlock.transform.position+HeightOffset*WorldBlock.HEIGHTSTEP*side.transform.up.normalized;
 		transform.rotation = side.transform.rotation*Quaternion.AngleAxis(Rotation,Vector3.up);
 	}
 	
