@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Representa el mundo cúbico.
@@ -179,12 +178,6 @@ public class CubeWorld : MonoBehaviour {
 	private WorldSide Left;
 	private WorldSide Front;
 	private WorldSide Back;
-	
-	/// <summary>
-	/// Static so they are shared by every world in the scene.
-	/// </summary>
-	private static Dictionary<string,int> cp = null;
-	private static Dictionary<string,int> cq = null;
 	
 	// Use this for initialization
 	void Start () {
