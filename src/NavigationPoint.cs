@@ -73,12 +73,8 @@ public class NavigationPoint : MonoBehaviour {
 	/// Removes the target from both arrays so links and linkedPoints stay in step.
 	/// </summary>
 	public void RemoveLinkTo(NavigationPoint target) {
-		links = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Where (links, (t) => { 
-			return t.Target != target;
-		}));
-		linkedPoints = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Where (linkedPoints, (t) => { 
-			return t != target;
-		}));
+		links = links.Where (t => t.Target != target).ToArray ();
+		linkedPoints = linkedPoints.Where (t => t != target).ToArray ();
 	}
 	
 	void Start() {
