@@ -117,7 +117,7 @@ public class GuiFindPlayerOnClick : MonoBehaviour {
 				if (orbital == null) {
 					return;
 				}
-				Transform playerFacing = playerController.GetWorldFace(out world);
+				playerController.GetWorldFace(out world);
 				if(world == null){
 					return;
 				}

@@ -95,8 +95,7 @@ public class SELSAVIAStageProperties : MonoBehaviour {
 		get{
 			// Whole milliseconds only. The int cast overflows after about 24.8 days of scaled
 			// time.
-			TimeSpan s = new TimeSpan(0, 0, 0, 0, (int)(timeValue * 1000));
-			return s;
+			return new TimeSpan(0, 0, 0, 0, (int)(timeValue * 1000));
 		}
 	}
 	

@@ -88,7 +88,7 @@ public class WoldInteraction : MonoBehaviour {
 			Vector3 camVector =  player.transform.position-cam.position;
 			camVector.Normalize();
 
-			bool res = plane.Raycast(new Ray(cam.position,camVector),out enter);
+			plane.Raycast(new Ray(cam.position,camVector),out enter);
 			if(enter>0){
 				// The stick direction is taken in camera space, so pushing up moves away on screen
 				// whatever the face.
@@ -104,7 +104,7 @@ public class WoldInteraction : MonoBehaviour {
 				
 				// A ray cast from the offset point along the camera to player direction hits the
 				// plane next to the player; the difference gives the move direction.
-				res = plane.Raycast(new Ray(Direction,camVector),out enter);
+				plane.Raycast(new Ray(Direction,camVector),out enter);
 				if(enter>0){
 					Vector3 finhit = Direction+camVector*enter;
 					

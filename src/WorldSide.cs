@@ -49,9 +49,7 @@ public class WorldSide : MonoBehaviour {
 		// Block names use vertical first, the reverse order of the parameters.
 		Transform t = transform.FindChild(verticalPosition+"-"+horizontalPosition);
 		if(t!=null){
-			WorldBlock wb = t.GetComponent<WorldBlock>();
-			
-			return wb;
+			return t.GetComponent<WorldBlock>();
 		}
 		
 		return null;
