@@ -63,15 +63,15 @@ public class WorldSelector : MonoBehaviour
 			((MeshCollider)collider).sharedMesh = BigMeshCollider;
 			undiscoveredIcon.gameObject.SetActive(false);
 		
-			// Despite its name, this stays true only when every level from 1 to levelCount is
-			// completed; it picks the completed materials.
-			bool uncompleted = true;
+			// This stays true only when every level from 1 to levelCount is completed; it picks the
+			// completed materials.
+			bool allCompleted = true;
 			bool unchecked_levels = false;
 			for (int i = 1; i <= levelCount; ++i)
 			{
 				if (!UserData.IsLevelCompleted(world, i))
 				{
-					uncompleted = false;
+					allCompleted = false;
 				}
 				// A level is flagged new when it is unlocked but has no completed objective yet.
 				if (UserData.GetLevelCompletedObjetiveCount(world, i) == 0 && UserData.IsLevelUnlocked(world, i))
@@ -89,7 +89,7 @@ public class WorldSelector : MonoBehaviour
 				levelIconFrameMesh.material = currentWorldFrameMaterial;
 				levelIconMesh.material = currentWorldBacgroundMaterial;
 			}
-			else if (uncompleted)
+			else if (allCompleted)
 			{
 				currentScale = minScale;
 				nextScale = minScale;
