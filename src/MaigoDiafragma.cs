@@ -18,11 +18,11 @@ public class MaigoDiafragma : MonoBehaviour {
 			return;
 		}
 		for(int i = 0; i < Blades.Length; i++){
-			Vector3 bladeTransform = Vector3.zero;
-			bladeTransform.x =  Blades[i].initialX + XOffset;
-			bladeTransform.y =  Blades[i].initialY + YOffset;
-			bladeTransform.z =  Blades[i].initialZ + ZOffset;
-			Blades[i].Blade.localRotation = Quaternion.Euler(bladeTransform);
+			Vector3 bladeAngles = Vector3.zero;
+			bladeAngles.x =  Blades[i].initialX + XOffset;
+			bladeAngles.y =  Blades[i].initialY + YOffset;
+			bladeAngles.z =  Blades[i].initialZ + ZOffset;
+			Blades[i].Blade.localRotation = Quaternion.Euler(bladeAngles);
 		}
 	}
 }
