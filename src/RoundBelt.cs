@@ -11,9 +11,9 @@ public class RoundBelt : MonoBehaviour {
 		
 		// Every existing child is destroyed first, including ones not created by this method.
 		while(transform.childCount > 0) {
-			GameObject cc = transform.GetChild(0).gameObject;
-			cc.transform.parent = null;
-			DestroyImmediate(cc);
+			GameObject child = transform.GetChild(0).gameObject;
+			child.transform.parent = null;
+			DestroyImmediate(child);
 		}
 		
 		for(int i = 0; i < copies; i++) {

@@ -12,9 +12,9 @@ public class randomDistribution : MonoBehaviour {
 		
 		// Every existing child is destroyed before repopulating.
 		while(transform.childCount > 0) {
-			GameObject cc = transform.GetChild(0).gameObject;
-			cc.transform.parent = null;
-			DestroyImmediate(cc);
+			GameObject child = transform.GetChild(0).gameObject;
+			child.transform.parent = null;
+			DestroyImmediate(child);
 		}
 		
 		for(int i = 0; i < copies; i++) {
