@@ -17,7 +17,6 @@ public class rotator : MonoBehaviour {
 	void Update () {
 		if(level != null && level.IsPaused) return;
 		
-		Quaternion q = Quaternion.Euler(XSpeed * Time.deltaTime, YSpeed * Time.deltaTime, ZSpeed * Time.deltaTime);
-		target.localRotation *= q;
+		target.localRotation *= Quaternion.Euler(XSpeed * Time.deltaTime, YSpeed * Time.deltaTime, ZSpeed * Time.deltaTime);
 	}
 }
