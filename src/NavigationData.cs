@@ -147,23 +147,23 @@ public class NavigationData
 			route.AddStep (position);
 			route.AddStep (destinationBlockT.position);
 		} else {
-			string sideIndex = originSide.name;
-			int originBlockGroupIndex = cache.worlds [origin.World].sides [sideIndex].findBlockGroupIndex (origin);
-			int destinationBlockGroupIndex = cache.worlds [destination.World].sides [sideIndex].findBlockGroupIndex (destination);
+			string sideName = originSide.name;
+			int originBlockGroupIndex = cache.worlds [origin.World].sides [sideName].findBlockGroupIndex (origin);
+			int destinationBlockGroupIndex = cache.worlds [destination.World].sides [sideName].findBlockGroupIndex (destination);
 			// Blocks in different groups cannot be joined by level walking, so the waypoint search
 			// is skipped.
 			if (originBlockGroupIndex != destinationBlockGroupIndex) {
 				Debug.Log ("Grupos de bloques diferentes");
 				return null;
 			}
-			List<NavigationPoint> originPoints = GetReacheablePoints (position, origin, cache.worlds [origin.World].sides [sideIndex].points);
-			List<NavigationPoint> destinationPoints = GetReacheablePoints (destinationBlockT.position, destination, cache.worlds [origin.World].sides [sideIndex].points);
+			List<NavigationPoint> originPoints = GetReacheablePoints (position, origin, cache.worlds [origin.World].sides [sideName].points);
+			List<NavigationPoint> destinationPoints = GetReacheablePoints (destinationBlockT.position, destination, cache.worlds [origin.World].sides [sideName].points);
 
 			route = GetBestRoute (position, destinationBlockT.position, originPoints, destinationPoints);
 			if (route != null) {
 				// Recomputed because GetBestRoute may leave the earlier list altered; Optimize
 				// then gets the full set sorted by distance.
-				originPoints = GetReacheablePoints (position, origin, cache.worlds [origin.World].sides [sideIndex].points);
+				originPoints = GetReacheablePoints (position, origin, cache.worlds [origin.World].sides [sideName].points);
 				route.Optimize (originPoints);
 				// The start position is added after Optimize so that the step is not removed
 				// during optimisation.
